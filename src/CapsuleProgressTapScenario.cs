@@ -46,8 +46,8 @@ public class CapsuleProgressTapScenario : TutorialScenario
 
     private void StartHandActivity()
     {
-        tutorialHand.Move(capsuleProgress.position);
-        tutorialHand.Clicking();
+        tutorialHand.Move(capsuleProgress.position, 0.3f);
+        tutorialHand.Clicking(-1);
     }
 
     private void StopHandActivity()

@@ -96,7 +96,7 @@ public class CatShopPopup : FallAnimationPopup
             itsCatElem.TryBuyEvent += this.TryBuyHandler;
             // Flags the element five from the end; with fewer than five elements no element gets
             // the flag.
-            itsCatElem.Init(countUniverseCats: i, last: i == (count - 5));
+            itsCatElem.Init(i, i == (count - 5));
             this.shopElements.Add(itsCatElem);
         }
     }
@@ -184,10 +184,10 @@ public class CatShopPopup : FallAnimationPopup
     private void CatBoughtHandler(CatShopElem elem)
     {
         GameController.Instance.CreateCat(
-            idCat: elem.GetIdCat,
-            begin: CatsLifeZone.GetRandomVector2,
-            playAnimation: true,
-            needAddtoShitWave: true);
+            idNewCat: elem.GetIdCat,
+            position: CatsLifeZone.GetRandomVector2,
+            willShowLight: true,
+            willShowCat: true);
 
         // No bubble animation during the tutorial, so the pool is not drawn from there.
         if (!TutorialController.Instance.IsTutorialActive())

@@ -26,7 +26,7 @@ public class DoubleCoinsForAdsPopup : FallAnimationPopup
         {
             // Negative begin and end values are passed as given; the shine repeats until
             // StopDiamondShine.
-            diamondShineScript.Init(repeat: true, begin: -1f, end: -1f);
+            diamondShineScript.Init(willRepeate: true, delay: -1f, animationTime: -1f);
         }
     }
 

@@ -313,7 +313,7 @@ public class MainGameWindow : MonoBehaviour
             progress.SetFillAmount(amount);
         }
 
-        progress.StartFilling(amount);
+        progress.StartFilling(amount, 0.6f, true);
     }
 
     /// <summary>

@@ -63,6 +63,7 @@ public class PlayerData
     {
         PlayerGraphicSettings = new PlayerGraphicSettingsWrapper(instance.playerSave.GraphicSettings);
         PlayerStatisticData = new PlayerStatisticDataWrapper(instance.playerSave.StatisticData);
+        if (!SaveController.HasSaveGame("Data") && OldestSavesImporter.HasOldestSaves()) OldestSavesImporter.ConvertOldestSavesToNewFormat(instance.playerSave, new DoubtfulSaveData());
         PlayerProgressData = new PlayerProgressDataWrapper(instance.playerSave.ProgressData);
         PlayerResourcesData = new PlayerResourcesDataWrapper(instance.playerSave.ResourcesData);
         PlayerTimersDataWrapper = new PlayerTimersDataWrapper(instance.playerSave.TimersData);

@@ -49,13 +49,13 @@ public class SmartHintController : MonoBehaviour
 					StartMergeHint();
 					break;
 				case hintType.upgrade:
-					panel.SetAttentionOnButton(upgradeButton);
+					panel.SetAttentionOnButton(upgradeButton, true);
 					break;
 				case hintType.bestbuy:
-					panel.SetAttentionOnButton(bestBuyButton);
+					panel.SetAttentionOnButton(bestBuyButton, true);
 					break;
 				case hintType.shop:
-					panel.SetAttentionOnButton(catShopButton);
+					panel.SetAttentionOnButton(catShopButton, true);
 					break;
 				case hintType.capsule:
 					CapsuleClickHint();

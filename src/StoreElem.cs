@@ -134,7 +134,7 @@ public class StoreElem : MonoBehaviour
 			Debug.Log("onWatchComplete");
 			StoreController.Instance.BuyComplite("Diamond_Free");
 			Debug.Log("BuyComplite");
-			FreeDiamondCounterController.GetInstance().DecrementCounter();
+			FreeDiamondCounterController.GetInstance().DecrementCounter(1);
 			Debug.Log("DecrementCounter");
 		};
 

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class CountBoughtCats
+{
+    public int ForCoins;
+    public int ForDiamonds;
+}

@@ -1,0 +1,123 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The first lesson. A new player gets capsules to open; the hand taps a capsule while there is no
+/// pair of equal cats, then drags one cat onto its twin. The first merge passes the lesson.
+/// </summary>
+public class DragMergeScenario : TutorialScenario
+{
+    [SerializeField]
+    private TutorialHand tutorialHand;
+    [SerializeField]
+    private CatController catController;
+    [SerializeField]
+    private CapsuleController capsuleController;
+
+    private Transform shownTarget;
+
+    public override TypeTutorialScenario GetTypeTutorialScenario
+    {
+        get { return TypeTutorialScenario.DragMerge; }
+    }
+
+    public override bool TryToActivateTutorialScenario()
+    {
+        StartScenario();
+        return true;
+    }
+
+    public override void StartScenario()
+    {
+        // Set first, so the hint controller leaves the hand to the lesson.
+        tutorialHand.isUsingForTutorial = true;
+        capsuleController.CapsuleOpenedEvent += CapsuleOpened;
+        BasePopup.CountPopupsChangedEvent += PopupsChanged;
+        CatController.CatsMergedEvent += CatsMerged;
+        ShowNextStep();
+    }
+
+    private void CapsuleOpened(Capsule capsule)
+    {
+        ShowNextStep();
+    }
+
+    private void PopupsChanged(int countPopups)
+    {
+        if (countPopups == 0)
+        {
+            ShowNextStep();
+        }
+    }
+
+    /// <summary>
+    /// Waits while a popup is open: a new cat is ready only after its popup has closed.
+    /// </summary>
+    private void ShowNextStep()
+    {
+        if (BasePopup.GetCountPopups > 0)
+        {
+            return;
+        }
+        var cats = catController.GetAllActiveCats();
+        Cat[] twins = cats.GroupBy(cat => cat.GetId).Where(level => level.Count() > 1).Select(level => level.ToArray()).FirstOrDefault();
+        if (twins != null)
+        {
+            ShowMerge(twins[0], twins[1]);
+            return;
+        }
+        if (capsuleController.GetActiveCapsules().Count == 0)
+        {
+            // Two capsules on an empty field, else one more for the cat already there; a capsule cat
+            // of another level only leads here again.
+            GameController.Instance.CreateNewStaticCapsule();
+            if (cats.Count == 0)
+            {
+                GameController.Instance.CreateNewStaticCapsule();
+            }
+        }
+        ShowCapsuleTap(capsuleController.GetActiveCapsules()[0]);
+    }
+
+    private void ShowCapsuleTap(Capsule capsule)
+    {
+        if (shownTarget == capsule.transform)
+        {
+            return;
+        }
+        shownTarget = capsule.transform;
+        tutorialHand.StopCurrentAction();
+        tutorialHand.gameObject.SetActive(true);
+        tutorialHand.transform.position = Camera.main.WorldToScreenPoint(capsule.transform.position);
+        tutorialHand.StartMoveTotransformAndClicking(capsule.transform);
+    }
+
+    private void ShowMerge(Cat from, Cat to)
+    {
+        if (shownTarget == from.transform)
+        {
+            return;
+        }
+        shownTarget = from.transform;
+        // Stopped before the example cat is made: Merging stops the current action itself, and
+        // stopping a merge destroys the example cat.
+        tutorialHand.StopCurrentAction();
+        tutorialHand.gameObject.SetActive(true);
+        tutorialHand.transform.position = Camera.main.WorldToScreenPoint(from.transform.position);
+        tutorialHand.CreateExampleCat(from.transform);
+        tutorialHand.Merging(from.transform, to.transform,
+            () => Camera.main.WorldToScreenPoint(from.transform.position),
+            () => Camera.main.WorldToScreenPoint(to.transform.position));
+    }
+
+    private void CatsMerged(int idNewCat)
+    {
+        capsuleController.CapsuleOpenedEvent -= CapsuleOpened;
+        BasePopup.CountPopupsChangedEvent -= PopupsChanged;
+        CatController.CatsMergedEvent -= CatsMerged;
+        tutorialHand.StopCurrentAction();
+        tutorialHand.gameObject.SetActive(false);
+        tutorialHand.isUsingForTutorial = false;
+        FinishScenario();
+    }
+}

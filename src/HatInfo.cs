@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class HatInfo
+{
+    public Sprite HatSprite;
+    public Money Price;
+}

@@ -1,0 +1,5 @@
+public enum TypeAI
+{
+    UsualCat,
+    Astronomical
+}

@@ -1,0 +1,6 @@
+public enum TypeProduct
+{
+    Consumable,
+    NonConsumable,
+    Free
+}

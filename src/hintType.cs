@@ -1,0 +1,10 @@
+public enum hintType
+{
+    none,
+    click,
+    merge,
+    upgrade,
+    bestbuy,
+    shop,
+    capsule
+}

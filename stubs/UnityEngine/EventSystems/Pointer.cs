@@ -1,0 +1,97 @@
+// Stand-in for the Unity event system's input module (Pointer, a helper for start/): taps and drags on objects.
+using System;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+    internal static class Pointer
+    {
+        // A tap on `target`: pointer down, up and click, sent as Unity's input module sends them.
+        // False when the object is inactive or an enclosing CanvasGroup lets raycasts through.
+        internal static bool Click(GameObject target)
+        {
+            if (!CanHit(target))
+                return false;
+            Vector2 at = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(target.transform.position) : Vector2.zero;
+            PointerEventData data = new PointerEventData { position = at };
+            GameObject pressed = Press(target, data);
+            Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+            if (pressed != null && pressed == HandlerOf<IPointerClickHandler>(target))
+                Send<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
+            return true;
+        }
+
+        // A drag that starts on `target`: pointer down, then one engine frame per step moving the pointer
+        // in screen coordinates from `fromScreen` to `toScreen` (begin-drag with the first move, a drag each
+        // step), then one more frame and the release (pointer up, end-drag).
+        internal static bool Drag(GameObject target, Vector2 fromScreen, Vector2 toScreen, int steps)
+        {
+            if (!CanHit(target))
+                return false;
+            steps = Math.Max(1, steps);
+            PointerEventData data = new PointerEventData { position = fromScreen };
+            GameObject pressed = Press(target, data);
+            GameObject dragged = HandlerOf<IDragHandler>(target);
+            for (int i = 1; i <= steps; i++)
+            {
+                Engine.Step();
+                float t = (float)i / steps;
+                Vector2 next = new Vector2(fromScreen.x + (toScreen.x - fromScreen.x) * t, fromScreen.y + (toScreen.y - fromScreen.y) * t);
+                data.delta = next - data.position;
+                data.position = next;
+                if (i == 1 && dragged != null)
+                {
+                    Send<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
+                    if (pressed != dragged)
+                    {
+                        Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+                        pressed = null;
+                    }
+                }
+                Send<IDragHandler>(dragged, h => h.OnDrag(data));
+            }
+            Engine.Step();
+            data.delta = Vector2.zero;
+            Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+            Send<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
+            return true;
+        }
+
+        private static bool CanHit(GameObject target)
+        {
+            return target != null && target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts);
+        }
+
+        // Pointer down goes to the nearest object (self or parent) that handles it; the pressed object is that
+        // one, else the nearest click handler, as in Unity.
+        private static GameObject Press(GameObject target, PointerEventData data)
+        {
+            GameObject down = HandlerOf<IPointerDownHandler>(target);
+            Send<IPointerDownHandler>(down, h => h.OnPointerDown(data));
+            return down != null ? down : HandlerOf<IPointerClickHandler>(target);
+        }
+
+        private static GameObject HandlerOf<T>(GameObject start) where T : class
+        {
+            for (Transform t = start.transform; t != null; t = t.parent)
+                if (Array.Exists(t.gameObject.GetComponents(typeof(Component)), c => Receives<T>(c)))
+                    return t.gameObject;
+            return null;
+        }
+
+        private static void Send<T>(GameObject go, Action<T> call) where T : class
+        {
+            if (go == null)
+                return;
+            Component[] receivers = Array.FindAll(go.GetComponents(typeof(Component)), c => Receives<T>(c));
+            foreach (Component receiver in receivers)
+                call(receiver as T);
+        }
+
+        // Unity's event system skips disabled behaviours and inactive objects.
+        private static bool Receives<T>(Component c) where T : class
+        {
+            return c is T && (!(c is Behaviour behaviour) || (behaviour.enabled && behaviour.gameObject.activeInHierarchy));
+        }
+    }
+}

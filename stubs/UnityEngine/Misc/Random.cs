@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine (UnityEngine.Random): one shared System.Random, seedable with InitState.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random generator = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            generator = new System.Random(seed);
+        }
+
+        public static float value => (float)generator.NextDouble();
+
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
+
+        public static int Range(int minInclusive, int maxExclusive) =>
+            maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the Unity engine (UnityEngine.Renderer, SpriteRenderer, MeshRenderer, Material): draw state only, nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        private Material ownMaterial;
+
+        public bool enabled { get; set; } = true;
+
+        public int sortingLayerID { get; set; }
+
+        public int sortingOrder { get; set; }
+
+        public Material material
+        {
+            get { return ownMaterial ?? (ownMaterial = new Material()); }
+            set { ownMaterial = value; }
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+    }
+}
