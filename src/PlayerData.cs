@@ -303,7 +303,7 @@ public class PlayerProgressData
     public List<TypeImprovement> ShownUpgradeShopElements = new List<TypeImprovement>();
     public List<int> CountOfBoughtCats = new List<int>();
     public List<int> NumberOfOpenedCatsInRegion = new List<int>(5) {1};
-    public int IndexCapsule { get; set; }
+    public int IndexCapsule;
     public int ActiveUniverse  { get; set; }
 }
 [Serializable]

@@ -9,9 +9,9 @@ public class StoreDiamondPopup : FallAnimationPopup {
     protected override void Init()
     {
         base.Init();
-        // GetComponentsInChildren skips inactive children by default, so those StoreElems are not
-        // initialized here.
-        StoreElem[] storeElems = GetComponentsInChildren<StoreElem>();
+        // The popup is still inactive here (BasePopup.Init hides it first), so inactive children
+        // are included.
+        StoreElem[] storeElems = GetComponentsInChildren<StoreElem>(true);
         foreach (var elem in storeElems)
             elem.Init();
 

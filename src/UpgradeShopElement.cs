@@ -193,7 +193,7 @@ public class UpgradeShopElement : MonoBehaviour
         if (!PlayerData.PlayerProgressData.IsUpgradeShopElemOpened(this.typeImprovement))
         {
             this.hider.gameObject.SetActive(true);
-            this.hider.GetComponentInChildren<Text>().text = string.Empty;
+            this.hider.GetComponentInChildren<Text>(true).text = string.Empty;
         }
         else
         {

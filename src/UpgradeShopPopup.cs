@@ -137,9 +137,9 @@ public class UpgradeShopPopup : FallAnimationPopup
             };
             BasePopup popup = GuiController.Instance.OpenKittyLevelUpgradeBoughtPopup();
             improvements[3].SetAttentionState(false);
-            if (toShow.Contains(improvements[2].GetUpgradeType()))
+            if (toShow.Contains(improvements[3].GetUpgradeType()))
             {
-                toShow.Remove(improvements[2].GetUpgradeType());
+                toShow.Remove(improvements[3].GetUpgradeType());
             }
             popup.NoEvent += open;
             popup.YesEvent += open;

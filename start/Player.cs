@@ -86,7 +86,7 @@ internal class Player
         {
             return "nothing named " + name + " on screen";
         }
-        Pointer.Click(target);
+        Deliver(() => Pointer.Click(target));
         return "ok";
     }
 
@@ -98,7 +98,7 @@ internal class Player
         {
             return "nothing named " + (from == null ? name : targetName) + " on screen";
         }
-        Pointer.Drag(from, ScreenPosition(from), ScreenPosition(to), 10);
+        Deliver(() => Pointer.Drag(from, ScreenPosition(from), ScreenPosition(to), 10));
         return "ok";
     }
 
@@ -115,8 +115,21 @@ internal class Player
         }
         Vector2 from = ScreenPosition(target);
         Vector2 to = from + new Vector2(direction == "left" ? -SwipeLength : SwipeLength, 0);
-        Pointer.Drag(target, from, to, 10);
+        Deliver(() => Pointer.Drag(target, from, to, 10));
         return "ok";
+    }
+
+    /// <summary>An exception in a handler is logged and the game goes on, as in Unity.</summary>
+    private static void Deliver(Action input)
+    {
+        try
+        {
+            input();
+        }
+        catch (Exception e)
+        {
+            Engine.Report(e);
+        }
     }
 
     /// <summary>UI objects live in screen space; scene objects are seen through the main camera.</summary>
@@ -129,6 +142,17 @@ internal class Player
         return Camera.main.WorldToScreenPoint(go.transform.position);
     }
 
+    /// <summary>A UI object moved off the screen's edges (a hidden tab) is not on screen.</summary>
+    private static bool OnScreen(GameObject go)
+    {
+        if (!(go.transform is RectTransform))
+        {
+            return true;
+        }
+        Vector3 position = go.transform.position;
+        return position.x >= 0 && position.x <= UnityEngine.Screen.width && position.y >= 0 && position.y <= UnityEngine.Screen.height;
+    }
+
     /// <summary>Active objects in scene order; NAME#k is the k-th of that name (from 1).</summary>
     public static GameObject Find(string name)
     {
@@ -138,7 +162,7 @@ internal class Player
         {
             name = name.Substring(0, hash);
         }
-        return ActiveObjects().Where(go => go.name == name).Skip(index - 1).FirstOrDefault();
+        return ActiveObjects().Where(go => go.name == name && OnScreen(go)).Skip(index - 1).FirstOrDefault();
     }
 
     private static IEnumerable<GameObject> ActiveObjects()
@@ -168,6 +192,27 @@ internal class Player
         }
     }
 
+    /// <summary>A cat's level id; -1 for a cat object that is being hidden and holds no cat.</summary>
+    private static int CatId(Cat cat)
+    {
+        try
+        {
+            return cat.GetId;
+        }
+        catch (NullReferenceException)
+        {
+            return -1;
+        }
+    }
+
+    /// <summary>A popup's class; a popup with no class of its own goes by its object's name.</summary>
+    private static string PopupName(BasePopup popup)
+    {
+        var type = popup.GetType();
+        bool plain = type == typeof(BasePopup) || type == typeof(FallAnimationPopup) || type == typeof(ScaleGrowUpAnimationPopup);
+        return plain ? popup.name.Replace("(Clone)", "") : type.Name;
+    }
+
     /// <summary>The money, region, field and open popups, then the names click and drag can address.</summary>
     public static string Screen()
     {
@@ -184,16 +229,16 @@ internal class Player
                 progress.GetLevelUniversity(progress.GetActualUniverse)));
         }
         var active = ActiveObjects().ToList();
-        var cats = active.Select(go => go.GetComponent<Cat>()).Where(cat => cat != null).Select(cat => cat.GetId).OrderBy(id => id);
+        var cats = active.Select(go => go.GetComponent<Cat>()).Where(cat => cat != null).Select(CatId).Where(id => id >= 0).OrderBy(id => id);
         text.AppendLine("field: capsules=" + active.Count(go => go.GetComponent<Capsule>() != null) + " cats=" + string.Join(",", cats));
         var popups = active.Select(go => go.GetComponent<BasePopup>()).Where(popup => popup != null).ToList();
-        text.AppendLine("popups: " + string.Join(",", popups.Select(popup => popup.GetType().Name)));
+        text.AppendLine("popups: " + string.Join(",", popups.Select(PopupName)));
         foreach (var popup in popups)
         {
             var texts = Walk(popup.transform).Select(go => go.GetComponent<Text>())
                 .Where(label => label != null && label.enabled && !string.IsNullOrEmpty(label.text) && UiVisibility.IsVisible(label.gameObject))
                 .Select(label => label.text.Replace("\n", " "));
-            text.AppendLine("  " + popup.GetType().Name + ": " + string.Join(" | ", texts));
+            text.AppendLine("  " + PopupName(popup) + ": " + string.Join(" | ", texts));
         }
         var seen = new Dictionary<string, int>();
         var clickable = new List<string>();
@@ -203,7 +248,7 @@ internal class Player
             int count;
             seen.TryGetValue(go.name, out count);
             seen[go.name] = ++count;
-            if (!UiVisibility.IsVisible(go))
+            if (!UiVisibility.IsVisible(go) || !OnScreen(go))
             {
                 continue;
             }

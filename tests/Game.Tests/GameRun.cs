@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// Runs the program itself, as a player does: `dotnet Game.dll --data DIR`, typed commands on its
+/// input, one answer per command on its output. The data folder lives as long as this object.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+    public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>What the last run wrote on its error stream (exceptions the engine caught).</summary>
+    public string Errors { get; private set; } = "";
+
+    /// <summary>Starts the program on the data folder, types the commands and returns each one's answer.</summary>
+    public List<string> Play(params string[] commands)
+    {
+        var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\" --data \"" + DataFolder + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        using (var process = Process.Start(start))
+        {
+            var error = process.StandardError.ReadToEndAsync();
+            process.StandardInput.Write(string.Join("\n", commands) + "\n");
+            process.StandardInput.Close();
+            var lines = process.StandardOutput.ReadToEnd().Split('\n').Select(line => line.TrimEnd('\r')).ToList();
+            Assert.True(process.WaitForExit(120000), "the program did not end");
+            Errors = error.Result;
+            return Answers(commands, lines);
+        }
+    }
+
+    /// <summary>`show` answers with several lines closed by "ok"; every other command with one line.</summary>
+    private static List<string> Answers(string[] commands, List<string> lines)
+    {
+        var answers = new List<string>();
+        int next = 0;
+        foreach (var command in commands)
+        {
+            if (next >= lines.Count)
+            {
+                break;
+            }
+            if (command.Trim() == "show")
+            {
+                int end = lines.IndexOf("ok", next);
+                answers.Add(string.Join("\n", lines.GetRange(next, (end < 0 ? lines.Count : end + 1) - next)));
+                next = end < 0 ? lines.Count : end + 1;
+            }
+            else
+            {
+                answers.Add(lines[next++]);
+            }
+        }
+        return answers;
+    }
+
+    /// <summary>The value of `key=` on the `label:` line of a `show` answer.</summary>
+    public static string Value(string show, string label, string key)
+    {
+        var line = show.Split('\n').First(l => l.StartsWith(label + ":"));
+        var part = line.Substring(label.Length + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries).FirstOrDefault(p => p.StartsWith(key + "="));
+        return part == null ? null : part.Substring(key.Length + 1);
+    }
+
+    /// <summary>The rest of the `label:` line of a `show` answer.</summary>
+    public static string Line(string show, string label)
+    {
+        return show.Split('\n').First(l => l.TrimStart().StartsWith(label + ":")).TrimStart().Substring(label.Length + 1).Trim();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(DataFolder))
+        {
+            Directory.Delete(DataFolder, true);
+        }
+    }
+}
