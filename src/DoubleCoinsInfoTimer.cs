@@ -61,6 +61,9 @@ public class DoubleCoinsInfoTimer : MonoBehaviour
         if (timer.IsDone)
         {
             timeController.DestroyTimer(timer);
+            // On Awake the game controller is not set up yet; its Init counts the income itself.
+            if (GameController.Instance)
+                GameController.Instance.ReCalculateCPS();
             ShowMultiplyUIElements(MultiplyType.none);
             return;
         }

@@ -119,5 +119,7 @@ public class DragMergeScenario : TutorialScenario
         tutorialHand.gameObject.SetActive(false);
         tutorialHand.isUsingForTutorial = false;
         FinishScenario();
+        // Tasks start once this lesson is passed (TaskController checks it only at start-up).
+        TaskController.Instance.StartTask();
     }
 }

@@ -135,6 +135,7 @@ public class GameController : MonoBehaviour {
         catController.CreatedNewCatEvent += CalculateCoinsPerSecond;
         capsuleController.Init();
         capsuleController.CapsuleOpenedEvent += CreateCatFromCapsule;
+        periodicMagnetController.FinishUsingPeriodicMagnetEvent += () => MagnetUsageFinishedEvent?.Invoke();
         CalculateCoinsPerSecond();
         StoreController.Instance.BuyCompliteEvent += PurchaseCompliteHandler;
         GuiController.Instance.StartChangeRegionEvent += (int newRegion) => StartChangeRegionHandler(newRegion);
@@ -204,6 +205,7 @@ public class GameController : MonoBehaviour {
 
     public void UseMagnetTimerDriver() {
         CalculateNewTimeTillUseMagnet();
+        mainGameWindow.GetMagnetProgress.Init();
     }
 
     void Start() {
@@ -225,6 +227,7 @@ public class GameController : MonoBehaviour {
 
         SetActiveRegion(0);
         CalculateNewTimeTillCreateCapsule();
+        CalculateNewTimeTillUseMagnet();
         addCoinsPerSecondTime = 1f;
 
         CreateCapsulesOnStart();
@@ -311,6 +314,22 @@ public class GameController : MonoBehaviour {
         // The timer pauses while the field is full, so full time is not counted toward the next
         // capsule.
         capsuleTimer.SetPause(canCreateCapsule == false, timeController.GetCurrentTime());
+
+        // The level is checked too, since a game restart sets it back to 0 but leaves the timer.
+        useMagnetTimer = timeController.GetTimer(TypeTimer.UseMagnetTimer);
+        if (useMagnetTimer != null && PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.UseMagnetTime).Level != 0 && periodicMagnetController.GetMagnetActivatingState() == false)
+        {
+            guiController.MainGameWindow.GetMagnetProgress.SetFillAmmount(useMagnetTimer);
+            if (useMagnetTimer.IsPause == false && useMagnetTimer.IsDone == true)
+            {
+                guiController.MainGameWindow.GetMagnetProgress.SetComplete();
+                if (periodicMagnetController.SetMergingPairFromActiveCats(catController.GetAllActiveCats()))
+                {
+                    periodicMagnetController.StartMagnetProcess();
+                }
+                CalculateNewTimeTillUseMagnet();
+            }
+        }
     }
     private void CreateCapsulesOnStart()
     {
@@ -423,6 +442,7 @@ public class GameController : MonoBehaviour {
 
     public void SetPauseGame(bool value)
     {
+        SetPauseMagnet(value);
     }
     public void SetPauseMagnet(bool value) 
     {

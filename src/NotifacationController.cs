@@ -19,11 +19,15 @@ public class NotifacationController : MonoBehaviour
     }
     void OnApplicationFocus(bool hasFocus)
     {
-        AllNotificationActivation();
+        if (!hasFocus)
+            AllNotificationActivation();
     }
 
     void AllNotificationActivation()
     {
+        After15Minutes();
+        After4Hour();
+        After24Hour();
     }
 
 

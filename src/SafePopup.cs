@@ -182,5 +182,6 @@ public class SafePopup : ScaleGrowUpAnimationPopup
         StoreController.Instance.BuyCompliteEvent -= PurchaseCompliteHandler;
         PlayerData.PlayerResourcesData.ResetSafeDiamond();
         GameController.Instance.mainGameWindow.SafeController.CheckMarker();
+        BuyProcedureEndHandler();
     }
 }

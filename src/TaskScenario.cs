@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the tasks under TaskController. The running task's count is kept in PlayerPrefs under
-/// Key.TaskCount, which TaskController clears when the reward is taken.
+/// Key.TaskCount, written when the app pauses (when the game saves) and when the task is done;
+/// TaskController clears it when the reward is taken.
 /// </summary>
 public abstract class TaskScenario : MonoBehaviour
 {
@@ -16,10 +17,7 @@ public abstract class TaskScenario : MonoBehaviour
     [SerializeField]
     private TaskInfo info;
 
-    /// <summary>
-    /// The count last written to PlayerPrefs; -1 while this task is not counting.
-    /// </summary>
-    private int savedCount = -1;
+    private bool counting;
 
     public TaskInfo Info => info;
 
@@ -33,7 +31,7 @@ public abstract class TaskScenario : MonoBehaviour
         info.CurrentCount = PlayerPrefs.GetInt(Key.TaskCount, 0);
         if (info.CurrentCount < info.MaxCount)
         {
-            savedCount = info.CurrentCount;
+            counting = true;
             StartScenario();
         }
         return true;
@@ -45,24 +43,15 @@ public abstract class TaskScenario : MonoBehaviour
     {
         DOVirtual.DelayedCall(1f, () =>
         {
-            SaveCount();
-            savedCount = -1;
+            counting = false;
+            PlayerPrefs.SetInt(Key.TaskCount, info.CurrentCount);
             TaskScenarioFinishedEvent?.Invoke(typeTaskScenario);
         });
     }
 
-    /// <summary>
-    /// The scenarios count on Info directly, so a changed count is saved on the next frame.
-    /// </summary>
-    private void Update()
+    private void OnApplicationPause(bool pause)
     {
-        if (savedCount >= 0 && savedCount != info.CurrentCount)
-            SaveCount();
-    }
-
-    private void SaveCount()
-    {
-        savedCount = info.CurrentCount;
-        PlayerPrefs.SetInt(Key.TaskCount, savedCount);
+        if (pause && counting)
+            PlayerPrefs.SetInt(Key.TaskCount, info.CurrentCount);
     }
 }

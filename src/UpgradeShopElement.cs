@@ -144,9 +144,9 @@ public class UpgradeShopElement : MonoBehaviour
             Analitics.TruBuyImprovement(typeIm, currentLevel, true);
             PlayerData.PlayerProgressData.GetImprovementData(this.typeImprovement).AddLevel();
 
-            // Fires when going from level 1 to 2 of the magnet upgrade; currentLevel is read
+            // Fires when the first level of the magnet upgrade is bought; currentLevel is read
             // before AddLevel.
-            if (currentLevel == 1 && typeIm =="UseMagnetTime")
+            if (currentLevel == 0 && typeIm =="UseMagnetTime")
             {
                 GameController.Instance.UseMagnetTimerDriver();
             }

@@ -4,12 +4,16 @@ using UnityEngine;
 
 internal static partial class MainSceneBuilder
 {
-    /// <summary>Only lessons whose type is not None can run, so only those are placed.</summary>
-    private static void BuildTutorial(MainSceneRefs refs, Window window)
+    /// <summary>Only lessons whose type is not None can run, so only those are placed, in the order they run.</summary>
+    private static void BuildTutorial(MainSceneRefs refs, Window window, Transform popupCanvas)
     {
         var tutorial = refs.TutorialController.Set("tutorialHand", refs.TutorialHand);
         Kit.Add<DragMergeScenario>("DragMergeScenario", tutorial).Set("textHints", new GameObject[0])
             .Set("tutorialHand", refs.TutorialHand).Set("catController", refs.CatController).Set("capsuleController", refs.CapsuleController);
+        Kit.Add<CatShopEnableScenario>("CatShopEnableScenario", tutorial).Set("textHints", new GameObject[0])
+            .Set("tutorialHand", refs.TutorialHand).Set("catShopButton", window.Laboratory.CatShopButton).Set("popupParent", popupCanvas);
+        Kit.Add<UpgradeShopScenario>("UpgradeShopScenario", tutorial).Set("textHints", new GameObject[0])
+            .Set("tutorialHand", refs.TutorialHand).Set("upgradeButton", window.Laboratory.UpgradeButton).Set("popupParent", popupCanvas);
         Kit.Add<X2EnableScenario>("X2EnableScenario", tutorial).Set("textHints", new GameObject[0])
             .Set("gameController", refs.GameController).Set("mainGameWindow", refs.MainGameWindow)
             .Set("doubleCoinsInfoTimer", window.DoubleCoins).Set("regionButtonsController", window.Regions);

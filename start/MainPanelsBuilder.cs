@@ -23,7 +23,7 @@ internal static partial class MainSceneBuilder
         Img("StorePlus", store, 940, 1850);
         Img("StoreGlow", store, 940, 1850);
         Img("StoreAdIcon", store, 960, 1830);
-        Label("StoreFreeLabel", store, 960, 1810, "free");
+        Label("StoreFreeLabel", store, 960, 1810).gameObject.AddComponent<FreeDiamondCountLabel>();
         var universe = Ui("UniverseInfo", panel, 540, 1790);
         panel.Set("iconCoin", coinIcon).Set("iconDiamond", diamondIcon).Set("nowCoinsInfoText", Label("CoinsText", coins, 220, 1850))
             .Set("nowCoinsInfoIcon", coinIcon).Set("coinsPerSecondInfoIcon", cpsIcon).Set("coinsPerSecondInfoText", Label("CpsText", coins, 220, 1790))
@@ -53,8 +53,8 @@ internal static partial class MainSceneBuilder
         lockButton.gameObject.AddComponent<LockRegionProgressButton>().Set("regionImage", Img("LockRegionIcon", lockButton, 940, 1620))
             .Set("buttonImage", lockButton).Set("lockImage", Img("LockImage", lockButton, 940, 1620))
             .Set("progressTextInfo", Label("LockProgress", lockButton, 940, 1570));
-        var restart = Btn("RestartButton", bar, 1000, 1520, mainWindow.TryRestartGame);
         var glow = Img("RegionGlow", bar, 140, 1565);
+        var restart = Btn("RestartButton", bar, 1000, 1520, mainWindow.TryRestartGame);
         window.Regions = bar.GetComponent<RegionButtonsController>().Set("canvasGroup", bar).Set("lockButton", lockButton)
             .Set("restartGameButton", restart).Set("glow", glow).Set("glowRect", glow).Set("regionButtons", buttons);
     }

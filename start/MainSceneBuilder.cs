@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 internal static partial class MainSceneBuilder
 {
-    private const string ShareText = "I am merging space cats! Come and play with me.";
+    private const string ShareText = "I am merging cats! Come and play with me.";
 
     public static void Build()
     {
@@ -71,7 +71,7 @@ internal static partial class MainSceneBuilder
         refs.SafeController.Set("button", window.SafeButton).Set("marker", window.SafeButton.transform.GetChild(0))
             .Set("diamondsText", window.SafeButton.transform.GetChild(1));
 
-        BuildTutorial(refs, window);
+        BuildTutorial(refs, window, popupCanvas);
         BuildTasks(refs, window);
         BuildCombo(canvas, refs);
         BuildPools(canvas, controllers, prefabs, window, gui, refs);

@@ -86,17 +86,18 @@ internal static partial class MainSceneBuilder
         var under = Img("BackgroundUnder", changer, 540, 960);
         var above = Img("BackgroundAbove", changer, 540, 960);
         window.Pager = Ui("RegionPager", changer, 540, 960, typeof(HorizontalScrollSnap)).GetComponent<HorizontalScrollSnap>();
+        var pages = Ui("RegionPages", window.Pager, 540, 960);
         var backgrounds = new Transform[Constants.MaxNumberOfRegion];
         for (int i = 0; i < backgrounds.Length; i++)
         {
             float x = 540 + i * Screen.width;
-            backgrounds[i] = Ui("Region" + i, window.Pager, x, 960);
+            backgrounds[i] = Ui("Region" + i, pages, x, 960);
             Img("Region" + i + "Sky", backgrounds[i], x, 1300);
             Img("Region" + i + "Ground", backgrounds[i], x, 500);
             Img("Region" + i + "Decor", backgrounds[i], x, 800);
         }
         changer.Set("backGroundAboveImage", above).Set("backGroundUnderImage", under).Set("backgrounds", backgrounds)
-            .Set("contentBg", window.Pager).Set("gameObjectsTransform", field).Set("ufoTransform", ufo)
+            .Set("contentBg", pages).Set("gameObjectsTransform", field).Set("ufoTransform", ufo)
             .Set("easeAnimate", DG.Tweening.Ease.InOutQuad).Set("horizontalScrollSnap", window.Pager);
         window.Background = changer;
     }

@@ -240,6 +240,10 @@ internal class Player
                 .Select(label => label.text.Replace("\n", " "));
             text.AppendLine("  " + PopupName(popup) + ": " + string.Join(" | ", texts));
         }
+        var screenTexts = active.Where(go => go.transform.GetComponentInParent<BasePopup>() == null).Select(go => go.GetComponent<Text>())
+            .Where(label => label != null && label.enabled && !string.IsNullOrEmpty(label.text) && UiVisibility.IsVisible(label.gameObject) && OnScreen(label.gameObject))
+            .Select(label => label.name + "=" + label.text.Replace("\n", " "));
+        text.AppendLine("screen: " + string.Join(" | ", screenTexts));
         var seen = new Dictionary<string, int>();
         var clickable = new List<string>();
         var draggable = new List<string>();

@@ -9,8 +9,8 @@ internal static partial class PopupsBuilder
 
     private static readonly string[] StoreKeys =
     {
-        "Diamond_Free", "com.selrarel.spacecats.diamonds01", "com.selrarel.spacecats.diamonds02",
-        "com.selrarel.spacecats.diamonds03", "com.selrarel.spacecats.diamonds04"
+        "Diamond_Free", "Diamonds_Pack1", "Diamonds_Pack2",
+        "Diamonds_Pack3", "Diamonds_Pack4"
     };
 
     /// <summary>Upgrade slots in the order UpgradeShopPopup wires their confirmation popups.</summary>
@@ -79,13 +79,14 @@ internal static partial class PopupsBuilder
             .Set("titleUpgradeText", Txt("Title", slot, title))
             .Set("descriptionUpgradeText", Txt("Description", slot))
             .Set("upgradeLevel", Txt("Level", slot));
+        var attention = Img("Attention", slot);
+        attention.gameObject.SetActive(false);
         var buy = Btn("UpgradeBuyButton", slot, slot, nameof(UpgradeShopElement.Buy));
         var money = buy.gameObject.AddComponent<MoneyVisual>()
             .Set("coinSprite", Kit.Sprite("coin")).Set("diamondSprite", Kit.Sprite("diamond"))
             .Set("coinSubstrate", Kit.Sprite("button_green")).Set("diamondSubstrate", Kit.Sprite("button_blue"))
             .Set("substrate", buy.image).Set("icoMoney", Img("MoneyIcon", buy)).Set("valueMoney", Txt("Price", buy));
-        var attention = Img("Attention", slot);
-        attention.gameObject.SetActive(false);
+        // The hider is drawn last: it covers the row, buy button included, while the row is locked.
         var hider = Img("Hider", slot);
         Txt("Label", hider);
         return slot.Set("improvementBuyButton", money).Set("attention", attention).Set("hider", hider)
@@ -98,17 +99,19 @@ internal static partial class PopupsBuilder
         var popup = Popup<HatShopPopup>("HatShopPopup", "Hat shop", out window);
         var element = Img("HatShopScrollElement", prefabs);
         element.gameObject.AddComponent<HatShopScrollElement>().Set("image", element);
+        // Drawn first, so they take no taps from the swipe areas and buttons above them.
+        var bigCat = Img("BigCatImage", window);
+        var chosen = Img("HatChosen", window);
+        Txt("Label", chosen, "Selected");
         var hatSwipe = Img("HatSwipeArea", window);
         var catSwipe = Img("CatSwipeArea", window);
         popup.Set("swipeHatObject", hatSwipe.gameObject.AddComponent<SwipeScript>())
             .Set("hatScroll", Rect("HatScroll", hatSwipe).gameObject.AddComponent<HatShopScrollRect>().Set("elementTemplate", element))
             .Set("swipeCatObject", catSwipe.gameObject.AddComponent<SwipeScript>())
             .Set("catScroll", Rect("CatScroll", catSwipe).gameObject.AddComponent<HatShopScrollRect>().Set("elementTemplate", element))
-            .Set("bigCatImage", Img("BigCatImage", window));
+            .Set("bigCatImage", bigCat);
         Btn("NextHatButton", window, popup, nameof(HatShopPopup.NextHat));
         Btn("NextCatButton", window, popup, nameof(HatShopPopup.NextCat));
-        var chosen = Img("HatChosen", window);
-        Txt("Label", chosen, "Selected");
         var buy = Btn("HatBuyButton", window, popup, nameof(HatShopPopup.TrySelect));
         popup.Set("chooseButton", Btn("HatSelectButton", window, popup, nameof(HatShopPopup.TrySelect), "Select"))
             .Set("choosenButton", chosen)

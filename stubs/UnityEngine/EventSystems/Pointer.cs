@@ -7,7 +7,7 @@ namespace UnityEngine.EventSystems
     internal static class Pointer
     {
         // A tap on `target`: pointer down, up and click, sent as Unity's input module sends them.
-        // False when the object is inactive or an enclosing CanvasGroup lets raycasts through.
+        // False when the object is inactive, an enclosing CanvasGroup lets raycasts through or an overlay covers it.
         internal static bool Click(GameObject target)
         {
             if (!CanHit(target))
@@ -59,7 +59,24 @@ namespace UnityEngine.EventSystems
 
         private static bool CanHit(GameObject target)
         {
-            return target != null && target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts);
+            return target != null && target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts) && !Covered(target);
+        }
+
+        // Unity's raycast takes the topmost graphic: an active Image drawn after the target among its siblings and
+        // handling no input itself (an overlay such as a locked row's hider) takes the tap.
+        private static bool Covered(GameObject target)
+        {
+            Transform parent = target.transform.parent;
+            bool after = false;
+            for (int i = 0; parent != null && i < parent.childCount; i++)
+            {
+                GameObject sibling = parent.GetChild(i).gameObject;
+                Image image = sibling.GetComponent<Image>();
+                if (after && sibling.activeSelf && image != null && image.enabled && sibling.GetComponent<IEventSystemHandler>() == null)
+                    return true;
+                after |= sibling == target;
+            }
+            return false;
         }
 
         // Pointer down goes to the nearest object (self or parent) that handles it; the pressed object is that

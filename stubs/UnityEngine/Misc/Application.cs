@@ -9,7 +9,7 @@ namespace UnityEngine
 
         public static bool QuitRequested;
 
-        public static string identifier => "com.selrarel.spacecats";
+        public static string identifier => "com.example.catmerge";
 
         public static bool isEditor => false;
 
