@@ -61,13 +61,7 @@ public class CatAI
         Sequence hop = DOTween.Sequence();
         hop.Append(transform.DOLocalMoveY(y + 0.15f, 0.1f));
         hop.Append(transform.DOLocalMoveY(y, 0.1f));
-        hop.OnComplete(() =>
-        {
-            if (CatGivesCoinEvent != null)
-            {
-                CatGivesCoinEvent();
-            }
-        });
+        hop.OnComplete(() => CatGivesCoinEvent?.Invoke());
     }
 
     public void Dispose()

@@ -83,10 +83,7 @@ public class CatsRenderingLogic : MonoBehaviour
 
     public void ShowCat()
     {
-        if (hidingTween != null)
-        {
-            hidingTween.Kill();
-        }
+        hidingTween?.Kill();
         SetAlpha(1f);
     }
 
@@ -95,10 +92,7 @@ public class CatsRenderingLogic : MonoBehaviour
         hidingTween = DOVirtual.Float(1f, 0f, time, SetAlpha).OnComplete(() =>
         {
             hidingTween = null;
-            if (onComplete != null)
-            {
-                onComplete();
-            }
+            onComplete?.Invoke();
         });
     }
 

@@ -21,12 +21,6 @@ public class DragMergeScenario : TutorialScenario
         get { return TypeTutorialScenario.DragMerge; }
     }
 
-    public override bool TryToActivateTutorialScenario()
-    {
-        StartScenario();
-        return true;
-    }
-
     public override void StartScenario()
     {
         // Set first, so the hint controller leaves the hand to the lesson.

@@ -352,7 +352,7 @@ public class GuiController : MonoBehaviour
         Open(magnetPopup);
     }
 
-    public void OpenLockedRegionPopup()
+    private void OpenLockedRegionPopup()
     {
         Open(lockedRegionPopup);
     }

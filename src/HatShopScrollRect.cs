@@ -33,7 +33,7 @@ public class HatShopScrollRect : MonoBehaviour
         elements = new HatShopScrollElement[arraySprites.Length];
         for (int i = 0; i < arraySprites.Length; i++)
         {
-            elements[i] = Instantiate(elementTemplate.gameObject, transform).GetComponent<HatShopScrollElement>();
+            elements[i] = Instantiate(elementTemplate, transform);
             elements[i].gameObject.SetActive(true);
             elements[i].Init();
             elements[i].Sprite = arraySprites[i];
@@ -79,21 +79,15 @@ public class HatShopScrollRect : MonoBehaviour
             }
             else
             {
-                element.localPosition = new Vector3(x, element.localPosition.y, element.localPosition.z);
+                element.localPosition = element.localPosition.SetX(x);
                 elements[i].Scale = scale;
             }
         }
 
-        if (elements.Length == 0)
-        {
-            RaiseChanged();
-            return;
-        }
-
-        if (needSort)
+        if (needSort && elements.Length > 0)
             elements[activeIndex].SetAsLastInOrder();
 
-        if (time <= 0)
+        if (time <= 0 || elements.Length == 0)
             RaiseChanged();
     }
 

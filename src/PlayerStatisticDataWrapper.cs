@@ -136,10 +136,6 @@ public class PlayerStatisticDataWrapper
             Array.Resize(ref playerStatisticData.chosenPlanetOnSystem, system + 1);
         }
         playerStatisticData.chosenPlanetOnSystem[system] = planetId;
-
-        if (PlanetChosen != null)
-        {
-            PlanetChosen();
-        }
+        PlanetChosen?.Invoke();
     }
 }

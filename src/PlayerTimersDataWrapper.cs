@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The save side of the timers: TimeController runs the timers in this list, so they are written
-/// with the save and come back when it loads.
+/// The save side of the timers: TimeController runs the timers in this list.
 /// </summary>
 public class PlayerTimersDataWrapper
 {
@@ -11,11 +10,6 @@ public class PlayerTimersDataWrapper
     public PlayerTimersDataWrapper(PlayerTimersData playerTimersData)
     {
         this.playerTimersData = playerTimersData;
-
-        if (playerTimersData.Timers == null)
-        {
-            playerTimersData.Timers = new List<TimerObject>();
-        }
     }
 
     public List<TimerObject> Timers
@@ -24,7 +18,7 @@ public class PlayerTimersDataWrapper
     }
 
     /// <summary>
-    /// A property of the save data, so it is not written to the save and is 0 after a load.
+    /// Not written to the save, so it is 0 after a load.
     /// </summary>
     public double SaveTime
     {

@@ -23,7 +23,7 @@ public class SafeController : MonoBehaviour
         instance = this;
         PlayerData.PlayerResourcesData.AddMoneyEvent += (count, typeMoney) =>
         {
-            // The safe's own payout is mirrored too, but emptying the safe follows it.
+            // The safe's own payout is counted too; SafePopup empties the safe right after it.
             if (typeMoney != TypeMoney.Diamond)
                 return;
             PlayerData.PlayerResourcesData.AddSafeDiamond(count);

@@ -4,8 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the timers on the synchronized clock. It makes itself on first use and lives across
-/// scenes. Its timers are the save's timer list (PlayerData.PlayerTimersDataWrapper), taken up
-/// whenever PlayerData has loaded a save, so they are saved and restored with it.
+/// scenes. Its timers are the save's timer list, so they are saved and restored with it.
 /// </summary>
 public class TimeController : MonoBehaviour, ITimeController
 {
@@ -14,8 +13,7 @@ public class TimeController : MonoBehaviour, ITimeController
     public event Action<TimerObject> TimerStatusChangedEvent;
     public event Action OnUpdateEvent;
 
-    private PlayerTimersDataWrapper timersData;
-    private List<TimerObject> timers = new List<TimerObject>();
+    private static List<TimerObject> Timers => PlayerData.PlayerTimersDataWrapper.Timers;
 
     public static ITimeController Instance
     {
@@ -26,7 +24,6 @@ public class TimeController : MonoBehaviour, ITimeController
                 instance = new GameObject("TimeController").AddComponent<TimeController>();
                 DontDestroyOnLoad(instance.gameObject);
             }
-            instance.LoadTimers();
             return instance;
         }
     }
@@ -48,56 +45,40 @@ public class TimeController : MonoBehaviour, ITimeController
         return saveTime > 0 ? saveTime : SynchronizedTime.ToSeconds(PlayerData.GetTimeOfLastSave);
     }
 
-    private void LoadTimers()
-    {
-        if (PlayerData.PlayerTimersDataWrapper != null && PlayerData.PlayerTimersDataWrapper != timersData)
-        {
-            timersData = PlayerData.PlayerTimersDataWrapper;
-            timers = timersData.Timers;
-        }
-    }
-
     private void Update()
     {
-        LoadTimers();
-        foreach (TimerObject timer in timers.ToArray())
+        foreach (TimerObject timer in Timers.ToArray())
         {
-            if (timer.CheckStatusChanged() && TimerStatusChangedEvent != null)
+            if (timer.CheckStatusChanged())
             {
-                TimerStatusChangedEvent(timer);
+                TimerStatusChangedEvent?.Invoke(timer);
             }
         }
-        if (OnUpdateEvent != null)
-        {
-            OnUpdateEvent();
-        }
+        OnUpdateEvent?.Invoke();
     }
 
     public T CreateTimer<T>(TypeTimer typeTimer, double duration, params object[] args) where T : TimerObject, new()
     {
         T timer = new T();
         timer.Init(typeTimer, duration, GetCurrentTime());
-        timers.Add(timer);
-        if (TimerStatusChangedEvent != null)
-        {
-            TimerStatusChangedEvent(timer);
-        }
+        Timers.Add(timer);
+        TimerStatusChangedEvent?.Invoke(timer);
         return timer;
     }
 
     public TimerObject GetTimer(TypeTimer typeTimer)
     {
-        return timers.Find(x => x.Type == typeTimer);
+        return Timers.Find(x => x.Type == typeTimer);
     }
 
     public void DestroyTimer(TimerObject timer)
     {
-        timers.Remove(timer);
+        Timers.Remove(timer);
     }
 
     public TimerObject[] GetAllTimers()
     {
-        return timers.ToArray();
+        return Timers.ToArray();
     }
 
     public TimeSpan GetTimeLeft(TimerObject timer, double currentTime)

@@ -93,10 +93,7 @@ public abstract class TutorialScenario : MonoBehaviour
 
     protected void HideTextHint()
     {
-        if (textHintDelay != null)
-        {
-            textHintDelay.Kill();
-        }
+        textHintDelay?.Kill();
         foreach (GameObject textHint in textHints)
         {
             textHint.SetActive(false);

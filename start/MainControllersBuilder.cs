@@ -5,23 +5,22 @@ using UnityEngine;
 internal static partial class MainSceneBuilder
 {
     /// <summary>Only lessons whose type is not None can run, so only those are placed, in the order they run.</summary>
-    private static void BuildTutorial(MainSceneRefs refs, Window window, Transform popupCanvas)
+    private static void BuildTutorial(MainSceneRefs refs, Transform popupCanvas)
     {
         var tutorial = refs.TutorialController.Set("tutorialHand", refs.TutorialHand);
-        Kit.Add<DragMergeScenario>("DragMergeScenario", tutorial).Set("textHints", new GameObject[0])
-            .Set("tutorialHand", refs.TutorialHand).Set("catController", refs.CatController).Set("capsuleController", refs.CapsuleController);
-        Kit.Add<CatShopEnableScenario>("CatShopEnableScenario", tutorial).Set("textHints", new GameObject[0])
-            .Set("tutorialHand", refs.TutorialHand).Set("catShopButton", window.Laboratory.CatShopButton).Set("popupParent", popupCanvas);
-        Kit.Add<UpgradeShopScenario>("UpgradeShopScenario", tutorial).Set("textHints", new GameObject[0])
-            .Set("tutorialHand", refs.TutorialHand).Set("upgradeButton", window.Laboratory.UpgradeButton).Set("popupParent", popupCanvas);
-        Kit.Add<X2EnableScenario>("X2EnableScenario", tutorial).Set("textHints", new GameObject[0])
-            .Set("gameController", refs.GameController).Set("mainGameWindow", refs.MainGameWindow)
-            .Set("doubleCoinsInfoTimer", window.DoubleCoins).Set("regionButtonsController", window.Regions);
+        Kit.Add<DragMergeScenario>("DragMergeScenario", tutorial).Set("tutorialHand", refs.TutorialHand)
+            .Set("catController", refs.CatController).Set("capsuleController", refs.CapsuleController);
+        Kit.Add<CatShopEnableScenario>("CatShopEnableScenario", tutorial).Set("tutorialHand", refs.TutorialHand)
+            .Set("catShopButton", refs.Laboratory.CatShopButton).Set("popupParent", popupCanvas);
+        Kit.Add<UpgradeShopScenario>("UpgradeShopScenario", tutorial).Set("tutorialHand", refs.TutorialHand)
+            .Set("upgradeButton", refs.Laboratory.UpgradeButton).Set("popupParent", popupCanvas);
+        Kit.Add<X2EnableScenario>("X2EnableScenario", tutorial).Set("mainGameWindow", refs.MainGameWindow)
+            .Set("doubleCoinsInfoTimer", refs.DoubleCoins).Set("regionButtonsController", refs.Regions);
     }
 
-    private static void BuildTasks(MainSceneRefs refs, Window window)
+    private static void BuildTasks(MainSceneRefs refs)
     {
-        var tasks = refs.TaskController.Set("taskButton", window.Laboratory.TaskButton);
+        var tasks = refs.TaskController;
         Task<Tap25Times>(tasks, TypeTaskScenario.Tap25Times, "tap25times", 25, 500, TypeMoney.Coin).Set("catController", refs.CatController);
         Task<Open2Capsules>(tasks, TypeTaskScenario.Open2Capsules, "open2capsules", 2, 300, TypeMoney.Coin)
             .Set("capsuleController", refs.CapsuleController);
@@ -54,7 +53,7 @@ internal static partial class MainSceneBuilder
         text.gameObject.AddComponent<BasicTween>();
         var reward = Ui("ComboReward", canvas, 540, 1380);
         refs.ComboTapController.Set("comboPanel", panel).Set("comboFill", Img("ComboFill", panel, 540, 1480)).Set("animateText", text)
-            .Set("animateTextTween", text).Set("rewardGroup", reward).Set("rewardTextHeader", Label("ComboRewardHeader", reward, 540, 1400))
+            .Set("rewardGroup", reward).Set("rewardTextHeader", Label("ComboRewardHeader", reward, 540, 1400))
             .Set("rewardTextValue", Label("ComboRewardValue", reward, 540, 1350)).Set("bonusIcon", Img("ComboBonusIcon", panel, 420, 1480))
             .Set("catController", refs.CatController).Set("GetBonusSound", "combo_bonus").Set("tapPow", 0.1f).Set("downPow", 0.3f);
         refs.ComboTapController.GetComponent<StageSettings>().Set("stage", new[]
@@ -68,15 +67,15 @@ internal static partial class MainSceneBuilder
 
     private static Stage Stage(string key, Color color, float frequency)
     {
-        return new Stage().Set("visible", true).Set("localizedKey", key).Set("color", color).Set("frequency", frequency);
+        return new Stage().Set("localizedKey", key).Set("color", color).Set("frequency", frequency);
     }
 
     /// <summary>The screen pools and the controllers with nothing to set, then MainGameController's fields.</summary>
-    private static void BuildPools(RectTransform canvas, Transform controllers, Transform prefabs, Window window, GuiController gui, MainSceneRefs refs)
+    private static void BuildPools(RectTransform canvas, Transform controllers, Transform prefabs, GuiController gui, MainSceneRefs refs)
     {
         var cps = Ui("CpsFlyPool", canvas, 0, 0, typeof(AnimatingCpsObjectsPool)).GetComponent<AnimatingCpsObjectsPool>()
             .Set("cpsObjectPrefab", Img("CpsFly", prefabs, 0, 0));
-        var minus = Ui("MinusSecondPool", window.CapsuleProgress, 960, 1450, typeof(MinusSecondObjectsPool))
+        var minus = Ui("MinusSecondPool", refs.CapsuleProgress, 960, 1450, typeof(MinusSecondObjectsPool))
             .GetComponent<MinusSecondObjectsPool>().Set("minusSecondPrefab", Label("MinusSecond", prefabs, 0, 0, "-1"));
         refs.MainGameController.Set("guiController", gui).Set("gameController", refs.GameController)
             .Set("testOnMobileController", Kit.Add<TestOnMobileController>("TestOnMobileController", controllers))

@@ -16,7 +16,7 @@ internal static partial class MainSceneBuilder
             .Set("safeBorder", 0.5f);
         refs.CatController = Kit.Add<CatController>("Cats", field).Set("catPrefab", CatPrefab(prefabs));
         refs.CapsuleController = Kit.Add<CapsuleController>("Capsules", field).Set("capsulePrefab", CapsulePrefab(prefabs));
-        var money = Kit.Add<MoneyObjectsPool>("MoneyPool", field).Set("coinPrefab", World("Coin", prefabs, 0, 0, typeof(SpriteRenderer)))
+        var money = Kit.Add<MoneyObjectsPool>("MoneyPool", field).Set("coinPrefab", World("Coin", prefabs, 0, 0))
             .Set("diamondPrefab", DiamondPrefab(prefabs));
         var cloud = World("MergeCloud", prefabs, 0, 0, typeof(MergeCloudObjectScript));
         cloud.GetComponent<MergeCloudObjectScript>().Set("skeletonAnimationOfDiamond", Skeleton("MergeCloudSkeleton", cloud.transform, "expl"));
@@ -31,8 +31,7 @@ internal static partial class MainSceneBuilder
 
     private static Cat CatPrefab(Transform prefabs)
     {
-        var cat = World("Cat", prefabs, 0, 0, typeof(Cat), typeof(CatsRenderingLogic), typeof(CatTapDragLogic),
-            typeof(CircleCollider2D), typeof(Rigidbody2D));
+        var cat = World("Cat", prefabs, 0, 0, typeof(Cat), typeof(CatsRenderingLogic), typeof(CatTapDragLogic), typeof(CircleCollider2D));
         cat.GetComponent<CatsRenderingLogic>().Set("lightObject", World("CatLight", cat.transform, 0, 0, typeof(SpriteRenderer)))
             .Set("shadowObject", World("CatShadow", cat.transform, 0, -0.4f, typeof(SpriteRenderer)))
             .Set("catSpriteRenderer", World("CatSprite", cat.transform, 0, 0, typeof(SpriteRenderer)))
@@ -56,7 +55,6 @@ internal static partial class MainSceneBuilder
         var diamond = World("Diamond", prefabs, 0, 0, typeof(DiamondObjectScript));
         var skeleton = Skeleton("DiamondSkeleton", diamond.transform, "coin_jump");
         var info = World("DiamondInfo", diamond.transform, 0, 0, typeof(SpriteGroup));
-        World("DiamondInfoSprite", info.transform, 0, 0, typeof(SpriteRenderer));
         return diamond.GetComponent<DiamondObjectScript>().Set("skeletonAnimationOfDiamond", skeleton)
             .Set("diamondBoneTransform", World("DiamondBone", skeleton, 0, 0.5f)).Set("diamondInfoGameObject", info)
             .Set("shineTransform", World("DiamondShine", info.transform, 0, 0, typeof(SpriteRenderer))).Set("diamondSound", "diamond");

@@ -35,7 +35,7 @@ internal static partial class MainSceneBuilder
     /// The five region buttons and the lock button are siblings under one layout object, placed
     /// 40 px from the bar's left edge (X2EnableScenario doubles that offset).
     /// </summary>
-    private static void BuildRegionButtons(MainGameWindow mainWindow, Window window)
+    private static void BuildRegionButtons(MainGameWindow mainWindow, MainSceneRefs refs)
     {
         var bar = Ui("RegionBar", mainWindow, 0, 1620, typeof(RegionButtonsController), typeof(CanvasGroup));
         var layout = Ui("RegionButtonsLayout", bar, 40, 1620);
@@ -55,15 +55,15 @@ internal static partial class MainSceneBuilder
             .Set("progressTextInfo", Label("LockProgress", lockButton, 940, 1570));
         var glow = Img("RegionGlow", bar, 140, 1565);
         var restart = Btn("RestartButton", bar, 1000, 1520, mainWindow.TryRestartGame);
-        window.Regions = bar.GetComponent<RegionButtonsController>().Set("canvasGroup", bar).Set("lockButton", lockButton)
+        refs.Regions = bar.GetComponent<RegionButtonsController>().Set("canvasGroup", bar).Set("lockButton", lockButton)
             .Set("restartGameButton", restart).Set("glow", glow).Set("glowRect", glow).Set("regionButtons", buttons);
     }
 
-    private static void BuildDoubleCoins(RectTransform rightEdge, GuiController gui, Window window)
+    private static void BuildDoubleCoins(RectTransform rightEdge, GuiController gui, MainSceneRefs refs)
     {
         var button = Btn("DoubleCoinsInfoTimer", rightEdge, 980, 1300, () => gui.OpenDoubleCoinsForAdsPopup());
         var timeBack = Img("X2TimeBack", button, 980, 1250);
-        window.DoubleCoins = button.gameObject.AddComponent<DoubleCoinsInfoTimer>().Set("timeBack", timeBack)
+        refs.DoubleCoins = button.gameObject.AddComponent<DoubleCoinsInfoTimer>().Set("timeBack", timeBack)
             .Set("timeText", Label("X2TimeText", timeBack, 980, 1250)).Set("adsIcon", Img("X2AdsIcon", button, 1010, 1330))
             .Set("glowRing", Img("X2GlowRing", button, 980, 1300)).Set("x2ButtonIcon", Img("X2ButtonIcon", button, 980, 1300))
             .Set("x2TimerIcon", Img("X2TimerIcon", button, 980, 1300)).Set("x4ButtonIcon", Img("X4ButtonIcon", button, 980, 1300))
@@ -71,7 +71,7 @@ internal static partial class MainSceneBuilder
     }
 
     /// <summary>The bottom buttons; ButtonWithAttention needs this LaboratoryPanel as ancestor.</summary>
-    private static LaboratoryPanel BuildLaboratory(MainGameWindow mainWindow, GuiController gui, MainSceneRefs refs, Window window)
+    private static void BuildLaboratory(MainGameWindow mainWindow, GuiController gui, MainSceneRefs refs)
     {
         var panel = Ui("LaboratoryPanel", mainWindow, 540, 120, typeof(LaboratoryPanel), typeof(HintModule)).GetComponent<LaboratoryPanel>();
         var catShop = LabButton<ButtonInLaboratory>("CatShopButton", panel, 90, ButtonType.CatShop, gui.OpenCatsShopPopup);
@@ -83,24 +83,19 @@ internal static partial class MainSceneBuilder
         bestBuy = LabButton<BestBuy>("BestBuyButton", panel, 540, ButtonType.BestBuy, () => bestBuy.TryBuyHandler());
         bestBuy.Set("icon", Img("BestBuyIcon", bestBuy, 540, 130)).Set("glow", Img("BestBuyGlow", bestBuy, 540, 120))
             .Set("useGlow", true).Set("priceLabel", Label("BestBuyPrice", bestBuy, 540, 60)).Set("catCreateSound", "cat_create");
-        var hatShop = LabButton<ButtonInLaboratory>("HatShopButton", panel, 810, ButtonType.None, gui.OpenHatShopPopup);
-        window.WikiButton = LabButton<ButtonInLaboratory>("WikiButton", panel, 990, ButtonType.None, gui.OpenWikiPopup);
+        Btn("HatShopButton", panel, 810, 120, gui.OpenHatShopPopup);
+        Btn("WikiButton", panel, 990, 120, gui.OpenWikiPopup);
         var task = LabButton<TaskButton>("TaskButton", panel, 990, ButtonType.Task, () => refs.TaskController.OpenTaskPopup());
         task.transform.position = new Vector3(990, 330);
         task.Set("newTaskMarker", Img("TaskNewMarker", task, 1030, 370)).Set("progress", Img("TaskProgress", task, 990, 330));
-        panel.Set("upgradeButton", upgrade).Set("catShopButton", catShop).Set("hatShopButton", hatShop)
-            .Set("bestBuyButton", bestBuy).Set("taskButton", task).Set("parentHighlight", Ui("LabHighlight", mainWindow, 0, 0))
-            .Set("hintModule", panel);
-        return panel;
+        refs.TaskController.Set("taskButton", task);
+        refs.Laboratory = panel.Set("upgradeButton", upgrade).Set("catShopButton", catShop).Set("bestBuyButton", bestBuy)
+            .Set("parentHighlight", Ui("LabHighlight", mainWindow, 0, 0)).Set("hintModule", panel);
     }
 
     private static T LabButton<T>(string name, LaboratoryPanel panel, float x, ButtonType type, UnityAction onClick) where T : ButtonWithAttention
     {
         var button = Btn(name, panel, x, 120, onClick).gameObject;
-        if (typeof(T) == typeof(ButtonInLaboratory))
-        {
-            button.AddComponent<CanvasGroup>();
-        }
         return button.AddComponent<T>().Set("buttonType", type).Set("attentionObject", Img(name + "Attention", button.transform, x + 40, 160));
     }
 }

@@ -31,7 +31,6 @@ internal static partial class MainSceneBuilder
         var prefabs = Kit.Obj("Prefabs", root.transform).transform;
         prefabs.gameObject.SetActive(false);
 
-        refs.Prefabs = prefabs;
         refs.MainGameController = Kit.Add<MainGameController>("MainGameController", controllers);
         refs.GameController = Kit.Add<GameController>("GameController", controllers);
         var gui = Kit.Add<GuiController>("GuiController", controllers);
@@ -39,86 +38,83 @@ internal static partial class MainSceneBuilder
         refs.TaskController = Kit.Add<TaskController>("TaskController", controllers);
         refs.ComboTapController = Kit.Obj("ComboTapController", controllers, typeof(ComboTapController), typeof(StageSettings)).GetComponent<ComboTapController>();
         refs.SafeController = Kit.Add<SafeController>("SafeController", controllers);
-        refs.ResourceAnimator = Kit.Add<ResourceAnimator>("ResourceAnimator", controllers);
+        var resourceAnimator = Kit.Add<ResourceAnimator>("ResourceAnimator", controllers);
         var smartHint = Kit.Add<SmartHintController>("SmartHintController", controllers);
         var share = Kit.Add<Dordevel.ShareController>("ShareController", controllers);
         Kit.Add<NotifacationController>("NotifacationController", controllers);
 
         BuildField(field, ufo, prefabs, refs);
-        var window = BuildWindow(canvas, field, ufo, gui, share, refs);
+        BuildWindow(canvas, field, ufo, gui, share, refs);
         var screenEffect = Kit.Add<ScreenEffect>("ScreenEffect", popupCanvas);
         var tint = Img("Tint", screenEffect, 540, 960);
         tint.color = new Color(0, 0, 0, 0);
         tint.enabled = false;
         screenEffect.Set("tint", tint);
 
-        refs.ResourceAnimator.Set("moneyPanel", refs.MoneyInformationPanel).Set("flyParent", popupCanvas)
+        resourceAnimator.Set("moneyPanel", refs.MoneyInformationPanel).Set("flyParent", popupCanvas)
             .Set("arrivalSound", "coin").Set("cashSound", "cash");
-        gui.Set("mainGameWindow", refs.MainGameWindow).Set("resourceAnimator", refs.ResourceAnimator)
-            .Set("screenEffect", screenEffect).Set("backGroundChanger", window.Background)
-            .Set("horizontalScrollSnap", window.Pager).Set("mainCanvasGroup", canvas).Set("popupCanvasGroup", popupCanvas)
+        gui.Set("mainGameWindow", refs.MainGameWindow).Set("resourceAnimator", resourceAnimator)
+            .Set("screenEffect", screenEffect).Set("backGroundChanger", refs.Background)
+            .Set("horizontalScrollSnap", refs.Pager).Set("mainCanvasGroup", canvas).Set("popupCanvasGroup", popupCanvas)
             .Set("popupParent", popupCanvas);
         refs.GameController.Set("canCapsuleDecrementTime", true).Set("animateCPSChanging", true)
             .Set("showSmallRocketsAtSecondWorld", true).Set("hidePlanetsPanelAtFirstWorld", true)
-            .Set("mainGameWindow", refs.MainGameWindow).Set("horizontalScrollSnap", window.Pager)
-            .Set("wikiButton", window.WikiButton).Set("regionButtonsController", window.Regions)
-            .Set("capsuleController", refs.CapsuleController).Set("doubleCoinsInfoTimer", window.DoubleCoins)
-            .Set("periodicMagnetController", ufo).Set("catController", refs.CatController)
-            .Set("guiController", gui).Set("smartHintController", smartHint).Set("catsContainer", refs.CatController);
-        smartHint.Set("panel", window.Laboratory).Set("tutorialHand", refs.TutorialHand)
-            .Set("bestBuyButton", window.Laboratory.BestBuyButton).Set("catShopButton", window.Laboratory.CatShopButton)
-            .Set("upgradeButton", window.Laboratory.UpgradeButton);
-        refs.SafeController.Set("button", window.SafeButton).Set("marker", window.SafeButton.transform.GetChild(0))
-            .Set("diamondsText", window.SafeButton.transform.GetChild(1));
+            .Set("mainGameWindow", refs.MainGameWindow).Set("horizontalScrollSnap", refs.Pager)
+            .Set("regionButtonsController", refs.Regions)
+            .Set("capsuleController", refs.CapsuleController).Set("doubleCoinsInfoTimer", refs.DoubleCoins)
+            .Set("periodicMagnetController", ufo).Set("catController", refs.CatController).Set("guiController", gui);
+        smartHint.Set("panel", refs.Laboratory).Set("tutorialHand", refs.TutorialHand)
+            .Set("bestBuyButton", refs.Laboratory.BestBuyButton).Set("catShopButton", refs.Laboratory.CatShopButton)
+            .Set("upgradeButton", refs.Laboratory.UpgradeButton);
 
-        BuildTutorial(refs, window, popupCanvas);
-        BuildTasks(refs, window);
+        BuildTutorial(refs, popupCanvas);
+        BuildTasks(refs);
         BuildCombo(canvas, refs);
-        BuildPools(canvas, controllers, prefabs, window, gui, refs);
+        BuildPools(canvas, controllers, prefabs, gui, refs);
 
-        PopupsBuilder.Build(popupCanvas, gui, refs);
+        PopupsBuilder.Build(popupCanvas, prefabs, gui);
         root.SetActive(true);
     }
 
     private static RectTransform Canvas(string name, Transform parent)
     {
-        var rect = Kit.Obj(name, parent, typeof(RectTransform), typeof(Canvas), typeof(CanvasGroup)).GetComponent<RectTransform>();
+        var rect = Kit.Obj(name, parent, typeof(RectTransform), typeof(CanvasGroup)).GetComponent<RectTransform>();
         rect.pivot = Vector2.zero;
         rect.sizeDelta = new Vector2(Screen.width, Screen.height);
         return rect;
     }
 
+    /// <summary>Places a UI object at a screen position.</summary>
+    private static T At<T>(T part, float x, float y) where T : Component
+    {
+        part.transform.position = new Vector3(x, y);
+        return part;
+    }
+
     /// <summary>A UI object at a screen position, with the given components.</summary>
     private static RectTransform Ui(string name, Component parent, float x, float y, params Type[] components)
     {
-        var go = Kit.Obj(name, parent, typeof(RectTransform));
-        go.transform.position = new Vector3(x, y);
+        var rect = At(Kit.Ui<RectTransform>(name, parent), x, y);
         foreach (var type in components)
         {
-            go.AddComponent(type);
+            rect.gameObject.AddComponent(type);
         }
-        return (RectTransform)go.transform;
+        return rect;
     }
 
     private static Image Img(string name, Component parent, float x, float y)
     {
-        var image = Ui(name, parent, x, y).gameObject.AddComponent<Image>();
-        image.sprite = Kit.Sprite(name);
-        return image;
+        return At(Kit.Image(name, parent), x, y);
     }
 
     private static Text Label(string name, Component parent, float x, float y, string text = "")
     {
-        var label = Ui(name, parent, x, y).gameObject.AddComponent<Text>();
-        label.text = text;
-        return label;
+        return At(Kit.Text(name, parent, text), x, y);
     }
 
     private static Button Btn(string name, Component parent, float x, float y, UnityAction onClick)
     {
-        var button = Img(name, parent, x, y).gameObject.AddComponent<Button>();
-        button.onClick.AddListener(onClick);
-        return button;
+        return At(Kit.Button(name, parent, onClick), x, y);
     }
 
     /// <summary>A scene object at a local position (world units under the field).</summary>

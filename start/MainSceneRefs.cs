@@ -1,5 +1,5 @@
-// The host's part: the objects of the main scene that its builders share (PopupsBuilder included).
-using UnityEngine;
+// The host's part: the objects of the main scene that its builders share.
+using UnityEngine.UI.Extensions;
 
 internal sealed class MainSceneRefs
 {
@@ -7,7 +7,6 @@ internal sealed class MainSceneRefs
     public GameController GameController;
     public MainGameWindow MainGameWindow;
     public MoneyInformationPanel MoneyInformationPanel;
-    public ResourceAnimator ResourceAnimator;
     public CatController CatController;
     public CapsuleController CapsuleController;
     public TutorialController TutorialController;
@@ -15,5 +14,10 @@ internal sealed class MainSceneRefs
     public TaskController TaskController;
     public SafeController SafeController;
     public ComboTapController ComboTapController;
-    public Transform Prefabs;
+    public BackGroundChangerScript Background;
+    public HorizontalScrollSnap Pager;
+    public RegionButtonsController Regions;
+    public DoubleCoinsInfoTimer DoubleCoins;
+    public LaboratoryPanel Laboratory;
+    public CapsuleProgress CapsuleProgress;
 }

@@ -167,29 +167,12 @@ internal class Player
 
     private static IEnumerable<GameObject> ActiveObjects()
     {
-        foreach (var root in Engine.Roots.ToList())
-        {
-            foreach (var go in Walk(root.transform))
-            {
-                yield return go;
-            }
-        }
+        return Engine.Roots.SelectMany(root => Walk(root.transform)).ToList();
     }
 
     private static IEnumerable<GameObject> Walk(Transform transform)
     {
-        if (transform == null || !transform.gameObject.activeInHierarchy)
-        {
-            yield break;
-        }
-        yield return transform.gameObject;
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            foreach (var go in Walk(transform.GetChild(i)))
-            {
-                yield return go;
-            }
-        }
+        return transform.Subtree(true).Select(t => t.gameObject);
     }
 
     /// <summary>A cat's level id; -1 for a cat object that is being hidden and holds no cat.</summary>

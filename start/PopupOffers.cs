@@ -74,13 +74,8 @@ internal static partial class PopupsBuilder
 
     private static NoRoomPopup NoRoom()
     {
-        var popup = Message<NoRoomPopup>("NoRoomPopup", "No room", "The planet is full. Merge cats to make room.");
-        var window = popup.transform.GetChild(0);
-        var cat = Img("CatImage", window);
-        var count = Txt("Count", window);
-        cat.transform.SetSiblingIndex(1);
-        count.transform.SetSiblingIndex(2);
-        return popup.Set("catImages", new[] { cat }).Set("countText", count);
+        return Message<NoRoomPopup>("NoRoomPopup", "No room", "The planet is full. Merge cats to make room.",
+            (popup, window) => popup.Set("catImages", new[] { Img("CatImage", window) }).Set("countText", Txt("Count", window)));
     }
 
     private static NoCoinsPopup NoCoins()
@@ -140,7 +135,8 @@ internal static partial class PopupsBuilder
                 .Set("animationTime", 0.6f).Set("startRotate", new Vector3(0, 0, 90)).Set("endRotate", new Vector3(0, 0, 180));
         }
         Btn("NoButton", window, popup, nameof(BasePopup.PressNo), "No thanks");
-        return popup.Set("diamonds", shines).Set("useAdsButton", Btn("WatchAdButton", window, popup, nameof(BasePopup.PressYes), "Watch"));
+        Btn("WatchAdButton", window, popup, nameof(BasePopup.PressYes), "Watch");
+        return popup.Set("diamonds", shines);
     }
 
     private static TakeDiamondGoodsPopup TakeDiamonds()
@@ -158,33 +154,26 @@ internal static partial class PopupsBuilder
         RectTransform window;
         var popup = Popup<MagnetPopup>("MagnetPopup", "UFO", out window);
         Txt("Message", window, "The UFO merges a pair of equal cats for you.");
-        popup.Set("useMagnetButton", Btn("UseMagnetButton", window, popup, nameof(BasePopup.PressYes), "Use"));
+        Btn("UseMagnetButton", window, popup, nameof(BasePopup.PressYes), "Use");
         Close(popup, window);
         return popup;
     }
 
     private static LockedRegionPopup LockedRegion()
     {
-        var popup = Message<LockedRegionPopup>("LockedRegionPopup", "Planet locked", "Open more cats on the newest planet to fly here. Cats missing:");
-        var number = Img("MissingCats", popup.transform.GetChild(0));
-        number.transform.SetSiblingIndex(2);
         var numbers = new Sprite[6];
         for (int i = 0; i < numbers.Length; i++)
         {
             numbers[i] = Kit.Sprite("number_" + (i + 1));
         }
-        return popup.Set("numberImage", number).Set("numbers", numbers);
+        return Message<LockedRegionPopup>("LockedRegionPopup", "Planet locked", "Open more cats on the newest planet to fly here. Cats missing:",
+            (popup, window) => popup.Set("numberImage", Img("MissingCats", window)).Set("numbers", numbers));
     }
 
     private static ProgressPlanetPopup ProgressPlanet()
     {
-        var popup = Message<ProgressPlanetPopup>("ProgressPlanetPopup", "Universe progress", "Open every cat of the last planet to fly further.");
-        var window = popup.transform.GetChild(0);
-        var progress = Progress("Progress", window);
-        var text = Txt("ProgressText", window);
-        progress.transform.SetSiblingIndex(2);
-        text.transform.SetSiblingIndex(3);
-        return popup.Set("progress", progress).Set("progressText", text);
+        return Message<ProgressPlanetPopup>("ProgressPlanetPopup", "Universe progress", "Open every cat of the last planet to fly further.",
+            (popup, window) => popup.Set("progress", Progress("Progress", window)).Set("progressText", Txt("ProgressText", window)));
     }
 
     private static SafePopup Safe()

@@ -75,8 +75,7 @@ internal static partial class PopupsBuilder
     private static UpgradeShopElement UpgradeSlot(Component list, TypeImprovement type, int openedCatsToUnlock, string title, string localizeId)
     {
         var slot = Kit.Obj("UpgradeSlot", list, typeof(RectTransform), typeof(UpgradeShopElement)).GetComponent<UpgradeShopElement>();
-        slot.Set("iconImprovement", Img("Icon", slot, "upgrade_" + type))
-            .Set("titleUpgradeText", Txt("Title", slot, title))
+        slot.Set("titleUpgradeText", Txt("Title", slot, title))
             .Set("descriptionUpgradeText", Txt("Description", slot))
             .Set("upgradeLevel", Txt("Level", slot));
         var attention = Img("Attention", slot);

@@ -9,10 +9,10 @@ internal static partial class PopupsBuilder
     private static RectTransform canvas;
     private static Transform prefabs;
 
-    public static void Build(RectTransform popupCanvas, GuiController gui, MainSceneRefs refs)
+    public static void Build(RectTransform popupCanvas, Transform prefabHolder, GuiController gui)
     {
         canvas = popupCanvas;
-        prefabs = refs.Prefabs;
+        prefabs = prefabHolder;
         gui.Set("catShopPopup", CatShop())
             .Set("upgradeShopPopup", UpgradeShop())
             .Set("hatShopPopup", HatShop())
@@ -30,7 +30,8 @@ internal static partial class PopupsBuilder
             .Set("noRoomPopup", NoRoom())
             .Set("noCoinsPopup", NoCoins())
             .Set("noDiamondsPopup", Question("NoDiamondsPopup", "Not enough crystals", "Get more crystals in the shop?", "Shop"))
-            .Set("noGoodsInformationPopup", Texted(Message<NoGoodsInformationPopup>("NoGoodsInformationPopup", "Info", null), "message", "Message"))
+            .Set("noGoodsInformationPopup", Message<NoGoodsInformationPopup>("NoGoodsInformationPopup", "Info", null,
+                (popup, window) => popup.Set("message", Txt("Message", window))))
             .Set("doubleCoinsForAdsPopup", DoubleCoins())
             .Set("takeDiamondGoodsPopup", TakeDiamonds())
             .Set("startCollectPopup", StartCollect())
@@ -67,8 +68,8 @@ internal static partial class PopupsBuilder
         return popup;
     }
 
-    /// <summary>A popup with a title, an optional message and an OK button.</summary>
-    private static T Message<T>(string name, string title, string message) where T : BasePopup
+    /// <summary>A popup with a title, an optional message, the content its class fills in and an OK button.</summary>
+    private static T Message<T>(string name, string title, string message, System.Action<T, RectTransform> content = null) where T : BasePopup
     {
         RectTransform window;
         var popup = Popup<T>(name, title, out window);
@@ -76,6 +77,7 @@ internal static partial class PopupsBuilder
         {
             Txt("Message", window, message);
         }
+        content?.Invoke(popup, window);
         Btn("YesButton", window, popup, nameof(BasePopup.PressYes), "OK");
         return popup;
     }
@@ -91,36 +93,25 @@ internal static partial class PopupsBuilder
         return popup;
     }
 
-    /// <summary>Gives a message popup the Text that its class fills in, placed after the title.</summary>
-    private static T Texted<T>(T popup, string field, string name) where T : BasePopup
-    {
-        var label = Txt(name, popup.transform.GetChild(0));
-        label.transform.SetSiblingIndex(1);
-        return popup.Set(field, label);
-    }
-
     private static T Bought<T>() where T : BasePopup
     {
-        return Texted(Message<T>(typeof(T).Name, "Upgrade bought!", null), "congratulationText", "Congratulation");
+        return Message<T>(typeof(T).Name, "Upgrade bought!", null,
+            (popup, window) => popup.Set("congratulationText", Txt("Congratulation", window)));
     }
 
     private static RectTransform Rect(string name, Component parent)
     {
-        return Kit.Obj(name, parent, typeof(RectTransform)).GetComponent<RectTransform>();
+        return Kit.Ui<RectTransform>(name, parent);
     }
 
     private static Image Img(string name, Component parent, string sprite = null)
     {
-        var image = Kit.Obj(name, parent, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-        image.sprite = Kit.Sprite(sprite ?? name);
-        return image;
+        return Kit.Image(name, parent, sprite);
     }
 
     private static Text Txt(string name, Component parent, string text = "")
     {
-        var label = Kit.Obj(name, parent, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-        label.text = text;
-        return label;
+        return Kit.Text(name, parent, text);
     }
 
     /// <summary>

@@ -39,9 +39,9 @@ internal static class Program
     {
         Directory.CreateDirectory(dataFolder);
         Engine.DataPath = dataFolder;
-        SceneManager.Register(LoadingScene, "Loading", LoadingSceneBuilder.Build);
-        SceneManager.Register(ComicsScene, "Comics", ComicsSceneBuilder.Build);
-        SceneManager.Register(MainScene, "Main", MainSceneBuilder.Build);
+        SceneManager.Register(LoadingScene, LoadingSceneBuilder.Build);
+        SceneManager.Register(ComicsScene, ComicsSceneBuilder.Build);
+        SceneManager.Register(MainScene, MainSceneBuilder.Build);
         SceneManager.LoadScene(LoadingScene);
         Engine.Run(1f);
     }

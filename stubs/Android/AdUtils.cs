@@ -1,19 +1,11 @@
 // Stand-in for the game's Java ad plugin (com.garbenix.utils.AdUtils): ads always load and are watched to the end;
 // results go back the way UnitySendMessage delivers them, to GameObjects by name. Ads were not bought away.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Android
 {
     public static class AdUtils
     {
-        // The objects the Java side sends its answers to.
-        public static string SafeRewardReceiver = "SafePopup";
-        public static string QuitReceiver = "MainGameController";
-
-        // Every call the game made, e.g. "loadInterstitialAdBetweenScreens(GameController)"; getIsRemoveAd is not kept.
-        public static readonly List<string> Calls = new List<string>();
-
         public static void loadInterstitialAd()
         {
             Record("loadInterstitialAd()");
@@ -27,7 +19,7 @@ namespace Android
         public static void loadRewardVideoAdSafe()
         {
             Record("loadRewardVideoAdSafe()");
-            SendMessage(SafeRewardReceiver, "RewardSuccessSafe");
+            SendMessage("SafePopup", "RewardSuccessSafe");
         }
 
         public static void loadRewardVideoAdFinishSession(string gameObject)
@@ -59,14 +51,13 @@ namespace Android
         public static void quitGame()
         {
             Record("quitGame()");
-            SendMessage(QuitReceiver, "quitgamesuccess");
+            SendMessage("MainGameController", "quitgamesuccess");
         }
 
         public static bool getIsRemoveAd() => false;
 
         private static void Record(string call)
         {
-            Calls.Add(call);
             Debug.Log("AdUtils (Java): " + call);
         }
 

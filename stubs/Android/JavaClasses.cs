@@ -15,11 +15,6 @@ namespace Android
             { "com.unity3d.player.UnityPlayer", typeof(UnityPlayer) },
         };
 
-        internal static Type Find(string className)
-        {
-            if (!byName.TryGetValue(className, out Type type))
-                throw new InvalidOperationException("java.lang.ClassNotFoundException: " + className);
-            return type;
-        }
+        internal static Type Find(string className) => byName[className];
     }
 }

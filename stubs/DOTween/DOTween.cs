@@ -26,11 +26,11 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd = 3 }
+    public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
-    public enum PathType { CatmullRom = 1 }
+    public enum PathType { CatmullRom }
 
-    public enum PathMode { TopDown2D = 2 }
+    public enum PathMode { TopDown2D }
 
     public static class DOTween
     {
@@ -61,19 +61,16 @@ namespace DG.Tweening
             tweens.Remove(t);
         }
 
-        /// <summary>Kills (completing first if asked) the playing tweens made on the target; nested ones are left to their sequence.</summary>
-        internal static int Kill(object target, bool complete)
+        /// <summary>Kills the playing tweens made on the target; nested ones are left to their sequence.</summary>
+        internal static void Kill(object target)
         {
-            int killed = 0;
             foreach (Tween t in tweens.ToArray())
             {
                 if (t.active && t.target == target)
                 {
-                    t.Stop(complete, true);
-                    killed++;
+                    t.Stop(false, true);
                 }
             }
-            return killed;
         }
 
         /// <summary>Advances every playing tween by one frame; tweens made during it start on the next one.</summary>

@@ -13,7 +13,8 @@ namespace DG.Tweening
         }
 
         private readonly List<Item> items = new List<Item>();
-        private float lastInsert, timeline;
+        internal float lastInsert;
+        private float timeline;
         private int cycle;
 
         internal Sequence() : base(0, Ease.Linear)
@@ -34,8 +35,6 @@ namespace DG.Tweening
             duration = Math.Max(duration, item.End);
             return this;
         }
-
-        internal float LastInsert => lastInsert;
 
         internal override void Apply(bool fire)
         {

@@ -9,9 +9,9 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static int DOKill(this Component target, bool complete = false)
+        public static void DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
+            DOTween.Kill(target);
         }
 
         public static Tweener DOTimeScale(this Tween target, float endValue, float duration)
@@ -71,7 +71,6 @@ namespace DG.Tweening
         /// <summary>A Sequence moving the position to endValue with numJumps arcs of jumpPower height.</summary>
         public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
         {
-            numJumps = Math.Max(numJumps, 1);
             Tweener jump = Position(target, endValue, duration, (a, b, t) =>
             {
                 float phase = t * numJumps % 1;
@@ -94,14 +93,10 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1, bool snapping = false)
+        /// <summary>Nothing is random here, so a punch swings as a shake does.</summary>
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10)
         {
-            int n = Math.Max(2, (int)(vibrato * duration));
-            return LocalPosition(target, punch, duration, (a, b, t) =>
-            {
-                float wave = TweenMath.Wave(t, n, true);
-                return a + punch * (wave < 0 ? wave * elasticity : wave);
-            }, (from, end) => from).SetEase(Ease.Linear);
+            return target.DOShakePosition(duration, punch, vibrato);
         }
 
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
@@ -159,24 +154,21 @@ namespace DG.Tweening
             return DOTween.ToFloat(target, () => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration);
         }
 
-        public static Tweener DOColor(this Image target, Color endValue, float duration)
+        /// <summary>For images and texts.</summary>
+        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
             return new TweenerCore<Color>(target, () => target.color, c => target.color = c, endValue, duration, TweenMath.Lerp);
         }
 
-        public static Tweener DOColor(this Text target, Color endValue, float duration)
+        /// <summary>For images and texts: tweens the alpha only, so the other channels stay as they are.</summary>
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return new TweenerCore<Color>(target, () => target.color, c => target.color = c, endValue, duration, TweenMath.Lerp);
-        }
-
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
-        {
-            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
+            return DOTween.ToFloat(target, () => target.color.a, a =>
+            {
+                Color c = target.color;
+                c.a = a;
+                target.color = c;
+            }, endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
@@ -187,17 +179,6 @@ namespace DG.Tweening
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
             return DOTween.ToFloat(target, () => target.fillAmount, f => target.fillAmount = f, Math.Clamp(endValue, 0, 1), duration);
-        }
-
-        /// <summary>Tweens the alpha only, so the other channels stay as they are.</summary>
-        private static Tweener Fade(object target, DOGetter<Color> getColor, DOSetter<Color> setColor, float endValue, float duration)
-        {
-            return new TweenerCore<float>(target, () => getColor().a, a =>
-            {
-                Color c = getColor();
-                c.a = a;
-                setColor(c);
-            }, endValue, duration, TweenMath.Lerp);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public abstract class Tween
     {
-        public float timeScale = 1;
+        internal float timeScale = 1;
         internal object target;
         internal Sequence parent;
         internal bool active = true, isPlaying = true, autoKill = true, isComplete;
@@ -118,33 +118,19 @@ namespace DG.Tweening
             return active;
         }
 
-        internal void Resume()
-        {
-            if (Controllable && !isPlaying && !isComplete)
-            {
-                isPlaying = true;
-                if (playedOnce && elapsedDelay >= delay)
-                {
-                    Call(onPlay);
-                }
-            }
-        }
-
-        internal void ToStart(bool includeDelay)
+        /// <summary>Back to the start, delay included; play = play from there.</summary>
+        internal void ToStart(bool play)
         {
             if (!Controllable)
             {
                 return;
             }
-            isPlaying = false;
-            if (includeDelay)
-            {
-                elapsedDelay = 0;
-            }
+            elapsedDelay = 0;
             if (startupDone)
             {
                 Goto(0, false);
             }
+            isPlaying = play;
         }
 
         /// <summary>Kills the tween (completing it first if asked and it can end); notify = run OnKill.</summary>
@@ -222,13 +208,13 @@ namespace DG.Tweening.Core
             this.setter = setter;
             this.endValue = endValue;
             this.lerp = lerp;
-            this.resolveEnd = resolveEnd;
+            this.resolveEnd = resolveEnd ?? ((from, end) => end);
         }
 
         internal override void Startup()
         {
             from = getter();
-            to = resolveEnd == null ? endValue : resolveEnd(from, endValue);
+            to = resolveEnd(from, endValue);
         }
 
         internal override void Apply(bool fire)
@@ -254,7 +240,7 @@ namespace DG.Tweening.Core
                 {
                     from = getter();
                 }
-                to = resolveEnd == null ? this.endValue : resolveEnd(from, this.endValue);
+                to = resolveEnd(from, this.endValue);
             }
         }
     }

@@ -53,7 +53,7 @@ namespace DG.Tweening
             => s.Insert(s.duration, t);
 
         public static Sequence Join(this Sequence s, Tween t)
-            => s.Insert(s.LastInsert, t);
+            => s.Insert(s.lastInsert, t);
 
         public static Sequence AppendInterval(this Sequence s, float interval)
             => With(s, x => x.duration += interval);
@@ -82,27 +82,21 @@ namespace DG.Tweening
 
         public static T Play<T>(this T t) where T : Tween
         {
-            t.Resume();
+            if (t.Controllable && !t.isComplete)
+            {
+                t.isPlaying = true;
+            }
             return t;
         }
 
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
+        public static void Restart(this Tween t)
         {
-            if (!t.Controllable)
-            {
-                return;
-            }
-            if (changeDelayTo >= 0)
-            {
-                t.delay = changeDelayTo;
-            }
-            t.ToStart(includeDelay);
-            t.isPlaying = true;
+            t.ToStart(true);
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true)
+        public static void Rewind(this Tween t)
         {
-            t.ToStart(includeDelay);
+            t.ToStart(false);
         }
     }
 }

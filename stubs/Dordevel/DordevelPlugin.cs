@@ -26,8 +26,8 @@ namespace Dordevel
         public void ShowRewardedVideo(Action onWatched, Action onClose)
         {
             Record("ShowRewardedVideo()");
-            onWatched?.Invoke();
-            onClose?.Invoke();
+            onWatched();
+            onClose();
         }
 
         private static void Record(string call)

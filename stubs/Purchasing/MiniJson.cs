@@ -1,6 +1,6 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing.MiniJson): JSON to Dictionary<string, object>, List<object>, string,
-// long, double, bool or null; null for text that is not JSON.
-using System.Collections.Generic;
+// Stand-in for Unity IAP (UnityEngine.Purchasing.MiniJson): decodes JSON into dictionaries, lists,
+// strings, numbers and booleans, on System.Text.Json.
+using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine.Purchasing
@@ -9,41 +9,20 @@ namespace UnityEngine.Purchasing
     {
         public static object JsonDecode(string json)
         {
-            try
-            {
-                using (JsonDocument document = JsonDocument.Parse(json))
-                    return Decode(document.RootElement);
-            }
-            catch (JsonException)
-            {
-                return null;
-            }
+            return Decode(JsonDocument.Parse(json).RootElement);
         }
 
         private static object Decode(JsonElement element)
         {
             switch (element.ValueKind)
             {
-                case JsonValueKind.Object:
-                    var obj = new Dictionary<string, object>();
-                    foreach (JsonProperty property in element.EnumerateObject())
-                        obj[property.Name] = Decode(property.Value);
-                    return obj;
-                case JsonValueKind.Array:
-                    var list = new List<object>();
-                    foreach (JsonElement item in element.EnumerateArray())
-                        list.Add(Decode(item));
-                    return list;
-                case JsonValueKind.String:
-                    return element.GetString();
-                case JsonValueKind.Number:
-                    return element.TryGetInt64(out long whole) ? whole : (object)element.GetDouble();
-                case JsonValueKind.True:
-                    return true;
-                case JsonValueKind.False:
-                    return false;
-                default:
-                    return null;
+                case JsonValueKind.Object: return element.EnumerateObject().ToDictionary(p => p.Name, p => Decode(p.Value));
+                case JsonValueKind.Array: return element.EnumerateArray().Select(Decode).ToList();
+                case JsonValueKind.String: return element.GetString();
+                case JsonValueKind.Number: return element.TryGetInt64(out long whole) ? whole : (object)element.GetDouble();
+                case JsonValueKind.True: return true;
+                case JsonValueKind.False: return false;
+                default: return null;
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for spine-unity (global SkeletonExtensions, as the code calls it without a using): tints a skeleton.
+// Stand-in for spine-unity (global SkeletonExtensions, as the code calls it without a using): nothing is drawn, so a tint changes nothing.
 using Spine;
 using UnityEngine;
 
@@ -6,6 +6,5 @@ public static class SkeletonExtensions
 {
     public static void SetColor(this Skeleton skeleton, Color color)
     {
-        skeleton.color = color;
     }
 }

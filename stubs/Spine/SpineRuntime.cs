@@ -1,55 +1,29 @@
-// Stand-in for the Spine runtime (Spine.Skeleton, AnimationState, TrackEntry, SkeletonData, Animation): animation names per track and their durations as plain state; nothing plays.
+// Stand-in for the Spine runtime (Spine.Skeleton, AnimationState, TrackEntry, SkeletonData, Animation): only the animations' durations; nothing plays.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Spine
 {
     public class Skeleton
     {
-        internal Color color = Color.white;
     }
 
     public class TrackEntry
     {
-        internal readonly string animationName;
-        internal readonly bool loop;
-
-        internal TrackEntry(string animationName, bool loop)
-        {
-            this.animationName = animationName;
-            this.loop = loop;
-        }
     }
 
+    /// <summary>Nothing plays, so the animations asked for are not kept.</summary>
     public class AnimationState
     {
-        // Per track: the current entry first, then the queued ones.
-        private readonly Dictionary<int, List<TrackEntry>> tracks = new Dictionary<int, List<TrackEntry>>();
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => new TrackEntry();
 
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
-        {
-            TrackEntry entry = new TrackEntry(animationName, loop);
-            tracks[trackIndex] = new List<TrackEntry> { entry };
-            return entry;
-        }
-
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
-        {
-            TrackEntry entry = new TrackEntry(animationName, loop);
-            if (!tracks.TryGetValue(trackIndex, out List<TrackEntry> track))
-                tracks[trackIndex] = track = new List<TrackEntry>();
-            track.Add(entry);
-            return entry;
-        }
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay) => new TrackEntry();
 
         public void ClearTrack(int trackIndex)
         {
-            tracks.Remove(trackIndex);
         }
 
         public void ClearTracks()
         {
-            tracks.Clear();
         }
     }
 

@@ -1,5 +1,4 @@
 // Stand-in for spine-unity (Spine.Unity.SkeletonRenderer, SkeletonAnimation, SkeletonGraphic, SkeletonDataAsset): components holding a skeleton and its animation state; nothing is drawn.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,7 +6,7 @@ namespace Spine.Unity
 {
     public class SkeletonDataAsset : ScriptableObject
     {
-        [NonSerialized] private readonly SkeletonData skeletonData = new SkeletonData();
+        private readonly SkeletonData skeletonData = new SkeletonData();
 
         public SkeletonData GetSkeletonData(bool quiet)
         {
@@ -19,9 +18,7 @@ namespace Spine.Unity
     {
         public SkeletonDataAsset skeletonDataAsset;
 
-        [NonSerialized] private Skeleton skeletonInstance;
-
-        public Skeleton skeleton => skeletonInstance ?? (skeletonInstance = new Skeleton());
+        public Skeleton skeleton { get; } = new Skeleton();
 
         public Skeleton Skeleton => skeleton;
     }
@@ -30,17 +27,13 @@ namespace Spine.Unity
     {
         public float timeScale = 1f;
 
-        [NonSerialized] private AnimationState animationState;
-
-        public AnimationState state => animationState ?? (animationState = new AnimationState());
+        public AnimationState state { get; } = new AnimationState();
 
         public AnimationState AnimationState => state;
     }
 
     public class SkeletonGraphic : MaskableGraphic
     {
-        [NonSerialized] private AnimationState animationState;
-
-        public AnimationState AnimationState => animationState ?? (animationState = new AnimationState());
+        public AnimationState AnimationState { get; } = new AnimationState();
     }
 }

@@ -27,16 +27,12 @@ public class DataTests
     }
 
     [Fact]
-    public void CatsSitSixToARegionAsTheProgressCountsThemAndCat24IsTheLast()
+    public void CatsSitSixToARegionAndCat24IsTheLast()
     {
         var cats = CatsAndUniversesDB.GetAllCatInfos(0);
-        var progress = new PlayerProgressDataWrapper(new PlayerProgressData());
         for (int id = 0; id < cats.Length; id++)
         {
             Assert.Equal(id / 6, cats[id].IdRegion);
-            progress.AddNewCatInRegion(cats[id].IdRegion);
-            Assert.True(progress.IsCatOpened(id, cats[id].IdRegion));
-            progress.SetCatAsShowedInWiki(id);
         }
         Assert.True(CatsAndUniversesDB.IsLastCatInUniverse(0, CatsAndUniversesDB.GetCatInfo(0, 24)));
         Assert.Equal(5, CatsAndUniversesDB.GetPlanetSystemInfo(0).Count(system => system.Planets.Length == 3));

@@ -20,7 +20,8 @@ public class EngineTests
     [Fact]
     public void SafeShownPopupOpensAfterItsFadesAndClosesBackToNoPopups()
     {
-        Engine.Reset();
+        using var data = new TempData();
+        SaveTests.Start();
         var tint = Kit.Ui<Image>("Tint", null);
         Kit.Add<ScreenEffect>("ScreenEffect", null).Set("tint", tint).Init();
         var controller = new GameObject("GameController");

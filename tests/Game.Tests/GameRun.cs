@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>
@@ -12,6 +14,8 @@ using Xunit;
 public sealed class GameRun : IDisposable
 {
     public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    private string Prefs => Path.Combine(DataFolder, "prefs.json");
 
     /// <summary>What the last run wrote on its error stream (exceptions the engine caught).</summary>
     public string Errors { get; private set; } = "";
@@ -36,6 +40,35 @@ public sealed class GameRun : IDisposable
             Errors = error.Result;
             return Answers(commands, lines);
         }
+    }
+
+    /// <summary>One run on a fresh data folder that `prepare` readies; the program must raise nothing.</summary>
+    public static List<string> PlayPrepared(Action<GameRun> prepare, params string[] commands)
+    {
+        using (var game = new GameRun())
+        {
+            prepare(game);
+            var answers = game.Play(commands);
+            Assert.Equal("", game.Errors);
+            return answers;
+        }
+    }
+
+    /// <summary>Writes `data` as the save (the "Data" pref, JSON) that the next run starts from; other prefs go.</summary>
+    public void WriteSave(object data)
+    {
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Prefs, JsonSerializer.Serialize(new { Ints = new { IsJson = 1 }, Strings = new { Data = JsonSerializer.Serialize(data) } }));
+    }
+
+    /// <summary>Changes the save that the last run left; other prefs stay.</summary>
+    public void EditSave(Action<JsonNode> change)
+    {
+        var prefs = JsonNode.Parse(File.ReadAllText(Prefs));
+        var data = JsonNode.Parse((string)prefs["Strings"]["Data"]);
+        change(data);
+        prefs["Strings"]["Data"] = data.ToJsonString();
+        File.WriteAllText(Prefs, prefs.ToJsonString());
     }
 
     /// <summary>`show` answers with several lines closed by "ok"; every other command with one line.</summary>

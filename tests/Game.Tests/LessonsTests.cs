@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using Xunit;
 
 /// <summary>The lessons after the first, the tasks and the idle hints.</summary>
@@ -10,11 +8,12 @@ public class LessonsTests
     /// <summary>A save after the first lesson: 3000 coins, the given count of cats opened, these cats on the field.</summary>
     private static void PrepareSave(GameRun game, int opened, params int[] cats)
     {
-        string field = string.Join(",", cats.Select((id, i) => "{\"Id\":" + id + ",\"IdRegion\":0,\"Position\":{\"x\":" + (i % 4 - 2) + ",\"y\":" + (i / 4 - 1) + ",\"z\":0}}"));
-        string data = "{\"ResourcesData\":{\"Money\":3000,\"Cats\":[" + field + "]},\"ProgressData\":{\"OpenedCatsInRegion\":[{\"OpenedCats\":["
-            + string.Join(",", Enumerable.Repeat("{}", opened)) + "]}],\"PassedTutorialScenarios\":[1]},\"StatisticData\":{\"IsIntoComicsShown\":true}}";
-        Directory.CreateDirectory(game.DataFolder);
-        File.WriteAllText(Path.Combine(game.DataFolder, "prefs.json"), "{\"Ints\":{\"IsJson\":1},\"Strings\":{\"Data\":" + JsonSerializer.Serialize(data) + "}}");
+        game.WriteSave(new
+        {
+            ResourcesData = new { Money = 3000, Cats = cats.Select((id, i) => new { Id = id, IdRegion = 0, Position = new { x = i % 4 - 2, y = i / 4 - 1, z = 0 } }) },
+            ProgressData = new { OpenedCatsInRegion = new[] { new { OpenedCats = Enumerable.Repeat(new { }, opened) } }, PassedTutorialScenarios = new[] { 1 } },
+            StatisticData = new { IsIntoComicsShown = true },
+        });
     }
 
     [Fact]

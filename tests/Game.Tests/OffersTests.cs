@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
-using System.Text.Json.Nodes;
 using Android;
 using Dordevel;
 using UnityEngine;
@@ -14,24 +11,19 @@ public class OffersTests
     /// <summary>Every lesson passed, two cats opened, cats of level 0 on the field at the x positions given.</summary>
     private static void PrepareSave(GameRun game, int diamonds, int safe, params int[] catsX)
     {
-        string cats = string.Join(",", catsX.Select(x => "{\"Id\":0,\"Position\":{\"x\":" + x + ",\"y\":-1,\"z\":0}}"));
-        string data = "{\"ResourcesData\":{\"Diamonds\":" + diamonds + ",\"Money\":3000,\"SafeDiamonds\":" + safe + ",\"Cats\":[" + cats + "]},"
-            + "\"ProgressData\":{\"PassedTutorialScenarios\":[1,2,3,4],\"OpenedCatsInRegion\":[{\"OpenedCats\":[{},{}]}]},"
-            + "\"StatisticData\":{\"IsIntoComicsShown\":true}}";
-        Directory.CreateDirectory(game.DataFolder);
-        File.WriteAllText(Path.Combine(game.DataFolder, "prefs.json"), "{\"Ints\":{\"IsJson\":1},\"Strings\":{\"Data\":" + JsonSerializer.Serialize(data) + "}}");
+        game.WriteSave(new
+        {
+            ResourcesData = new { Diamonds = diamonds, Money = 3000, SafeDiamonds = safe, Cats = catsX.Select(x => new { Id = 0, Position = new { x, y = -1, z = 0 } }) },
+            ProgressData = new { PassedTutorialScenarios = new[] { 1, 2, 3, 4 }, OpenedCatsInRegion = new[] { new { OpenedCats = new[] { new { }, new { } } } } },
+            StatisticData = new { IsIntoComicsShown = true },
+        });
     }
 
     /// <summary>Moves a saved timer's end to that many seconds from now (the game's clock: local time since 1970).</summary>
     private static void SetTimerEnd(GameRun game, TypeTimer type, double secondsFromNow)
     {
-        string path = Path.Combine(game.DataFolder, "prefs.json");
-        var prefs = JsonNode.Parse(File.ReadAllText(path));
-        var save = JsonNode.Parse((string)prefs["Strings"]["Data"]);
-        var timer = save["TimersData"]["Timers"].AsArray().First(t => (int)t["type"] == (int)type);
-        timer["endTime"] = (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + secondsFromNow;
-        prefs["Strings"]["Data"] = save.ToJsonString();
-        File.WriteAllText(path, prefs.ToJsonString());
+        game.EditSave(save => save["TimersData"]["Timers"].AsArray().First(t => (int)t["type"] == (int)type)["endTime"]
+            = (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + secondsFromNow);
     }
 
     private static string[] Clickable(string show) => GameRun.Line(show, "click").Split(',');
@@ -39,35 +31,27 @@ public class OffersTests
     [Fact]
     public void TheStoreOpensFromTheMoneyPanelAndTheNoDiamondsPopupAndItsFreeRowPaysADiamondAndCountsDown()
     {
-        using (var game = new GameRun())
-        {
-            PrepareSave(game, 0, 0, -1, 1);
-            var a = game.Play("click StoreButton", "wait 1", "show", "click CloseButton", "wait 1", "click CatShopButton", "wait 1",
-                "click BuyForDiamondsButton", "wait 1", "click YesButton", "wait 1", "show", "click StoreBuyButton", "wait 1", "show", "quit");
-            Assert.Equal("StoreDiamondPopup", GameRun.Line(a[2], "popups"));
-            Assert.Equal("Crystal shop | Free crystal | Watch a video | 1 | 免费", GameRun.Line(a[2], "StoreDiamondPopup"));
-            Assert.Single(Clickable(a[2]), name => name.StartsWith("StoreBuy"));
-            Assert.Equal("5", GameRun.Value(a[2], "screen", "StoreFreeLabel"));
-            Assert.Equal("StoreDiamondPopup", GameRun.Line(a[11], "popups"));
-            Assert.Equal("1", GameRun.Value(a[14], "money", "diamonds"));
-            Assert.Equal("TakeDiamondGoodsPopup", GameRun.Line(a[14], "popups"));
-            Assert.Equal("4", GameRun.Value(a[14], "screen", "StoreFreeLabel"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = GameRun.PlayPrepared(game => PrepareSave(game, 0, 0, -1, 1),
+            "click StoreButton", "wait 1", "show", "click CloseButton", "wait 1", "click CatShopButton", "wait 1",
+            "click BuyForDiamondsButton", "wait 1", "click YesButton", "wait 1", "show", "click StoreBuyButton", "wait 1", "show", "quit");
+        Assert.Equal("StoreDiamondPopup", GameRun.Line(a[2], "popups"));
+        Assert.Equal("Crystal shop | Free crystal | Watch a video | 1 | 免费", GameRun.Line(a[2], "StoreDiamondPopup"));
+        Assert.Single(Clickable(a[2]), name => name.StartsWith("StoreBuy"));
+        Assert.Equal("5", GameRun.Value(a[2], "screen", "StoreFreeLabel"));
+        Assert.Equal("StoreDiamondPopup", GameRun.Line(a[11], "popups"));
+        Assert.Equal("1", GameRun.Value(a[14], "money", "diamonds"));
+        Assert.Equal("TakeDiamondGoodsPopup", GameRun.Line(a[14], "popups"));
+        Assert.Equal("4", GameRun.Value(a[14], "screen", "StoreFreeLabel"));
     }
 
     [Fact]
     public void ThePaidBuyOfTheSpecialOfferEndsInTheUnavailableMessageWithNothingAdded()
     {
-        using (var game = new GameRun())
-        {
-            PrepareSave(game, 5, 0, -1, 1);
-            var a = game.Play("drag Cat0 Cat0#2", "wait 3", "click OfferBuyButton", "wait 1", "show", "quit");
-            Assert.Equal("NoGoodsInformationPopup", GameRun.Line(a[4], "popups"));
-            Assert.Contains("Not available right now", GameRun.Line(a[4], "NoGoodsInformationPopup"));
-            Assert.Equal("5", GameRun.Value(a[4], "money", "diamonds"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0, -1, 1),
+            "drag Cat0 Cat0#2", "wait 3", "click OfferBuyButton", "wait 1", "show", "quit");
+        Assert.Equal("NoGoodsInformationPopup", GameRun.Line(a[4], "popups"));
+        Assert.Contains("Not available right now", GameRun.Line(a[4], "NoGoodsInformationPopup"));
+        Assert.Equal("5", GameRun.Value(a[4], "money", "diamonds"));
     }
 
     [Fact]
@@ -94,33 +78,25 @@ public class OffersTests
     [Fact]
     public void TheSafeShowsItsDiamondsAndPaysThemOutAfterAVideo()
     {
-        using (var game = new GameRun())
-        {
-            PrepareSave(game, 5, 3, -1, 1);
-            var a = game.Play("show", "click SafeButton", "wait 1", "show", "click SafeTakeButton", "wait 1", "show", "quit");
-            Assert.Equal("3", GameRun.Value(a[0], "screen", "SafeDiamonds"));
-            Assert.Equal("Crystal safe | 3 | 免费", GameRun.Line(a[3], "SafePopup"));
-            Assert.Equal("8", GameRun.Value(a[6], "money", "diamonds"));
-            Assert.Equal("0", GameRun.Value(a[6], "money", "safe"));
-            Assert.Equal("0", GameRun.Value(a[6], "screen", "SafeDiamonds"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 3, -1, 1),
+            "show", "click SafeButton", "wait 1", "show", "click SafeTakeButton", "wait 1", "show", "quit");
+        Assert.Equal("3", GameRun.Value(a[0], "screen", "SafeDiamonds"));
+        Assert.Equal("Crystal safe | 3 | 免费", GameRun.Line(a[3], "SafePopup"));
+        Assert.Equal("8", GameRun.Value(a[6], "money", "diamonds"));
+        Assert.Equal("0", GameRun.Value(a[6], "money", "safe"));
+        Assert.Equal("0", GameRun.Value(a[6], "screen", "SafeDiamonds"));
     }
 
     [Fact]
     public void TheX2VideoDoublesTheIncomeFor15MinutesWithACountdown()
     {
-        using (var game = new GameRun())
-        {
-            PrepareSave(game, 5, 0, -1, 1);
-            var a = game.Play("click DoubleCoinsInfoTimer", "wait 1", "click WatchAdButton", "wait 1", "show", "wait 60", "show", "wait 840", "show", "quit");
-            Assert.Equal("4", GameRun.Value(a[4], "money", "cps"));
-            Assert.StartsWith("00:14:5", GameRun.Value(a[4], "screen", "X2TimeText"));
-            Assert.StartsWith("00:13:5", GameRun.Value(a[6], "screen", "X2TimeText"));
-            Assert.Equal("2", GameRun.Value(a[8], "money", "cps"));
-            Assert.Null(GameRun.Value(a[8], "screen", "X2TimeText"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0, -1, 1),
+            "click DoubleCoinsInfoTimer", "wait 1", "click WatchAdButton", "wait 1", "show", "wait 60", "show", "wait 840", "show", "quit");
+        Assert.Equal("4", GameRun.Value(a[4], "money", "cps"));
+        Assert.StartsWith("00:14:5", GameRun.Value(a[4], "screen", "X2TimeText"));
+        Assert.StartsWith("00:13:5", GameRun.Value(a[6], "screen", "X2TimeText"));
+        Assert.Equal("2", GameRun.Value(a[8], "money", "cps"));
+        Assert.Null(GameRun.Value(a[8], "screen", "X2TimeText"));
     }
 
     [Fact]
@@ -141,35 +117,27 @@ public class OffersTests
     [Fact]
     public void TheBonusCatBonusEvolveAndX2OffersAppearAfterTheirDelaysAndPay()
     {
-        using (var game = new GameRun())
-        {
-            // An empty field: the capsules dropping every 10 s leave room for the bonus cat at 150 s.
-            PrepareSave(game, 5, 0);
-            var a = game.Play("wait 149", "show", "wait 2", "show", "click BonusCatAdsButton", "wait 1", "show",
-                "wait 209", "show", "click EvolveDiamondsButton", "wait 2", "click CloseButton", "wait 37", "show", "click WatchAdButton", "wait 1", "show", "quit");
-            Assert.Equal("", GameRun.Line(a[1], "popups"));
-            Assert.Equal("BonusCatPopup", GameRun.Line(a[3], "popups"));
-            Assert.Equal("0", GameRun.Value(a[6], "field", "cats"));
-            Assert.Equal("BonusEvolvePopup", GameRun.Line(a[8], "popups"));
-            Assert.Equal("DoubleCoinsForAdsPopup", GameRun.Line(a[13], "popups"));
-            Assert.Equal("1", GameRun.Value(a[16], "field", "cats"));
-            Assert.Equal("0", GameRun.Value(a[16], "money", "diamonds"));
-            Assert.Equal("4", GameRun.Value(a[16], "money", "cps"));
-            Assert.Equal("", game.Errors);
-        }
+        // An empty field: the capsules dropping every 10 s leave room for the bonus cat at 150 s.
+        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0),
+            "wait 149", "show", "wait 2", "show", "click BonusCatAdsButton", "wait 1", "show",
+            "wait 209", "show", "click EvolveDiamondsButton", "wait 2", "click CloseButton", "wait 37", "show", "click WatchAdButton", "wait 1", "show", "quit");
+        Assert.Equal("", GameRun.Line(a[1], "popups"));
+        Assert.Equal("BonusCatPopup", GameRun.Line(a[3], "popups"));
+        Assert.Equal("0", GameRun.Value(a[6], "field", "cats"));
+        Assert.Equal("BonusEvolvePopup", GameRun.Line(a[8], "popups"));
+        Assert.Equal("DoubleCoinsForAdsPopup", GameRun.Line(a[13], "popups"));
+        Assert.Equal("1", GameRun.Value(a[16], "field", "cats"));
+        Assert.Equal("0", GameRun.Value(a[16], "money", "diamonds"));
+        Assert.Equal("4", GameRun.Value(a[16], "money", "cps"));
     }
 
     [Fact]
     public void PauseResumeAndShareRunQuietlyAndTheBackKeyEndsTheProgram()
     {
-        using (var game = new GameRun())
-        {
-            PrepareSave(game, 5, 0, -1, 1);
-            var a = game.Play("pause", "resume", "click ShareButton", "wait 1", "back", "show");
-            Assert.Equal(new[] { "ok", "ok", "ok", "ok", "ok" }, a.Take(5));
-            Assert.DoesNotContain(a, answer => answer.StartsWith("money:"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0, -1, 1),
+            "pause", "resume", "click ShareButton", "wait 1", "back", "show");
+        Assert.Equal(new[] { "ok", "ok", "ok", "ok", "ok" }, a.Take(5));
+        Assert.DoesNotContain(a, answer => answer.StartsWith("money:"));
     }
 
     /// <summary>The services keep their records in memory only, so this one runs inside the test.</summary>

@@ -31,7 +31,7 @@ internal sealed class TempData : IDisposable
 public class SaveTests
 {
     /// <summary>A start of the program on the data folder: prefs read from the file, PlayerData loaded.</summary>
-    private static void Start()
+    internal static void Start()
     {
         PlayerPrefs.Reload();
         typeof(PlayerData).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);

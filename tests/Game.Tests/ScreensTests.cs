@@ -15,104 +15,90 @@ public class ScreensTests
     /// </summary>
     private static void Prepare(GameRun game, string opened, string cats, int coins, int diamonds)
     {
-        var data = new
+        game.WriteSave(new
         {
             MusicVolume = 1, SoundVolume = 1, lastsave = DateTime.Now.AddHours(1).ToBinary().ToString(),
             ResourcesData = new { Diamonds = diamonds, Money = coins, Cats = cats.Split(',').Select(int.Parse).Select(id => new { Id = id, IdRegion = Math.Min(id / 6, 4) }) },
-            ProgressData = new { OpenedCatsInRegion = opened.Split(',').Select(n => new { OpenedCats = new int[int.Parse(n)].Select(i => new { }) }), PassedTutorialScenarios = new[] { 1, 2, 3, 4 } },
+            ProgressData = new { OpenedCatsInRegion = opened.Split(',').Select(n => new { OpenedCats = Enumerable.Repeat(new { }, int.Parse(n)) }), PassedTutorialScenarios = new[] { 1, 2, 3, 4 } },
             StatisticData = new { IsIntoComicsShown = true, Session = 1 },
-        };
-        Directory.CreateDirectory(game.DataFolder);
-        File.WriteAllText(Path.Combine(game.DataFolder, "prefs.json"), JsonSerializer.Serialize(new { Ints = new { IsJson = 1 }, Floats = new { }, Strings = new { Data = JsonSerializer.Serialize(data) } }));
+        });
     }
 
     [Fact]
     public void CatShopSellsForCoinsDiamondsAndVideoLocksTheNewestCatsAndBestBuyBuysTheBestValue()
     {
-        using (var game = new GameRun())
-        {
-            Prepare(game, "6", "0,1,2,3", 2500, 50);
-            var a = game.Play("click CatShopButton", "wait 1", "show", "click BuyForCoinsButton", "show", "click BuyForDiamondsButton",
-                "click BuyForAdsButton", "wait 3", "show", "click CloseButton", "click BestBuyButton", "show", "quit");
-            // 560 x 2.8^id; the rows of the four newest cats show how many cats open them.
-            Assert.Contains("| 560 | 1 | Tabby", Line(a[2], "CatShopPopup"));
-            Assert.Contains("| 1,567 | Free | Ginger | Produces 5 coins a second Bought: 0 | 1 | Tuxedo", Line(a[2], "CatShopPopup"));
-            Assert.DoesNotContain("BuyForCoinsButton#3", Line(a[2], "click"));
-            Assert.Equal("1960", Value(a[4], "money", "coins"));
-            Assert.Contains("Bought: 1 | 643 |", Line(a[4], "CatShopPopup"));
-            Assert.Equal("49", Value(a[8], "money", "diamonds"));
-            Assert.Equal("0,0,0,1,1,2,3", Value(a[8], "field", "cats"));
-            Assert.Contains("BestBuyPrice=643", Line(a[8], "screen"));
-            Assert.Equal("1389", Value(a[11], "money", "coins"));
-            Assert.Equal("0,0,0,0,1,1,2,3", Value(a[11], "field", "cats"));
-            Assert.Contains("BestBuyPrice=740", Line(a[11], "screen"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = PlayPrepared(game => Prepare(game, "6", "0,1,2,3", 2500, 50),
+            "click CatShopButton", "wait 1", "show", "click BuyForCoinsButton", "show", "click BuyForDiamondsButton",
+            "click BuyForAdsButton", "wait 3", "show", "click CloseButton", "click BestBuyButton", "show", "quit");
+        // 560 x 2.8^id; the rows of the four newest cats show how many cats open them.
+        Assert.Contains("| 560 | 1 | Tabby", Line(a[2], "CatShopPopup"));
+        Assert.Contains("| 1,567 | Free | Ginger | Produces 5 coins a second Bought: 0 | 1 | Tuxedo", Line(a[2], "CatShopPopup"));
+        Assert.DoesNotContain("BuyForCoinsButton#3", Line(a[2], "click"));
+        Assert.Equal("1960", Value(a[4], "money", "coins"));
+        Assert.Contains("Bought: 1 | 643 |", Line(a[4], "CatShopPopup"));
+        Assert.Equal("49", Value(a[8], "money", "diamonds"));
+        Assert.Equal("0,0,0,1,1,2,3", Value(a[8], "field", "cats"));
+        Assert.Contains("BestBuyPrice=643", Line(a[8], "screen"));
+        Assert.Equal("1389", Value(a[11], "money", "coins"));
+        Assert.Equal("0,0,0,0,1,1,2,3", Value(a[11], "field", "cats"));
+        Assert.Contains("BestBuyPrice=740", Line(a[11], "screen"));
     }
 
     [Fact]
     public void ShortagesOpenOffersPayingCoinsTheDoubleCoinsOfferOnceAndAFullRegionNoRoom()
     {
-        using (var game = new GameRun())
-        {
-            Prepare(game, "6", "0,1,2,3", 100, 3);
-            var a = game.Play("click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show",
-                "click NoCoinsDiamondsButton", "wait 1", "show", "click BuyForDiamondsButton", "wait 1", "show",
-                "click YesButton", "wait 1", "show", "click CloseButton", "click NoButton", "wait 1",
-                "click CatShopButton", "wait 1", "click BuyForCoinsButton#2", "wait 1", "click NoCoinsAdsButton", "wait 3", "show",
-                "click CloseButton", "wait 1", "show", "quit");
-            Assert.Equal("Not enough coins | 800 | Watch a video | 3 | No thanks", Line(a[4], "NoCoinsPopup"));
-            Assert.Equal("CatShopPopup", Line(a[7], "popups"));
-            Assert.Equal("960", Value(a[7], "money", "coins"));
-            Assert.Equal("0", Value(a[7], "money", "diamonds"));
-            // The coin shortage armed the double-coins offer; the shop's next close opens it.
-            Assert.Equal("DoubleCoinsForAdsPopup,NoDiamondsPopup", Line(a[10], "popups"));
-            Assert.Equal("DoubleCoinsForAdsPopup,StoreDiamondPopup", Line(a[13], "popups"));
-            Assert.Equal("CatShopPopup", Line(a[23], "popups"));
-            Assert.Equal("1920", Value(a[23], "money", "coins"));
-            Assert.Equal("", Line(a[26], "popups"));
+        var a = PlayPrepared(game => Prepare(game, "6", "0,1,2,3", 100, 3),
+            "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show",
+            "click NoCoinsDiamondsButton", "wait 1", "show", "click BuyForDiamondsButton", "wait 1", "show",
+            "click YesButton", "wait 1", "show", "click CloseButton", "click NoButton", "wait 1",
+            "click CatShopButton", "wait 1", "click BuyForCoinsButton#2", "wait 1", "click NoCoinsAdsButton", "wait 3", "show",
+            "click CloseButton", "wait 1", "show", "quit");
+        Assert.Equal("Not enough coins | 800 | Watch a video | 3 | No thanks", Line(a[4], "NoCoinsPopup"));
+        Assert.Equal("CatShopPopup", Line(a[7], "popups"));
+        Assert.Equal("960", Value(a[7], "money", "coins"));
+        Assert.Equal("0", Value(a[7], "money", "diamonds"));
+        // The coin shortage armed the double-coins offer; the shop's next close opens it.
+        Assert.Equal("DoubleCoinsForAdsPopup,NoDiamondsPopup", Line(a[10], "popups"));
+        Assert.Equal("DoubleCoinsForAdsPopup,StoreDiamondPopup", Line(a[13], "popups"));
+        Assert.Equal("CatShopPopup", Line(a[23], "popups"));
+        Assert.Equal("1920", Value(a[23], "money", "coins"));
+        Assert.Equal("", Line(a[26], "popups"));
 
-            Prepare(game, "6", "0,0,0,0,0,0,0,0,1,1,1,1,1,1,1,1", 5000, 5);
-            a = game.Play("click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show", "click YesButton", "wait 1", "show", "quit");
-            Assert.Contains("16/16", Line(a[4], "NoRoomPopup"));
-            Assert.Equal("CatShopPopup", Line(a[7], "popups"));
-            Assert.Equal("0,0,0,0,0,0,0,0,1,1,1,1,1,1,1,1", Value(a[7], "field", "cats"));
-            Assert.Equal("", game.Errors);
-        }
+        a = PlayPrepared(game => Prepare(game, "6", "0,0,0,0,0,0,0,0,1,1,1,1,1,1,1,1", 5000, 5),
+            "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show", "click YesButton", "wait 1", "show", "quit");
+        Assert.Contains("16/16", Line(a[4], "NoRoomPopup"));
+        Assert.Equal("CatShopPopup", Line(a[7], "popups"));
+        Assert.Equal("0,0,0,0,0,0,0,0,1,1,1,1,1,1,1,1", Value(a[7], "field", "cats"));
     }
 
     [Fact]
     public void UpgradesAreBoughtWithTheirPopupsTakeEffectAndLockedRowsRefuse()
     {
-        using (var game = new GameRun())
-        {
-            Prepare(game, "6,3", "0", 10000, 15);
-            var a = game.Play("click UpgradeButton", "wait 1", "click UpgradeBuyButton", "wait 1", "show", "click YesButton", "wait 1",
-                "click UpgradeBuyButton#2", "wait 1", "show", "click YesButton", "wait 1", "click UpgradeBuyButton#3", "wait 1", "show", "click YesButton", "wait 1",
-                "click UpgradeBuyButton#4", "wait 1", "show", "click YesButton", "wait 1", "show",
-                "click UpgradeBuyButton#3", "wait 1", "show", "click NoButton", "wait 1", "click CloseButton", "wait 8", "show",
-                "click Capsule", "wait 2", "show", "quit");
-            Assert.Contains("Rocket assembly level 1!", Line(a[4], "TimeUpgradeBoughtPopup"));
-            Assert.Contains("Kitty bank level 1!", Line(a[9], "KittyBankUpgradeBoughtPopup"));
-            Assert.Contains("Cat laboratory level 1!", Line(a[14], "KittyLaboratoryLevelUpgradeBoughtPopup"));
-            Assert.Contains("level 2 cats", Line(a[19], "KittyLevelUpgradeBoughtPopup"));
-            Assert.Contains("| 150 > 180 |", Line(a[22], "UpgradeShopPopup"));
-            Assert.Equal("7009", Value(a[22], "money", "coins"));
-            Assert.Equal("NoDiamondsPopup", Line(a[25], "popups"));
-            // Capsules come every 9 s instead of 10: the second one is there by now; it holds a cat 1.
-            Assert.Equal("2", Value(a[30], "field", "capsules"));
-            Assert.Equal("0,1", Value(a[33], "field", "cats"));
+        var a = PlayPrepared(game => Prepare(game, "6,3", "0", 10000, 15),
+            "click UpgradeButton", "wait 1", "click UpgradeBuyButton", "wait 1", "show", "click YesButton", "wait 1",
+            "click UpgradeBuyButton#2", "wait 1", "show", "click YesButton", "wait 1", "click UpgradeBuyButton#3", "wait 1", "show", "click YesButton", "wait 1",
+            "click UpgradeBuyButton#4", "wait 1", "show", "click YesButton", "wait 1", "show",
+            "click UpgradeBuyButton#3", "wait 1", "show", "click NoButton", "wait 1", "click CloseButton", "wait 8", "show",
+            "click Capsule", "wait 2", "show", "quit");
+        Assert.Contains("Rocket assembly level 1!", Line(a[4], "TimeUpgradeBoughtPopup"));
+        Assert.Contains("Kitty bank level 1!", Line(a[9], "KittyBankUpgradeBoughtPopup"));
+        Assert.Contains("Cat laboratory level 1!", Line(a[14], "KittyLaboratoryLevelUpgradeBoughtPopup"));
+        Assert.Contains("level 2 cats", Line(a[19], "KittyLevelUpgradeBoughtPopup"));
+        Assert.Contains("| 150 > 180 |", Line(a[22], "UpgradeShopPopup"));
+        Assert.Equal("7009", Value(a[22], "money", "coins"));
+        Assert.Equal("NoDiamondsPopup", Line(a[25], "popups"));
+        // Capsules come every 9 s instead of 10: the second one is there by now; it holds a cat 1.
+        Assert.Equal("2", Value(a[30], "field", "capsules"));
+        Assert.Equal("0,1", Value(a[33], "field", "cats"));
 
-            // Kitty bank opens with the sixth cat: first its row refuses, then too few coins open NoCoins.
-            Prepare(game, "5", "0,4,4", 2000, 0);
-            a = game.Play("click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "click CloseButton", "wait 1",
-                "drag Cat4 Cat4#2", "wait 2", "click YesButton", "wait 2", "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show",
-                "click YesButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "quit");
-            Assert.Equal("2114", Value(a[4], "money", "coins"));
-            Assert.Contains("KittyBankUpgradeBoughtPopup", Line(a[15], "popups"));
-            Assert.Contains("NoCoinsPopup", Line(a[20], "popups"));
-            Assert.Equal("", game.Errors);
-        }
+        // Kitty bank opens with the sixth cat: first its row refuses, then too few coins open NoCoins.
+        a = PlayPrepared(game => Prepare(game, "5", "0,4,4", 2000, 0),
+            "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "click CloseButton", "wait 1",
+            "drag Cat4 Cat4#2", "wait 2", "click YesButton", "wait 2", "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show",
+            "click YesButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "quit");
+        Assert.Equal("2114", Value(a[4], "money", "coins"));
+        Assert.Contains("KittyBankUpgradeBoughtPopup", Line(a[15], "popups"));
+        Assert.Contains("NoCoinsPopup", Line(a[20], "popups"));
     }
 
     [Fact]
@@ -143,20 +129,16 @@ public class ScreensTests
     [Fact]
     public void WikiListsEveryCatWithDetailsOfTheOpenedOnes()
     {
-        using (var game = new GameRun())
-        {
-            Prepare(game, "6,2", "0", 0, 0);
-            var a = game.Play("click WikiButton", "wait 1", "show", "click WikiCatButton(Clone)#8", "wait 1", "show", "click WikiNextButton", "wait 1", "show",
-                "click WikiPrevButton", "wait 1", "click WikiPrevButton", "wait 1", "show",
-                "click CloseButton", "wait 1", "click WikiButton", "wait 1", "click WikiCatButton(Clone)", "wait 1", "show", "quit");
-            Assert.Equal("Cats | Opened 8/25", Line(a[2], "WikiPopup"));
-            Assert.StartsWith("Crater Cat | 340 | 2m | Sleeps", Line(a[5], "WikiDetailPopup"));
-            Assert.Equal("??? | ? | ? | ???", Line(a[8], "WikiDetailPopup"));
-            Assert.StartsWith("Moon Kitten | 150 | 1.5m |", Line(a[13], "WikiDetailPopup"));
-            Assert.StartsWith("Kitten | 1 |", Line(a[20], "WikiDetailPopup"));
-            Assert.DoesNotContain("WikiPrevButton", Line(a[20], "click"));
-            Assert.Equal("", game.Errors);
-        }
+        var a = PlayPrepared(game => Prepare(game, "6,2", "0", 0, 0),
+            "click WikiButton", "wait 1", "show", "click WikiCatButton(Clone)#8", "wait 1", "show", "click WikiNextButton", "wait 1", "show",
+            "click WikiPrevButton", "wait 1", "click WikiPrevButton", "wait 1", "show",
+            "click CloseButton", "wait 1", "click WikiButton", "wait 1", "click WikiCatButton(Clone)", "wait 1", "show", "quit");
+        Assert.Equal("Cats | Opened 8/25", Line(a[2], "WikiPopup"));
+        Assert.StartsWith("Crater Cat | 340 | 2m | Sleeps", Line(a[5], "WikiDetailPopup"));
+        Assert.Equal("??? | ? | ? | ???", Line(a[8], "WikiDetailPopup"));
+        Assert.StartsWith("Moon Kitten | 150 | 1.5m |", Line(a[13], "WikiDetailPopup"));
+        Assert.StartsWith("Kitten | 1 |", Line(a[20], "WikiDetailPopup"));
+        Assert.DoesNotContain("WikiPrevButton", Line(a[20], "click"));
     }
 
     [Fact]
@@ -185,36 +167,27 @@ public class ScreensTests
     }
 
     [Fact]
-    public void RegionsChangeByButtonsAndSwipesLockedOnesRefuseNewOnesGetAPlanetAndRestartNeedsCats()
+    public void RegionsChangeByButtonsAndSwipesLockedOnesRefuseAndRestartNeedsCats()
     {
-        using (var game = new GameRun())
-        {
-            Prepare(game, "6,2", "0,1,6,7", 0, 0);
-            var a = game.Play("wait 2", "show", "click RegionButton1", "wait 2", "show", "swipe RegionPager right", "wait 2", "show",
-                "swipe RegionPager left", "wait 2", "swipe RegionPager left", "wait 1", "show", "click YesButton", "wait 1", "click LockRegionButton", "wait 1", "show", "quit");
-            // Cats 0, 1, 6 and 7 give 0 + 1 + 63 + 127 of 2^12 - 1.
-            Assert.Contains("LockProgress=4.66%", Line(a[1], "screen"));
-            Assert.Equal("6,7", Value(a[4], "field", "cats"));
-            Assert.Equal("0,1", Value(a[7], "field", "cats"));
-            Assert.Equal("0", Value(a[7], "region", "actual"));
-            Assert.Equal("LockedRegionPopup", Line(a[12], "popups"));
-            Assert.Equal("1", Value(a[12], "region", "actual"));
-            Assert.Equal("LockedRegionPopup", Line(a[17], "popups"));
+        var a = PlayPrepared(game => Prepare(game, "6,2", "0,1,6,7", 0, 0),
+            "wait 2", "show", "click RegionButton1", "wait 2", "show", "swipe RegionPager right", "wait 2", "show",
+            "swipe RegionPager left", "wait 2", "swipe RegionPager left", "wait 1", "show", "click YesButton", "wait 1", "click LockRegionButton", "wait 1", "show", "quit");
+        // Cats 0, 1, 6 and 7 give 0 + 1 + 63 + 127 of 2^12 - 1.
+        Assert.Contains("LockProgress=4.66%", Line(a[1], "screen"));
+        Assert.Equal("6,7", Value(a[4], "field", "cats"));
+        Assert.Equal("0,1", Value(a[7], "field", "cats"));
+        Assert.Equal("0", Value(a[7], "region", "actual"));
+        Assert.Equal("LockedRegionPopup", Line(a[12], "popups"));
+        Assert.Equal("1", Value(a[12], "region", "actual"));
+        Assert.Equal("LockedRegionPopup", Line(a[17], "popups"));
 
-            Prepare(game, "6", "0,5,5", 0, 0);
-            a = game.Play("drag Cat5 Cat5#2", "wait 2", "click PlanetButton2", "wait 1", "show", "click ConfirmPlanetButton", "wait 3", "show", "quit");
-            Assert.Contains("| Deimos |", Line(a[4], "ChoosePlanetPopup"));
-            Assert.Contains("New planet opened!", Line(a[7], "NewCatPopup"));
-            Assert.Equal("2", Value(a[7], "region", "opened"));
-
-            Prepare(game, "6,6,6,6,1", "0,24", 0, 0);
-            a = game.Play("click RegionButton4", "wait 2", "click RestartButton", "wait 1", "show", "quit");
-            Assert.Equal("ProgressPlanetPopup", Line(a[4], "popups"));
-            Prepare(game, "6,6,6,6,4", "0,24", 0, 0);
-            a = game.Play("click RegionButton4", "wait 2", "click RestartButton", "wait 1", "show", "click YesButton", "wait 3", "show", "quit");
-            Assert.Equal("RestartGamePopup", Line(a[4], "popups"));
-            Assert.Equal("actual=0 opened=1 universe=0 level=1", Line(a[7], "region"));
-            Assert.Equal("", game.Errors);
-        }
+        // Choosing a new region's planet is tested in FieldTests.
+        a = PlayPrepared(game => Prepare(game, "6,6,6,6,1", "0,24", 0, 0),
+            "click RegionButton4", "wait 2", "click RestartButton", "wait 1", "show", "quit");
+        Assert.Equal("ProgressPlanetPopup", Line(a[4], "popups"));
+        a = PlayPrepared(game => Prepare(game, "6,6,6,6,4", "0,24", 0, 0),
+            "click RegionButton4", "wait 2", "click RestartButton", "wait 1", "show", "click YesButton", "wait 3", "show", "quit");
+        Assert.Equal("RestartGamePopup", Line(a[4], "popups"));
+        Assert.Equal("actual=0 opened=1 universe=0 level=1", Line(a[7], "region"));
     }
 }

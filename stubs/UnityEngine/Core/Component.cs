@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Component, Behaviour, MonoBehaviour): lookups, enabled, coroutines.
 using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -33,25 +33,14 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            var list = new List<T>();
-            if (includeInactive || go.activeInHierarchy)
-                Collect(transform, includeInactive, list);
-            return list.ToArray();
-        }
-
-        private static void Collect<T>(Transform t, bool includeInactive, List<T> list)
-        {
-            foreach (Component c in t.gameObject.components)
-                if (c is T found)
-                    list.Add(found);
-            foreach (Transform child in t.children)
-                if (includeInactive || child.gameObject.activeSelf)
-                    Collect(child, includeInactive, list);
+            if (!includeInactive && !go.activeInHierarchy)
+                return new T[0];
+            return transform.Subtree(!includeInactive).SelectMany(t => t.go.components).OfType<T>().ToArray();
         }
 
         public T GetComponentInParent<T>()
         {
-            for (Transform t = transform; t is not null; t = t.parentField)
+            for (Transform t = transform; t is not null; t = t.parent)
             {
                 if (!t.gameObject.activeInHierarchy)
                     continue;

@@ -22,7 +22,7 @@ namespace UnityEngine
         internal static double levelLoadTime;
 
         public static string DataPath { get; set; } = "save";
-        public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        internal static readonly string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static DateTime StartWallClock { get; private set; } = DateTime.Now;
 
         // Exceptions thrown by game code that the engine called; Unity logs them and goes on.
@@ -35,9 +35,6 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            Input.down.Clear();
-            Input.down.UnionWith(Input.pressed);
-            Input.pressed.Clear();
             List<MonoBehaviour> live = Live();
             foreach (MonoBehaviour m in live)
             {
@@ -70,9 +67,10 @@ namespace UnityEngine
                 Step();
         }
 
+        // The key reads as pressed (GetKeyDown) until the end of the next frame.
         public static void PressKey(KeyCode key)
         {
-            Input.pressed.Add(key);
+            Input.down.Add(key);
         }
 
         public static void SetPaused(bool paused)
@@ -92,9 +90,7 @@ namespace UnityEngine
             doomed.Clear();
             coroutines.Clear();
             SceneManager.pending = null;
-            Input.pressed.Clear();
             Input.down.Clear();
-            Input.multiTouchEnabled = true;
             frame = 0;
             levelLoadTime = 0;
             StartWallClock = DateTime.Now;
@@ -104,21 +100,10 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Live()
         {
-            var list = new List<MonoBehaviour>();
+            var all = new List<Transform>();
             foreach (Transform root in roots)
-                Collect(root, list);
-            return list;
-        }
-
-        private static void Collect(Transform t, List<MonoBehaviour> list)
-        {
-            if (!t.gameObject.activeSelfField)
-                return;
-            foreach (Component c in t.gameObject.components)
-                if (c is MonoBehaviour m && m.live)
-                    list.Add(m);
-            foreach (Transform child in t.children)
-                Collect(child, list);
+                root.Subtree(true, all);
+            return all.SelectMany(t => t.go.components).OfType<MonoBehaviour>().Where(m => m.live).ToList();
         }
 
         private static void Call(List<MonoBehaviour> live, int message)
@@ -151,7 +136,7 @@ namespace UnityEngine
                     m.Wake();
             }
             foreach (Transform child in g.transform.children.ToArray())
-                if (active ? child.gameObject.activeInHierarchy : child.gameObject.activeSelfField)
+                if (active ? child.gameObject.activeInHierarchy : child.gameObject.activeSelf)
                     ActiveChanged(child.gameObject, active);
         }
 
@@ -162,16 +147,15 @@ namespace UnityEngine
             if (o is GameObject g)
             {
                 ActiveChanged(g, false);
-                var all = new List<GameObject>();
-                Subtree(g, all);
-                foreach (GameObject each in all)
-                    foreach (Component c in each.components.ToArray())
+                List<Transform> all = g.transform.Subtree(false);
+                foreach (Transform each in all)
+                    foreach (Component c in each.go.components.ToArray())
                         if (c is MonoBehaviour m && m.awoken)
                             Send(m, "OnDestroy");
-                foreach (GameObject each in all)
+                foreach (Transform each in all)
                 {
-                    each.destroyed = true;
-                    foreach (Component c in each.components)
+                    each.go.destroyed = true;
+                    foreach (Component c in each.go.components)
                         c.destroyed = true;
                 }
                 g.transform.Siblings.Remove(g.transform);
@@ -188,13 +172,6 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
             }
             o.destroyed = true;
-        }
-
-        private static void Subtree(GameObject g, List<GameObject> all)
-        {
-            all.Add(g);
-            foreach (Transform child in g.transform.children)
-                Subtree(child.gameObject, all);
         }
 
         // The most derived declaration wins (private ones too), as Unity's message lookup does.
@@ -293,7 +270,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime;
-        public static float time => (float)Engine.Now;
         public static float timeSinceLevelLoad => (float)(Engine.Now - Engine.levelLoadTime);
         public static float realtimeSinceStartup => (float)Engine.Now;
     }

@@ -8,7 +8,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfField;
         internal bool persistent;
 
         public GameObject(string name) : this(name, true)
@@ -18,7 +17,7 @@ namespace UnityEngine
         internal GameObject(string name, bool active)
         {
             this.name = name;
-            activeSelfField = active;
+            activeSelf = active;
             transform = new Transform();
             transform.go = this;
             components.Add(transform);
@@ -27,17 +26,17 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
 
-        public bool activeSelf => activeSelfField;
+        public bool activeSelf { get; internal set; }
 
         public bool activeInHierarchy =>
-            activeSelfField && (transform.parentField is null || transform.parentField.gameObject.activeInHierarchy);
+            activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
-            if (activeSelfField == value || destroyed)
+            if (activeSelf == value || destroyed)
                 return;
             bool was = activeInHierarchy;
-            activeSelfField = value;
+            activeSelf = value;
             if (activeInHierarchy != was)
                 Engine.ActiveChanged(this, !was);
         }
@@ -64,10 +63,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-                if (c is T found)
-                    return found;
-            return default;
+            return components.OfType<T>().FirstOrDefault();
         }
 
         public Component GetComponent(Type type)
@@ -82,28 +78,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (Transform root in Engine.roots)
-            {
-                GameObject found = Find(root, name);
-                if (found is not null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static GameObject Find(Transform t, string name)
-        {
-            if (!t.gameObject.activeSelfField)
-                return null;
-            if (t.gameObject.name == name)
-                return t.gameObject;
-            foreach (Transform child in t.children)
-            {
-                GameObject found = Find(child, name);
-                if (found is not null)
-                    return found;
-            }
-            return null;
+            return Engine.roots.SelectMany(root => root.Subtree(true)).FirstOrDefault(t => t.go.name == name)?.go;
         }
 
         // Like Unity: every MonoBehaviour of an active object that declares the method gets it.

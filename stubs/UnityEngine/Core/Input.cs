@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
         public static bool multiTouchEnabled { get; set; } = true;

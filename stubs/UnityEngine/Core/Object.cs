@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -52,9 +51,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject g = target as GameObject ?? (target as Component)?.gameObject;
-            if (g is not null)
-                g.persistent = true;
+            ((GameObject)target).persistent = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -72,14 +69,7 @@ namespace UnityEngine
         private static T Clone<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source is null)
-            {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, map);
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
+            GameObject source = original as GameObject ?? (original as Component).gameObject;
             GameObject root = CloneTree(source, map);
             root.name = source.name + "(Clone)";
             foreach (KeyValuePair<object, object> pair in map.ToArray())
@@ -114,23 +104,24 @@ namespace UnityEngine
             {
                 GameObject childCopy = CloneTree(child.gameObject, map);
                 childCopy.transform.SetParent(copy.transform, false);
-                childCopy.activeSelfField = child.gameObject.activeSelf;
+                childCopy.activeSelf = child.gameObject.activeSelf;
             }
             return copy;
         }
 
         private static readonly object Skip = new object();
 
+        // Stand-ins of the engine and libraries: all their fields are state Unity would keep.
         private static bool IsStub(Type t)
         {
             string ns = t.Namespace ?? "";
-            return ns.StartsWith("Unity") || ns.StartsWith("Spine") || ns.StartsWith("DG");
+            return ns.StartsWith("Unity") || ns.StartsWith("Spine");
         }
 
         private static void CopyFields(object source, object target, Dictionary<object, object> map)
         {
-            for (Type t = source.GetType(); t != typeof(object) && t != typeof(Object) && t != typeof(Component)
-                && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+            // Up to MonoBehaviour and its bases (object included), which hold the engine's own state.
+            for (Type t = source.GetType(); !t.IsAssignableFrom(typeof(MonoBehaviour)); t = t.BaseType)
             {
                 bool stub = IsStub(t);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -180,8 +171,7 @@ namespace UnityEngine
             }
             if (t.Assembly != typeof(Object).Assembly || !t.IsSerializable && !IsStub(t))
                 return Skip;
-            object clone = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
-                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+            object clone = JsonUtility.New(t);
             map[v] = clone;
             CopyFields(v, clone, map);
             return clone;

@@ -9,7 +9,7 @@ namespace UnityEngine.SceneManagement
         private static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         internal static Action pending;
 
-        public static void Register(int buildIndex, string name, Action build)
+        public static void Register(int buildIndex, Action build)
         {
             builders[buildIndex] = build;
         }

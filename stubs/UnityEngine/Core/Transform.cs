@@ -6,19 +6,11 @@ namespace UnityEngine
 {
     public class Transform : Component
     {
-        internal Transform parentField;
         internal List<Transform> children = new List<Transform>();
-        private Vector3 localPositionField;
-        private Vector3 euler;
-        private Vector3 scale = Vector3.one;
 
-        internal List<Transform> Siblings => parentField is null ? Engine.roots : parentField.children;
+        public Transform parent { get; private set; }
 
-        public Transform parent
-        {
-            get { return parentField; }
-            set { SetParent(value); }
-        }
+        internal List<Transform> Siblings => parent is null ? Engine.roots : parent.children;
 
         public void SetParent(Transform parent)
         {
@@ -27,19 +19,16 @@ namespace UnityEngine
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            for (Transform t = parent; t is not null; t = t.parentField)
-                if (ReferenceEquals(t, this))
-                    return;
-            if (ReferenceEquals(parent, parentField))
+            if (ReferenceEquals(parent, this.parent))
                 return;
             bool was = go.activeInHierarchy;
             Vector3 worldPosition = position, worldScale = LossyScale;
             Siblings.Remove(this);
-            parentField = parent;
+            this.parent = parent;
             Siblings.Add(this);
             if (worldPositionStays)
             {
-                scale = Divide(worldScale, ParentScale, scale);
+                localScale = Divide(worldScale, ParentScale, localScale);
                 position = worldPosition;
             }
             if (go.activeInHierarchy != was)
@@ -70,41 +59,28 @@ namespace UnityEngine
             siblings.Insert(Math.Clamp(index, 0, siblings.Count), this);
         }
 
-        public Vector3 localPosition
-        {
-            get { return localPositionField; }
-            set { localPositionField = value; }
-        }
+        public Vector3 localPosition { get; set; }
 
         public Vector3 position
         {
-            get { return parentField is null ? localPositionField : parentField.position + Multiply(ParentScale, localPositionField); }
-            set { localPositionField = parentField is null ? value : Divide(value - parentField.position, ParentScale, localPositionField); }
+            get { return parent is null ? localPosition : parent.position + Multiply(ParentScale, localPosition); }
+            set { localPosition = parent is null ? value : Divide(value - parent.position, ParentScale, localPosition); }
         }
 
-        public Vector3 localScale
-        {
-            get { return scale; }
-            set { scale = value; }
-        }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
-        internal Vector3 LossyScale => Multiply(ParentScale, scale);
+        internal Vector3 LossyScale => Multiply(ParentScale, localScale);
 
-        private Vector3 ParentScale => parentField is null ? Vector3.one : parentField.LossyScale;
+        private Vector3 ParentScale => parent is null ? Vector3.one : parent.LossyScale;
 
-        public Vector3 localEulerAngles
-        {
-            get { return euler; }
-            set { euler = value; }
-        }
+        public Vector3 localEulerAngles { get; set; }
 
         public Quaternion localRotation
         {
-            get { return Quaternion.Euler(euler); }
-            set { euler = value.eulerAngles; }
+            set { localEulerAngles = value.eulerAngles; }
         }
 
-        private static Vector3 Multiply(Vector3 a, Vector3 b)
+        private protected static Vector3 Multiply(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
@@ -117,19 +93,32 @@ namespace UnityEngine
 
         internal virtual void CopyFrom(Transform source)
         {
-            localPositionField = source.localPositionField;
-            euler = source.euler;
-            scale = source.scale;
+            localPosition = source.localPosition;
+            localEulerAngles = source.localEulerAngles;
+            localScale = source.localScale;
+        }
+
+        // This transform and its descendants, depth first; activeOnly leaves out inactive objects with their subtrees.
+        internal List<Transform> Subtree(bool activeOnly, List<Transform> into = null)
+        {
+            into ??= new List<Transform>();
+            if (!activeOnly || go.activeSelf)
+            {
+                into.Add(this);
+                foreach (Transform child in children)
+                    child.Subtree(activeOnly, into);
+            }
+            return into;
         }
 
         // AddComponent<RectTransform> replaces the object's Transform in place, as in Unity.
         internal void Replace(Transform old)
         {
             CopyFrom(old);
-            parentField = old.parentField;
+            parent = old.parent;
             children = old.children;
             foreach (Transform child in children)
-                child.parentField = this;
+                child.parent = this;
             List<Transform> siblings = Siblings;
             siblings[siblings.IndexOf(old)] = this;
             go.components[go.components.IndexOf(old)] = this;
@@ -153,29 +142,24 @@ namespace UnityEngine
 
         public Vector2 offsetMin
         {
-            get { return anchoredPosition - Scale(sizeDelta, pivot); }
+            get { return anchoredPosition - (Vector2)Multiply(sizeDelta, pivot); }
             set
             {
                 Vector2 max = offsetMax;
                 sizeDelta = max - value;
-                anchoredPosition = value + Scale(sizeDelta, pivot);
+                anchoredPosition = value + (Vector2)Multiply(sizeDelta, pivot);
             }
         }
 
         public Vector2 offsetMax
         {
-            get { return anchoredPosition + Scale(sizeDelta, new Vector2(1f - pivot.x, 1f - pivot.y)); }
+            get { return anchoredPosition + (Vector2)Multiply(sizeDelta, Vector2.one - pivot); }
             set
             {
                 Vector2 min = offsetMin;
                 sizeDelta = value - min;
-                anchoredPosition = min + Scale(sizeDelta, pivot);
+                anchoredPosition = min + (Vector2)Multiply(sizeDelta, pivot);
             }
-        }
-
-        private static Vector2 Scale(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x * b.x, a.y * b.y);
         }
 
         internal override void CopyFrom(Transform source)

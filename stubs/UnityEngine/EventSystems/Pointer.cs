@@ -7,36 +7,32 @@ namespace UnityEngine.EventSystems
     internal static class Pointer
     {
         // A tap on `target`: pointer down, up and click, sent as Unity's input module sends them.
-        // False when the object is inactive, an enclosing CanvasGroup lets raycasts through or an overlay covers it.
-        internal static bool Click(GameObject target)
+        // Nothing happens when the object is inactive, an enclosing CanvasGroup lets raycasts through or an overlay covers it.
+        internal static void Click(GameObject target)
         {
             if (!CanHit(target))
-                return false;
-            Vector2 at = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(target.transform.position) : Vector2.zero;
-            PointerEventData data = new PointerEventData { position = at };
+                return;
+            var data = new PointerEventData();
             GameObject pressed = Press(target, data);
             Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
             if (pressed != null && pressed == HandlerOf<IPointerClickHandler>(target))
                 Send<IPointerClickHandler>(pressed, h => h.OnPointerClick(data));
-            return true;
         }
 
         // A drag that starts on `target`: pointer down, then one engine frame per step moving the pointer
         // in screen coordinates from `fromScreen` to `toScreen` (begin-drag with the first move, a drag each
         // step), then one more frame and the release (pointer up, end-drag).
-        internal static bool Drag(GameObject target, Vector2 fromScreen, Vector2 toScreen, int steps)
+        internal static void Drag(GameObject target, Vector2 fromScreen, Vector2 toScreen, int steps)
         {
             if (!CanHit(target))
-                return false;
-            steps = Math.Max(1, steps);
+                return;
             PointerEventData data = new PointerEventData { position = fromScreen };
             GameObject pressed = Press(target, data);
             GameObject dragged = HandlerOf<IDragHandler>(target);
             for (int i = 1; i <= steps; i++)
             {
                 Engine.Step();
-                float t = (float)i / steps;
-                Vector2 next = new Vector2(fromScreen.x + (toScreen.x - fromScreen.x) * t, fromScreen.y + (toScreen.y - fromScreen.y) * t);
+                Vector2 next = Vector3.Lerp(fromScreen, toScreen, (float)i / steps);
                 data.delta = next - data.position;
                 data.position = next;
                 if (i == 1 && dragged != null)
@@ -54,12 +50,11 @@ namespace UnityEngine.EventSystems
             data.delta = Vector2.zero;
             Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
             Send<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
-            return true;
         }
 
         private static bool CanHit(GameObject target)
         {
-            return target != null && target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts) && !Covered(target);
+            return target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts) && !Covered(target);
         }
 
         // Unity's raycast takes the topmost graphic: an active Image drawn after the target among its siblings and

@@ -1,11 +1,7 @@
 // Stand-in for the Unity event system (UnityEngine.EventSystems.PointerEventData): the pointer's screen position and its last movement.
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
-    {
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position { get; set; }
 

@@ -1,12 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine.Application): an Android player; opened URLs and a quit request are recorded.
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine (UnityEngine.Application): an Android player; opened URLs are logged and a quit request is recorded.
 namespace UnityEngine
 {
     public static class Application
     {
-        public static readonly List<string> OpenedUrls = new List<string>();
-
         public static bool QuitRequested;
 
         public static string identifier => "com.example.catmerge";
@@ -19,7 +15,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            OpenedUrls.Add(url);
             Debug.Log("OpenURL: " + url);
         }
 

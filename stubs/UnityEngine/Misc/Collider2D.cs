@@ -1,36 +1,23 @@
-// Stand-in for the Unity engine (UnityEngine.Collider2D, BoxCollider2D, CircleCollider2D): bounds only, no physics.
+// Stand-in for the Unity engine (UnityEngine.BoxCollider2D, CircleCollider2D): Unity's default sizes, no physics.
+using System;
+
 namespace UnityEngine
 {
-    public abstract class Collider2D : Behaviour
+    public class BoxCollider2D : Behaviour
     {
-        public Bounds bounds => new Bounds(transform.position, WorldSize(WorldScale()));
-
-        protected abstract Vector3 WorldSize(Vector3 scale);
-
-        private Vector3 WorldScale()
-        {
-            Vector3 scale = Vector3.one;
-            for (Transform t = transform; t != null; t = t.parent)
-                scale = new Vector3(scale.x * t.localScale.x, scale.y * t.localScale.y, scale.z * t.localScale.z);
-            return scale;
-        }
     }
 
-    public class BoxCollider2D : Collider2D
+    public class CircleCollider2D : Behaviour
     {
-        public Vector2 size { get; set; } = Vector2.one;
-
-        protected override Vector3 WorldSize(Vector3 scale) => new Vector3(size.x * Mathf.Abs(scale.x), size.y * Mathf.Abs(scale.y), 0f);
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-
-        protected override Vector3 WorldSize(Vector3 scale)
+        // The default radius 0.5, scaled by the larger of the object's x and y scales.
+        public Bounds bounds
         {
-            float diameter = 2f * radius * System.Math.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y));
-            return new Vector3(diameter, diameter, 0f);
+            get
+            {
+                Vector3 scale = transform.LossyScale;
+                float diameter = Math.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y));
+                return new Bounds(transform.position, new Vector3(diameter, diameter, 0f));
+            }
         }
     }
 }

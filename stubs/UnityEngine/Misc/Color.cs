@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Color): an RGBA value.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -29,17 +28,6 @@ namespace UnityEngine
 
         public float this[int index]
         {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return r;
-                    case 1: return g;
-                    case 2: return b;
-                    case 3: return a;
-                    default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
             set
             {
                 switch (index)
@@ -52,7 +40,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 }

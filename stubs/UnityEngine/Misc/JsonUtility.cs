@@ -59,14 +59,17 @@ namespace UnityEngine
 
         private static bool IsSupported(Type type)
         {
-            if (type.IsArray)
-                return type.GetArrayRank() == 1 && IsSingleValue(type.GetElementType());
-            if (IsList(type))
-                return IsSingleValue(type.GetGenericArguments()[0]);
-            return IsSingleValue(type);
+            Type element = ElementOf(type);
+            return element == null ? IsSingleValue(type) : (!type.IsArray || type.GetArrayRank() == 1) && IsSingleValue(element);
         }
 
-        private static bool IsList(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+        // The element type of an array or List<T>; null for anything else.
+        private static Type ElementOf(Type type)
+        {
+            if (type.IsArray)
+                return type.GetElementType();
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+        }
 
         private static bool IsSingleValue(Type type) =>
             type.IsPrimitive || type == typeof(string) || type.IsEnum || type == typeof(Sprite) || IsSerializableRecord(type);
@@ -75,7 +78,8 @@ namespace UnityEngine
             (type.Attributes & TypeAttributes.Serializable) != 0 && !type.IsArray && !type.IsAbstract && !type.IsGenericType
             && type.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type);
 
-        private static object New(Type type)
+        // A new instance through its parameterless constructor, or a blank one when it has none.
+        internal static object New(Type type)
         {
             if (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
                 return Activator.CreateInstance(type, true);
@@ -98,9 +102,9 @@ namespace UnityEngine
 
         private static void WriteValue(Utf8JsonWriter writer, object value, Type type, int depth)
         {
-            if (type.IsArray || IsList(type))
+            Type element = ElementOf(type);
+            if (element != null)
             {
-                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 writer.WriteStartArray();
                 if (value != null)
                     foreach (object item in (IList)value)
@@ -142,9 +146,9 @@ namespace UnityEngine
 
         private static object ReadValue(JsonNode node, Type type, object current)
         {
-            if (type.IsArray || IsList(type))
+            Type element = ElementOf(type);
+            if (element != null)
             {
-                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 JsonArray items = node as JsonArray ?? new JsonArray();
                 IList list = type.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
                 for (int i = 0; i < items.Count; i++)

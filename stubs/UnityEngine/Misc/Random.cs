@@ -1,14 +1,9 @@
-// Stand-in for the Unity engine (UnityEngine.Random): one shared System.Random, seedable with InitState.
+// Stand-in for the Unity engine (UnityEngine.Random): one shared System.Random.
 namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
+        private static readonly System.Random generator = new System.Random();
 
         public static float value => (float)generator.NextDouble();
 

@@ -3,19 +3,16 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material ownMaterial;
-
         public bool enabled { get; set; } = true;
 
         public int sortingLayerID { get; set; }
 
         public int sortingOrder { get; set; }
 
-        public Material material
-        {
-            get { return ownMaterial ?? (ownMaterial = new Material()); }
-            set { ownMaterial = value; }
-        }
+        private Material ownMaterial;
+
+        // Its own material, made on first access as Unity does.
+        public Material material => ownMaterial ??= new Material();
     }
 
     public class SpriteRenderer : Renderer

@@ -13,30 +13,29 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(Engine.ResourcesPath, path + ".json");
-            return File.Exists(file) ? (T)Read(file, typeof(T)) : null;
+            return File.Exists(file) ? (T)Read(file, File.ReadAllText(file), typeof(T)) : null;
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
             var found = new List<T>();
-            string folder = Path.Combine(Engine.ResourcesPath, path);
-            if (!Directory.Exists(folder))
-                return found.ToArray();
-
             HashSet<string> fieldNames = new HashSet<string>(JsonUtility.Fields(typeof(T)).Select(f => f.Name));
-            string[] files = Directory.GetFiles(folder, "*.json", SearchOption.AllDirectories);
+            string[] files = Directory.GetFiles(Path.Combine(Engine.ResourcesPath, path), "*.json", SearchOption.AllDirectories);
             Array.Sort(files, StringComparer.Ordinal);
             foreach (string file in files)
-                if (JsonNode.Parse(File.ReadAllText(file)) is JsonObject json && json.All(p => fieldNames.Contains(p.Key)))
-                    found.Add((T)Read(file, typeof(T)));
+            {
+                string text = File.ReadAllText(file);
+                if (JsonNode.Parse(text) is JsonObject json && json.All(p => fieldNames.Contains(p.Key)))
+                    found.Add((T)Read(file, text, typeof(T)));
+            }
             return found.ToArray();
         }
 
-        private static Object Read(string file, Type type)
+        private static Object Read(string file, string json, Type type)
         {
             ScriptableObject asset = ScriptableObject.CreateInstance(type);
             asset.name = Path.GetFileNameWithoutExtension(file);
-            JsonUtility.FromJsonOverwrite(File.ReadAllText(file), asset);
+            JsonUtility.FromJsonOverwrite(json, asset);
             return asset;
         }
     }

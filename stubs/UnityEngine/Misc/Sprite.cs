@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Sprite> byName = new Dictionary<string, Sprite>();
 
-        public Rect textureRect => new Rect(0f, 0f, 100f, 100f);
+        public Rect textureRect => new Rect { size = new Vector2(100f, 100f) };
 
         // The placeholder for an asset name; the same name gives the same sprite, as one asset does in Unity.
         internal static Sprite Placeholder(string name)

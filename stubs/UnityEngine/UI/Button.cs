@@ -12,19 +12,13 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
         // The event system calls this only on an active, enabled Button.
-        public virtual void OnPointerClick(PointerEventData eventData)
+        public void OnPointerClick(PointerEventData eventData)
         {
             if (IsInteractable())
-                m_OnClick.Invoke();
+                onClick.Invoke();
         }
     }
 }

@@ -3,26 +3,10 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        [SerializeField] private float m_Alpha = 1f;
-        [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
+        public float alpha { get; set; } = 1f;
 
-        public float alpha
-        {
-            get { return m_Alpha; }
-            set { m_Alpha = value; }
-        }
+        public bool interactable { get; set; } = true;
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return m_BlocksRaycasts; }
-            set { m_BlocksRaycasts = value; }
-        }
+        public bool blocksRaycasts { get; set; } = true;
     }
 }

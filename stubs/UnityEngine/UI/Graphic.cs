@@ -3,13 +3,7 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : MonoBehaviour
     {
-        [SerializeField] private Color m_Color = Color.white;
-
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
+        public Color color { get; set; } = Color.white;
 
         public RectTransform rectTransform => GetComponent<RectTransform>();
     }

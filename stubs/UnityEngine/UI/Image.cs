@@ -3,14 +3,9 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        [SerializeField] private Sprite m_Sprite;
         [SerializeField] private float m_FillAmount = 1f;
 
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
+        public Sprite sprite { get; set; }
 
         public float fillAmount
         {

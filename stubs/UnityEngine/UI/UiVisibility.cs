@@ -8,7 +8,7 @@ namespace UnityEngine.UI
         // Active in hierarchy; its Graphic, if any, enabled and not transparent; no enclosing CanvasGroup at alpha 0.
         internal static bool IsVisible(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy)
+            if (!go.activeInHierarchy)
                 return false;
             Graphic graphic = go.GetComponent<Graphic>();
             if (graphic != null && (!graphic.enabled || graphic.color.a <= 0f))

@@ -13,28 +13,18 @@ namespace UnityEngine.Events
     {
         // Bindings made in the scene (by start/): copied by Instantiate with the target re-pointed, as in Unity.
         [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-        [NonSerialized] private List<UnityAction> listeners = new List<UnityAction>();
+        [NonSerialized] private readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call)
         {
-            Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            Listeners.RemoveAll(l => l == call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Listeners.Clear();
+            listeners.Add(call);
         }
 
         public void Invoke()
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
                 call.Invoke();
-            foreach (UnityAction call in Listeners.ToArray())
+            foreach (UnityAction call in listeners.ToArray())
                 call();
         }
 
@@ -43,8 +33,6 @@ namespace UnityEngine.Events
         {
             m_PersistentCalls.Add(new PersistentCall { target = target, method = method, argument = argument });
         }
-
-        private List<UnityAction> Listeners => listeners ?? (listeners = new List<UnityAction>());
 
         [Serializable]
         private class PersistentCall
