@@ -75,33 +75,39 @@ public class DragMergeScenario : TutorialScenario
 
     private void ShowCapsuleTap(Capsule capsule)
     {
-        if (shownTarget == capsule.transform)
+        if (MoveHandTo(capsule.transform))
         {
-            return;
+            tutorialHand.StartMoveTotransformAndClicking(capsule.transform);
         }
-        shownTarget = capsule.transform;
-        tutorialHand.StopCurrentAction();
-        tutorialHand.gameObject.SetActive(true);
-        tutorialHand.transform.position = Camera.main.WorldToScreenPoint(capsule.transform.position);
-        tutorialHand.StartMoveTotransformAndClicking(capsule.transform);
     }
 
     private void ShowMerge(Cat from, Cat to)
     {
-        if (shownTarget == from.transform)
+        if (!MoveHandTo(from.transform))
         {
             return;
         }
-        shownTarget = from.transform;
-        // Stopped before the example cat is made: Merging stops the current action itself, and
-        // stopping a merge destroys the example cat.
-        tutorialHand.StopCurrentAction();
-        tutorialHand.gameObject.SetActive(true);
-        tutorialHand.transform.position = Camera.main.WorldToScreenPoint(from.transform.position);
         tutorialHand.CreateExampleCat(from.transform);
         tutorialHand.Merging(from.transform, to.transform,
             () => Camera.main.WorldToScreenPoint(from.transform.position),
             () => Camera.main.WorldToScreenPoint(to.transform.position));
+    }
+
+    /// <summary>
+    /// Puts the hand on a new target, stopping what it showed before; false when it already shows it.
+    /// The stop comes before a merge's example cat is made: stopping a merge destroys that cat.
+    /// </summary>
+    private bool MoveHandTo(Transform target)
+    {
+        if (shownTarget == target)
+        {
+            return false;
+        }
+        shownTarget = target;
+        tutorialHand.StopCurrentAction();
+        tutorialHand.gameObject.SetActive(true);
+        tutorialHand.transform.position = Camera.main.WorldToScreenPoint(target.position);
+        return true;
     }
 
     private void CatsMerged(int idNewCat)
