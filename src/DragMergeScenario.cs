@@ -25,6 +25,8 @@ public class DragMergeScenario : TutorialScenario
     {
         // Set first, so the hint controller leaves the hand to the lesson.
         tutorialHand.isUsingForTutorial = true;
+        // The capsule timer stands still during the lesson, so its indicator is out of use until it passes.
+        GuiController.Instance.MainGameWindow.GetCapsuleProgress.gameObject.SetActive(false);
         capsuleController.CapsuleOpenedEvent += CapsuleOpened;
         BasePopup.CountPopupsChangedEvent += PopupsChanged;
         CatController.CatsMergedEvent += CatsMerged;
@@ -118,6 +120,7 @@ public class DragMergeScenario : TutorialScenario
         tutorialHand.StopCurrentAction();
         tutorialHand.gameObject.SetActive(false);
         tutorialHand.isUsingForTutorial = false;
+        GuiController.Instance.MainGameWindow.GetCapsuleProgress.gameObject.SetActive(true);
         FinishScenario();
         // Tasks start once this lesson is passed (TaskController checks it only at start-up).
         TaskController.Instance.StartTask();

@@ -20,23 +20,29 @@ public class ResourceAnimator : MonoBehaviour
     private SoundName cashSound;
 
     private Flight current;
+    private bool refused;
 
     private class Flight
     {
         public float Duration;
         public bool ArrivalSound;
         public bool CashSound;
+        public int Left;
+        public Tween Text;
     }
 
     /// <summary>
     /// Copy i leaves after i * interval and flies for flyTime; with pulseTarget the money panel
-    /// icon pops at each arrival.
+    /// icon pops at each arrival. While copies fly, a new call (another tap) starts nothing, so
+    /// the flight pays once; the calls after it set nothing up either.
     /// </summary>
     public ResourceAnimator SetAnimation(Image icon, TypeMoney typeMoney, Action onComplete, int count, float flyTime, float interval, bool pulseTarget)
     {
-        Flight flight = current = new Flight { Duration = flyTime + interval * Math.Max(count - 1, 0) };
+        refused = current != null && current.Left > 0;
+        if (refused)
+            return this;
+        Flight flight = current = new Flight { Duration = flyTime + interval * Math.Max(count - 1, 0), Left = count };
         Transform target = (typeMoney == TypeMoney.Diamond ? moneyPanel.IconDiamond : moneyPanel.IconCoin).transform;
-        int left = count;
 
         if (count <= 0)
             onComplete?.Invoke();
@@ -55,8 +61,10 @@ public class ResourceAnimator : MonoBehaviour
                     target.localScale = Vector3.one * 1.2f;
                     target.DOScale(1f, interval);
                 }
-                if (--left > 0)
+                if (--flight.Left > 0)
                     return;
+                // The text ends at zero before the callback, which may write a new value in it.
+                flight.Text?.Kill(true);
                 if (flight.CashSound)
                     SoundController.Play2D(cashSound);
                 onComplete?.Invoke();
@@ -71,12 +79,15 @@ public class ResourceAnimator : MonoBehaviour
     /// </summary>
     public ResourceAnimator AddTextVisual(Text text, double value)
     {
-        DOVirtual.Float(1, 0, current.Duration, share => text.text = GameHelper.FormatPrice(value * share, true));
+        if (!refused)
+            current.Text = DOVirtual.Float(1, 0, current.Duration, share => text.text = GameHelper.FormatPrice(value * share, true));
         return this;
     }
 
     public ResourceAnimator AddSound(bool onArrival = true, bool onCash = true)
     {
+        if (refused)
+            return this;
         current.ArrivalSound = onArrival;
         current.CashSound = onCash;
         return this;

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's clock in seconds since 1970, kept in step with a time server. The server is stood in
-/// for by the engine's clock: the wall-clock time at start plus the real time since start.
+/// for by the engine's clock: the wall-clock time at start, plus what earlier runs on the data
+/// folder ran ahead of it, plus the real time since start.
 /// </summary>
 public static class SynchronizedTime
 {

@@ -37,12 +37,13 @@ public class TimeController : MonoBehaviour, ITimeController
     }
 
     /// <summary>
-    /// After a restart the save time is not in the save, and the save's own time stamp stands in.
+    /// After a restart the save time is not in the save, and the save's own time stamp stands in:
+    /// the synchronized clock now, less the local time since that stamp.
     /// </summary>
     public static double GetTimeLastSave()
     {
         double saveTime = PlayerData.PlayerTimersDataWrapper.SaveTime;
-        return saveTime > 0 ? saveTime : SynchronizedTime.ToSeconds(PlayerData.GetTimeOfLastSave);
+        return saveTime > 0 ? saveTime : SynchronizedTime.Now - (DateTime.Now - PlayerData.GetTimeOfLastSave).TotalSeconds;
     }
 
     private void Update()

@@ -57,7 +57,9 @@ internal static partial class MainSceneBuilder
             .Set("offerPurchaseTab", tab).Set("magnetProgress", magnet).Set("progress", progress).Set("capsuleProgress", capsule)
             .Set("mainButtonPanel", refs.Laboratory).Set("hhs", refs.Pager).Set("safeController", refs.SafeController);
 
-        var hand = Ui("TutorialHand", canvas, 540, 960, typeof(TutorialHand)).GetComponent<TutorialHand>();
+        // The hand shows a tap on what lies under it, and lets the tap through.
+        var hand = Ui("TutorialHand", canvas, 540, 960, typeof(TutorialHand), typeof(CanvasGroup)).GetComponent<TutorialHand>();
+        hand.GetComponent<CanvasGroup>().blocksRaycasts = false;
         hand.Set("simpleHandTransform", Img("Hand", hand, 540, 960)).Set("clickHandGameObject", Img("HandClick", hand, 540, 960));
         hand.gameObject.SetActive(false);
         refs.TutorialHand = hand;

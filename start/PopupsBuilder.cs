@@ -48,13 +48,16 @@ internal static partial class PopupsBuilder
     }
 
     /// <summary>
-    /// An inactive popup in the middle of the popup canvas; child 0 is the window its animations move.
+    /// An inactive popup over the whole popup canvas, its root a clear backdrop that takes the taps
+    /// aimed behind it; child 0 is the window its animations move.
     /// </summary>
     private static T Popup<T>(string name, out RectTransform window) where T : BasePopup
     {
-        var root = Kit.Obj(name, canvas, typeof(RectTransform), typeof(CanvasGroup));
+        var root = Kit.Obj(name, canvas, typeof(RectTransform), typeof(CanvasGroup), typeof(Image));
         root.SetActive(false);
         root.transform.localPosition = canvas.sizeDelta / 2f;
+        ((RectTransform)root.transform).sizeDelta = canvas.sizeDelta;
+        root.GetComponent<Image>().color = new Color(0, 0, 0, 0);
         var popup = root.AddComponent<T>();
         window = Img("Window", root.transform).rectTransform;
         popup.Set("PopupWindowRectTransform", window);

@@ -47,10 +47,11 @@ namespace Android
             Record("pauseGame()");
         }
 
-        // The Java side asks "quit?" and the player agrees.
+        // The Java side asks "quit?", which takes the focus from the game, and the player agrees.
         public static void quitGame()
         {
             Record("quitGame()");
+            Engine.SetFocus(false);
             SendMessage("MainGameController", "quitgamesuccess");
         }
 

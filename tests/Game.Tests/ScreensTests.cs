@@ -29,7 +29,7 @@ public class ScreensTests
     {
         var a = PlayPrepared(game => Prepare(game, "6", "0,1,2,3", 2500, 50),
             "click CatShopButton", "wait 1", "show", "click BuyForCoinsButton", "show", "click BuyForDiamondsButton",
-            "click BuyForAdsButton", "wait 3", "show", "click CloseButton", "click BestBuyButton", "show", "quit");
+            "click BuyForAdsButton", "wait 3", "show", "click CloseButton", "wait 1", "click BestBuyButton", "show", "quit");
         // 560 x 2.8^id; the rows of the four newest cats show how many cats open them.
         Assert.Contains("| 560 | 1 | Tabby", Line(a[2], "CatShopPopup"));
         Assert.Contains("| 1,567 | Free | Ginger | Produces 5 coins a second Bought: 0 | 1 | Tuxedo", Line(a[2], "CatShopPopup"));
@@ -39,9 +39,9 @@ public class ScreensTests
         Assert.Equal("49", Value(a[8], "money", "diamonds"));
         Assert.Equal("0,0,0,1,1,2,3", Value(a[8], "field", "cats"));
         Assert.Contains("BestBuyPrice=643", Line(a[8], "screen"));
-        Assert.Equal("1389", Value(a[11], "money", "coins"));
-        Assert.Equal("0,0,0,0,1,1,2,3", Value(a[11], "field", "cats"));
-        Assert.Contains("BestBuyPrice=740", Line(a[11], "screen"));
+        Assert.Equal("1413", Value(a[12], "money", "coins"));
+        Assert.Equal("0,0,0,0,1,1,2,3", Value(a[12], "field", "cats"));
+        Assert.Contains("BestBuyPrice=740", Line(a[12], "screen"));
     }
 
     [Fact]
@@ -50,7 +50,7 @@ public class ScreensTests
         var a = PlayPrepared(game => Prepare(game, "6", "0,1,2,3", 100, 3),
             "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show",
             "click NoCoinsDiamondsButton", "wait 1", "show", "click BuyForDiamondsButton", "wait 1", "show",
-            "click YesButton", "wait 1", "show", "click CloseButton", "click NoButton", "wait 1",
+            "click YesButton", "wait 1", "show", "click CloseButton", "wait 1", "click NoButton", "wait 1",
             "click CatShopButton", "wait 1", "click BuyForCoinsButton#2", "wait 1", "click NoCoinsAdsButton", "wait 3", "show",
             "click CloseButton", "wait 1", "show", "quit");
         Assert.Equal("Not enough coins | 800 | Watch a video | 3 | No thanks", Line(a[4], "NoCoinsPopup"));
@@ -60,9 +60,9 @@ public class ScreensTests
         // The coin shortage armed the double-coins offer; the shop's next close opens it.
         Assert.Equal("DoubleCoinsForAdsPopup,NoDiamondsPopup", Line(a[10], "popups"));
         Assert.Equal("DoubleCoinsForAdsPopup,StoreDiamondPopup", Line(a[13], "popups"));
-        Assert.Equal("CatShopPopup", Line(a[23], "popups"));
-        Assert.Equal("1920", Value(a[23], "money", "coins"));
-        Assert.Equal("", Line(a[26], "popups"));
+        Assert.Equal("CatShopPopup", Line(a[24], "popups"));
+        Assert.Equal("1940", Value(a[24], "money", "coins"));
+        Assert.Equal("", Line(a[27], "popups"));
 
         a = PlayPrepared(game => Prepare(game, "6", "0,0,0,0,0,0,0,0,1,1,1,1,1,1,1,1", 5000, 5),
             "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show", "click YesButton", "wait 1", "show", "quit");
@@ -94,11 +94,12 @@ public class ScreensTests
         // Kitty bank opens with the sixth cat: first its row refuses, then too few coins open NoCoins.
         a = PlayPrepared(game => Prepare(game, "5", "0,4,4", 2000, 0),
             "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "click CloseButton", "wait 1",
-            "drag Cat4 Cat4#2", "wait 2", "click YesButton", "wait 2", "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show",
+            "drag Cat4 Cat4#2", "wait 2", "click YesButton", "wait 2", "click CloseButton", "wait 1", "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show",
             "click YesButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "quit");
         Assert.Equal("2114", Value(a[4], "money", "coins"));
-        Assert.Contains("KittyBankUpgradeBoughtPopup", Line(a[15], "popups"));
-        Assert.Contains("NoCoinsPopup", Line(a[20], "popups"));
+        // The merge opened the special offer; it is closed first.
+        Assert.Contains("KittyBankUpgradeBoughtPopup", Line(a[17], "popups"));
+        Assert.Contains("NoCoinsPopup", Line(a[22], "popups"));
     }
 
     [Fact]

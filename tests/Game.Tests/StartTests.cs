@@ -15,7 +15,7 @@ public class StartTests
             Assert.Equal("2500", GameRun.Value(first[6], "money", "coins"));
             Assert.Equal("5", GameRun.Value(first[6], "money", "diamonds"));
             Assert.DoesNotContain("NextButton", GameRun.Line(first[6], "click"));
-            Assert.Contains("CapsuleProgress", GameRun.Line(first[6], "click"));
+            Assert.Contains("Capsule", GameRun.Line(first[6], "click"));
 
             var second = game.Play("show", "quit");
             Assert.Equal("2500", GameRun.Value(second[0], "money", "coins"));

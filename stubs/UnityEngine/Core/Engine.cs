@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,9 +22,31 @@ namespace UnityEngine
         internal static long frame;
         internal static double levelLoadTime;
 
-        public static string DataPath { get; set; } = "save";
+        private static string dataPath = "save";
         internal static readonly string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static DateTime StartWallClock { get; private set; } = DateTime.Now;
+
+        private static string ClockPath => Path.Combine(DataPath, "clock.txt");
+
+        // The data folder. Its clock starts as far ahead of the wall clock as the last save there left it, so
+        // the seconds that `wait` ran ahead are not lost and a saved timer never gains time over a restart.
+        public static string DataPath
+        {
+            get { return dataPath; }
+            set
+            {
+                dataPath = value;
+                double lead = File.Exists(ClockPath) ? double.Parse(File.ReadAllText(ClockPath), CultureInfo.InvariantCulture) : 0;
+                StartWallClock = DateTime.Now.AddSeconds(lead);
+            }
+        }
+
+        // Kept beside the saved prefs: how far the clock runs ahead of the wall clock now.
+        internal static void SaveClock()
+        {
+            double lead = (StartWallClock.AddSeconds(Now) - DateTime.Now).TotalSeconds;
+            File.WriteAllText(ClockPath, Math.Max(0, lead).ToString(CultureInfo.InvariantCulture));
+        }
 
         // Exceptions thrown by game code that the engine called; Unity logs them and goes on.
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -80,6 +103,13 @@ namespace UnityEngine
             foreach (string message in order)
                 foreach (MonoBehaviour m in live)
                     Send(m, message, message == "OnApplicationPause" ? paused : !paused);
+        }
+
+        // A window over the game (a dialog of the device) takes or gives back the focus; the game is not paused.
+        public static void SetFocus(bool focused)
+        {
+            foreach (MonoBehaviour m in Live())
+                Send(m, "OnApplicationFocus", focused);
         }
 
         public static void Reset()

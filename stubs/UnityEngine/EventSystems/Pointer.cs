@@ -52,13 +52,18 @@ namespace UnityEngine.EventSystems
             Send<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
         }
 
+        // A scene object is hit through its collider, and Unity's physics raycaster skips one that is off.
         private static bool CanHit(GameObject target)
         {
-            return target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts) && !Covered(target);
+            Behaviour collider = (Behaviour)target.GetComponent<BoxCollider2D>() ?? target.GetComponent<CircleCollider2D>();
+            return target.activeInHierarchy && UiVisibility.GroupsAllow(target, group => group.blocksRaycasts)
+                && (collider == null || collider.enabled) && !Covered(target);
         }
 
         // Unity's raycast takes the topmost graphic: an active Image drawn after the target among its siblings and
-        // handling no input itself (an overlay such as a locked row's hider) takes the tap.
+        // handling no input itself (an overlay such as a locked row's hider) takes the tap. So does one anywhere in the
+        // hierarchy that fills the screen, such as an open popup's backdrop (the stand-in's scenes size no other
+        // graphic); the screen's UI is drawn over the scene's objects.
         private static bool Covered(GameObject target)
         {
             Transform parent = target.transform.parent;
@@ -71,6 +76,35 @@ namespace UnityEngine.EventSystems
                     return true;
                 after |= sibling == target;
             }
+            after = !(target.transform is RectTransform);
+            foreach (GameObject root in Engine.Roots)
+                foreach (Transform t in root.transform.Subtree(true))
+                {
+                    after |= t == target.transform;
+                    if (after && FillsScreen(t.gameObject) && !Inside(t, target.transform))
+                        return true;
+                }
+            return false;
+        }
+
+        // An enabled Image handling no input, its raycasts let through by its groups, whose rectangle holds the screen.
+        private static bool FillsScreen(GameObject go)
+        {
+            Image image = go.GetComponent<Image>();
+            if (image == null || !image.enabled || !(go.transform is RectTransform rect) || go.GetComponent<IEventSystemHandler>() != null
+                || !UiVisibility.GroupsAllow(go, group => group.blocksRaycasts))
+                return false;
+            Vector3 scale = rect.LossyScale;
+            Vector2 size = new Vector2(rect.sizeDelta.x * Mathf.Abs(scale.x), rect.sizeDelta.y * Mathf.Abs(scale.y));
+            Vector2 min = (Vector2)rect.position - new Vector2(size.x * rect.pivot.x, size.y * rect.pivot.y);
+            return min.x <= 0 && min.y <= 0 && min.x + size.x >= Screen.width && min.y + size.y >= Screen.height;
+        }
+
+        private static bool Inside(Transform t, Transform ancestor)
+        {
+            for (; t != null; t = t.parent)
+                if (t == ancestor)
+                    return true;
             return false;
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Application): an Android player; opened URLs are logged and a quit request is recorded.
+// Stand-in for the Unity engine (UnityEngine.Application): an Android player; opened URLs are logged, and a quit writes the PlayerPrefs and is recorded.
 namespace UnityEngine
 {
     public static class Application
@@ -18,8 +18,10 @@ namespace UnityEngine
             Debug.Log("OpenURL: " + url);
         }
 
+        // Unity writes the PlayerPrefs when the application quits.
         public static void Quit()
         {
+            PlayerPrefs.Save();
             QuitRequested = true;
         }
     }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.PlayerPrefs): kept in memory, read from and saved to prefs.json in Engine.DataPath.
+// Stand-in for the Unity engine (UnityEngine.PlayerPrefs): kept in memory, read from and saved to prefs.json in Engine.DataPath,
+// with the engine's clock beside them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,6 +40,7 @@ namespace UnityEngine
         {
             Directory.CreateDirectory(Engine.DataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Current, new JsonSerializerOptions { WriteIndented = true }));
+            Engine.SaveClock();
         }
 
         public static bool HasKey(string key) =>
