@@ -24,8 +24,8 @@ public class DoubleCoinsForAdsPopup : FallAnimationPopup
     {
         foreach (DiamondShineScript diamondShineScript in diamonds)
         {
-            // Negative begin and end values are passed as given; the shine repeats until
-            // StopDiamondShine.
+            // The shine repeats until StopDiamondShine; a delay and an animation time of -1 keep
+            // the script's own.
             diamondShineScript.Init(willRepeate: true, delay: -1f, animationTime: -1f);
         }
     }

@@ -135,7 +135,6 @@ public class GameController : MonoBehaviour {
         catController.CreatedNewCatEvent += CalculateCoinsPerSecond;
         capsuleController.Init();
         capsuleController.CapsuleOpenedEvent += CreateCatFromCapsule;
-        periodicMagnetController.FinishUsingPeriodicMagnetEvent += () => MagnetUsageFinishedEvent?.Invoke();
         CalculateCoinsPerSecond();
         StoreController.Instance.BuyCompliteEvent += PurchaseCompliteHandler;
         GuiController.Instance.StartChangeRegionEvent += (int newRegion) => StartChangeRegionHandler(newRegion);

@@ -153,7 +153,7 @@ internal class Player
         return position.x >= 0 && position.x <= UnityEngine.Screen.width && position.y >= 0 && position.y <= UnityEngine.Screen.height;
     }
 
-    /// <summary>Active objects in scene order; NAME#k is the k-th of that name (from 1).</summary>
+    /// <summary>Active objects on screen in scene order; NAME#k is the k-th of that name (from 1), as `show` numbers them.</summary>
     public static GameObject Find(string name)
     {
         int index = 1;
@@ -230,12 +230,12 @@ internal class Player
         var seen = new Dictionary<string, int>();
         var clickable = new List<string>();
         var draggable = new List<string>();
-        foreach (var go in active)
+        foreach (var go in active.Where(OnScreen))
         {
             int count;
             seen.TryGetValue(go.name, out count);
             seen[go.name] = ++count;
-            if (!UiVisibility.IsVisible(go) || !OnScreen(go))
+            if (!UiVisibility.IsVisible(go))
             {
                 continue;
             }

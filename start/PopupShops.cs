@@ -32,8 +32,10 @@ internal static partial class PopupsBuilder
         var list = Rect("CatList", window);
         list.gameObject.AddComponent<VerticalLayoutGroup>().spacing = 10;
         Close(popup, window);
+        // The bought cat's bubble flies over the shop and lets the taps through.
         var bubble = Img("Bubble", prefabs);
         bubble.gameObject.AddComponent<Bubble>();
+        bubble.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
         return popup.Set("pointToJump", point).Set("bubbleCatPrefab", bubble).Set("parentForCatsShopElems", list).Set("catShopElemPrefab", CatRow());
     }
 

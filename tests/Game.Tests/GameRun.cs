@@ -17,8 +17,11 @@ public sealed class GameRun : IDisposable
 
     private string Prefs => Path.Combine(DataFolder, "prefs.json");
 
-    /// <summary>What the last run wrote on its error stream (exceptions the engine caught).</summary>
+    /// <summary>What the last run wrote on its error stream (exceptions the engine caught, and its log with Log set).</summary>
     public string Errors { get; private set; } = "";
+
+    /// <summary>Runs the program with GAME_LOG=1: the game's log and what the services were sent go to the error stream.</summary>
+    public bool Log { get; set; }
 
     /// <summary>Starts the program on the data folder, types the commands and returns each one's answer.</summary>
     public List<string> Play(params string[] commands)
@@ -30,6 +33,10 @@ public sealed class GameRun : IDisposable
             RedirectStandardError = true,
             UseShellExecute = false,
         };
+        if (Log)
+        {
+            start.Environment["GAME_LOG"] = "1";
+        }
         using (var process = Process.Start(start))
         {
             var error = process.StandardError.ReadToEndAsync();
@@ -54,11 +61,29 @@ public sealed class GameRun : IDisposable
         }
     }
 
-    /// <summary>Writes `data` as the save (the "Data" pref, JSON) that the next run starts from; other prefs go.</summary>
-    public void WriteSave(object data)
+    /// <summary>
+    /// Writes the save that the next run starts from (the "Data" pref, JSON; other prefs go), as a player leaves it
+    /// after the first `lessons` lessons: these coins and diamonds, the first `opened` cats opened (six a region),
+    /// these cats spread over the field four a row; sound and music on, the second session, saved an hour ahead
+    /// so that no time away is paid. `more` changes it further.
+    /// </summary>
+    public void WriteSave(int coins, int diamonds, int opened, int[] cats, int lessons = 4, Action<JsonNode> more = null)
     {
+        var data = JsonSerializer.SerializeToNode(new
+        {
+            MusicVolume = 1, SoundVolume = 1, lastsave = DateTime.Now.AddHours(1).ToBinary().ToString(),
+            ResourcesData = new { Diamonds = diamonds, Money = coins, Cats = cats.Select((id, i) => new { Id = id, IdRegion = Math.Min(id / 6, 4), Position = new { x = i % 4 * 4 / 3.0 - 2, y = i / 4 * 4 / 3.0 - 2, z = 0 } }) },
+            ProgressData = new
+            {
+                OpenedCatsInRegion = Enumerable.Range(0, (opened + 5) / 6).Select(region => new { OpenedCats = Enumerable.Repeat(new { }, Math.Min(6, opened - region * 6)) }),
+                CountOfBoughtCatsForMoney = Enumerable.Repeat(new { }, opened),
+                PassedTutorialScenarios = Enumerable.Range(1, lessons),
+            },
+            StatisticData = new { IsIntoComicsShown = true, Session = 1 },
+        });
+        more?.Invoke(data);
         Directory.CreateDirectory(DataFolder);
-        File.WriteAllText(Prefs, JsonSerializer.Serialize(new { Ints = new { IsJson = 1 }, Strings = new { Data = JsonSerializer.Serialize(data) } }));
+        File.WriteAllText(Prefs, JsonSerializer.Serialize(new { Ints = new { IsJson = 1 }, Strings = new { Data = data.ToJsonString() } }));
     }
 
     /// <summary>Changes the save that the last run left; other prefs stay.</summary>

@@ -1,27 +1,15 @@
-using System;
 using System.Linq;
 using Xunit;
 
 /// <summary>The lessons after the first, the tasks and the idle hints.</summary>
 public class LessonsTests
 {
-    /// <summary>A save after the first lesson: 3000 coins, the given count of cats opened, these cats on the field.</summary>
-    private static void PrepareSave(GameRun game, int opened, params int[] cats)
-    {
-        game.WriteSave(new
-        {
-            ResourcesData = new { Money = 3000, Cats = cats.Select((id, i) => new { Id = id, IdRegion = 0, Position = new { x = i % 4 - 2, y = i / 4 - 1, z = 0 } }) },
-            ProgressData = new { OpenedCatsInRegion = new[] { new { OpenedCats = Enumerable.Repeat(new { }, opened) } }, PassedTutorialScenarios = new[] { 1 } },
-            StatisticData = new { IsIntoComicsShown = true },
-        });
-    }
-
     [Fact]
     public void TheLaterLessonsPassInTurnAsTheirConditionsComeAndTheirButtonsStayAfterARestart()
     {
         using (var game = new GameRun())
         {
-            PrepareSave(game, 4, 3, 3, 0, 0, 0, 0, 0, 0);
+            game.WriteSave(3000, 0, 4, new[] { 3, 3, 0, 0, 0, 0, 0, 0 }, 1);
             var a = game.Play("show", "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "click CloseButton", "wait 2", "show",
                 "drag Cat3 Cat3#2", "wait 2", "click YesButton", "wait 2", "show",
                 "click UpgradeButton", "wait 1", "click UpgradeBuyButton", "wait 1", "click YesButton", "wait 1", "click CloseButton", "wait 2",
@@ -51,7 +39,7 @@ public class LessonsTests
     {
         using (var game = new GameRun())
         {
-            PrepareSave(game, 2, 1);
+            game.WriteSave(3000, 0, 2, new[] { 1 }, 1);
             game.Play("click Cat1", "click Cat1", "click Cat1", "quit");
             var a = game.Play(new[] { "click TaskButton", "wait 1", "show", "click CloseButton", "wait 1" }
                 .Concat(Enumerable.Repeat("click Cat1", 22))
@@ -60,30 +48,24 @@ public class LessonsTests
             Assert.Contains("| 25/25 |", GameRun.Line(a[30], "TaskPopup"));
             double paid = double.Parse(GameRun.Value(a[33], "money", "coins")) - double.Parse(GameRun.Value(a[30], "money", "coins"));
             Assert.InRange(paid, 500, 520);
-            Assert.Contains("| 0/2 |", GameRun.Line(a[33], "TaskPopup"));
+            // The next task shows its own reward.
+            Assert.Contains("| Open 2 capsules | 0/2 | 300 |", GameRun.Line(a[33], "TaskPopup"));
             Assert.Equal("", game.Errors);
         }
     }
 
-    /// <summary>The game's hand logs each time it starts showing (GAME_LOG=1 sends the log to stderr).</summary>
+    /// <summary>The game's hand logs each time it starts showing.</summary>
     [Fact]
     public void AMergeHintAppearsAfterTenIdleSecondsAndNotBefore()
     {
         using (var game = new GameRun())
         {
-            PrepareSave(game, 1, 0, 0);
-            Environment.SetEnvironmentVariable("GAME_LOG", "1");
-            try
-            {
-                game.Play("wait 9", "quit");
-                Assert.DoesNotContain("ChangeVisible: active = True", game.Errors);
-                game.Play("wait 11", "quit");
-                Assert.Contains("ChangeVisible: active = True", game.Errors);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_LOG", null);
-            }
+            game.WriteSave(3000, 0, 1, new[] { 0, 0 }, 1);
+            game.Log = true;
+            game.Play("wait 9", "quit");
+            Assert.DoesNotContain("ChangeVisible: active = True", game.Errors);
+            game.Play("wait 11", "quit");
+            Assert.Contains("ChangeVisible: active = True", game.Errors);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 /// <summary>The magnet: the UFO upgrade merges a pair of equal cats on its own timer.</summary>
@@ -8,12 +7,7 @@ public class MagnetTests
     public void TheFirstUfoLevelMergesAPairWithinItsIntervalShowsTheCountdownAndStartsAgain()
     {
         // The first three lessons passed, coins enough, 9 cats opened (the UFO row opens above 8), two cats of level 0.
-        var a = GameRun.PlayPrepared(game => game.WriteSave(new
-            {
-                ResourcesData = new { Money = 1000000, Cats = new[] { -1, 1 }.Select(x => new { Id = 0, IdRegion = 0, Position = new { x, y = 0, z = 0 } }) },
-                ProgressData = new { OpenedCatsInRegion = new[] { 6, 3 }.Select(n => new { OpenedCats = Enumerable.Repeat(new { }, n) }), PassedTutorialScenarios = new[] { 1, 2, 3 } },
-                StatisticData = new { IsIntoComicsShown = true },
-            }),
+        var a = GameRun.PlayPrepared(game => game.WriteSave(1000000, 0, 9, new[] { 0, 0 }, 3),
             "wait 1", "click UpgradeButton", "wait 1", "click UpgradeBuyButton#5", "click CloseButton",
             "wait 2", "show", "wait 10", "show", "wait 3", "show", "quit");
         Assert.Equal("0,0", GameRun.Value(a[6], "field", "cats"));

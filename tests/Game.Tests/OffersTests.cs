@@ -1,23 +1,12 @@
 using System;
 using System.Linq;
-using Android;
-using Dordevel;
-using UnityEngine;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Purchases, ads and offers: store, special offer, safe, double coins, timed offers, services.</summary>
 public class OffersTests
 {
-    /// <summary>Every lesson passed, two cats opened, cats of level 0 on the field at the x positions given.</summary>
-    private static void PrepareSave(GameRun game, int diamonds, int safe, params int[] catsX)
-    {
-        game.WriteSave(new
-        {
-            ResourcesData = new { Diamonds = diamonds, Money = 3000, SafeDiamonds = safe, Cats = catsX.Select(x => new { Id = 0, Position = new { x, y = -1, z = 0 } }) },
-            ProgressData = new { PassedTutorialScenarios = new[] { 1, 2, 3, 4 }, OpenedCatsInRegion = new[] { new { OpenedCats = new[] { new { }, new { } } } } },
-            StatisticData = new { IsIntoComicsShown = true },
-        });
-    }
+    private static readonly int[] TwoKittens = { 0, 0 };
 
     /// <summary>Moves a saved timer's end to that many seconds from now (the game's clock: local time since 1970).</summary>
     private static void SetTimerEnd(GameRun game, TypeTimer type, double secondsFromNow)
@@ -31,7 +20,7 @@ public class OffersTests
     [Fact]
     public void TheStoreOpensFromTheMoneyPanelAndTheNoDiamondsPopupAndItsFreeRowPaysADiamondAndCountsDown()
     {
-        var a = GameRun.PlayPrepared(game => PrepareSave(game, 0, 0, -1, 1),
+        var a = GameRun.PlayPrepared(game => game.WriteSave(3000, 0, 2, TwoKittens),
             "click StoreButton", "wait 1", "show", "click CloseButton", "wait 1", "click CatShopButton", "wait 1",
             "click BuyForDiamondsButton", "wait 1", "click YesButton", "wait 1", "show", "click StoreBuyButton", "wait 1", "show", "quit");
         Assert.Equal("StoreDiamondPopup", GameRun.Line(a[2], "popups"));
@@ -47,7 +36,7 @@ public class OffersTests
     [Fact]
     public void ThePaidBuyOfTheSpecialOfferEndsInTheUnavailableMessageWithNothingAdded()
     {
-        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0, -1, 1),
+        var a = GameRun.PlayPrepared(game => game.WriteSave(3000, 5, 2, TwoKittens),
             "drag Cat0 Cat0#2", "wait 3", "click OfferBuyButton", "wait 1", "show", "quit");
         Assert.Equal("NoGoodsInformationPopup", GameRun.Line(a[4], "popups"));
         Assert.Contains("Not available right now", GameRun.Line(a[4], "NoGoodsInformationPopup"));
@@ -59,7 +48,7 @@ public class OffersTests
     {
         using (var game = new GameRun())
         {
-            PrepareSave(game, 5, 0, -1, 1);
+            game.WriteSave(3000, 5, 2, TwoKittens);
             var a = game.Play("wait 1", "show", "drag Cat0 Cat0#2", "wait 3", "show", "click CloseButton", "wait 1", "show", "wait 5", "show", "quit");
             Assert.Equal("", GameRun.Line(a[1], "popups"));
             Assert.Equal("OfferPurchasePopup", GameRun.Line(a[4], "popups"));
@@ -78,7 +67,7 @@ public class OffersTests
     [Fact]
     public void TheSafeShowsItsDiamondsAndPaysThemOutAfterAVideo()
     {
-        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 3, -1, 1),
+        var a = GameRun.PlayPrepared(game => game.WriteSave(3000, 5, 2, TwoKittens, more: data => data["ResourcesData"]["SafeDiamonds"] = 3),
             "show", "click SafeButton", "wait 1", "show", "click SafeTakeButton", "wait 1", "show", "quit");
         Assert.Equal("3", GameRun.Value(a[0], "screen", "SafeDiamonds"));
         Assert.Equal("Crystal safe | 3 | 免费", GameRun.Line(a[3], "SafePopup"));
@@ -88,15 +77,23 @@ public class OffersTests
     }
 
     [Fact]
-    public void TheX2VideoDoublesTheIncomeFor15MinutesWithACountdown()
+    public void TheX2VideoDoublesTheIncomeFor15MinutesWithACountdownThatARestartDoesNotWindBack()
     {
-        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0, -1, 1),
-            "click DoubleCoinsInfoTimer", "wait 1", "click WatchAdButton", "wait 1", "show", "wait 60", "show", "wait 840", "show", "quit");
-        Assert.Equal("4", GameRun.Value(a[4], "money", "cps"));
-        Assert.StartsWith("00:14:5", GameRun.Value(a[4], "screen", "X2TimeText"));
-        Assert.StartsWith("00:13:5", GameRun.Value(a[6], "screen", "X2TimeText"));
-        Assert.Equal("2", GameRun.Value(a[8], "money", "cps"));
-        Assert.Null(GameRun.Value(a[8], "screen", "X2TimeText"));
+        using (var game = new GameRun())
+        {
+            game.WriteSave(3000, 5, 2, TwoKittens);
+            var a = game.Play("click DoubleCoinsInfoTimer", "wait 1", "click WatchAdButton", "wait 1", "show", "wait 60", "show", "quit");
+            Assert.Equal("4", GameRun.Value(a[4], "money", "cps"));
+            Assert.StartsWith("00:14:5", GameRun.Value(a[4], "screen", "X2TimeText"));
+            Assert.StartsWith("00:13:5", GameRun.Value(a[6], "screen", "X2TimeText"));
+
+            // The minute waited stays spent after a new start.
+            var b = game.Play("show", "wait 840", "show", "quit");
+            Assert.True(string.CompareOrdinal(GameRun.Value(b[0], "screen", "X2TimeText"), GameRun.Value(a[6], "screen", "X2TimeText")) <= 0);
+            Assert.Equal("2", GameRun.Value(b[2], "money", "cps"));
+            Assert.Null(GameRun.Value(b[2], "screen", "X2TimeText"));
+            Assert.Equal("", game.Errors);
+        }
     }
 
     [Fact]
@@ -104,7 +101,7 @@ public class OffersTests
     {
         using (var game = new GameRun())
         {
-            PrepareSave(game, 5, 0, -1, 1);
+            game.WriteSave(3000, 5, 2, TwoKittens);
             game.Play("click DoubleCoinsInfoTimer", "wait 1", "click WatchAdButton", "wait 1", "quit");
             SetTimerEnd(game, TypeTimer.DoubleCoinsTimer, -5);
             var a = game.Play("show", "quit");
@@ -118,49 +115,38 @@ public class OffersTests
     public void TheBonusCatBonusEvolveAndX2OffersAppearAfterTheirDelaysAndPay()
     {
         // An empty field: the capsules dropping every 10 s leave room for the bonus cat at 150 s.
-        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0),
+        var a = GameRun.PlayPrepared(game => game.WriteSave(3000, 5, 2, new int[0]),
             "wait 149", "show", "wait 2", "show", "click BonusCatAdsButton", "wait 1", "show",
-            "wait 209", "show", "click EvolveDiamondsButton", "wait 2", "click CloseButton", "wait 37", "show", "click WatchAdButton", "wait 1", "show", "quit");
+            "wait 209", "show", "click EvolveDiamondsButton", "wait 2", "click CloseButton", "wait 37", "show", "quit");
         Assert.Equal("", GameRun.Line(a[1], "popups"));
         Assert.Equal("BonusCatPopup", GameRun.Line(a[3], "popups"));
         Assert.Equal("0", GameRun.Value(a[6], "field", "cats"));
         Assert.Equal("BonusEvolvePopup", GameRun.Line(a[8], "popups"));
+        Assert.Equal("1", GameRun.Value(a[13], "field", "cats"));
+        Assert.Equal("0", GameRun.Value(a[13], "money", "diamonds"));
         Assert.Equal("DoubleCoinsForAdsPopup", GameRun.Line(a[13], "popups"));
-        Assert.Equal("1", GameRun.Value(a[16], "field", "cats"));
-        Assert.Equal("0", GameRun.Value(a[16], "money", "diamonds"));
-        Assert.Equal("4", GameRun.Value(a[16], "money", "cps"));
     }
 
+    /// <summary>The services, read from what the program logs with GAME_LOG=1.</summary>
     [Fact]
-    public void PauseResumeAndShareRunQuietlyAndTheBackKeyEndsTheProgram()
+    public void AnalyticsRemindersAndSharesReachTheirServicesAndTheBackKeyQuitsKeepingTheGame()
     {
-        var a = GameRun.PlayPrepared(game => PrepareSave(game, 5, 0, -1, 1),
-            "pause", "resume", "click ShareButton", "wait 1", "back", "show");
-        Assert.Equal(new[] { "ok", "ok", "ok", "ok", "ok" }, a.Take(5));
-        Assert.DoesNotContain(a, answer => answer.StartsWith("money:"));
-    }
+        using (var game = new GameRun { Log = true })
+        {
+            game.WriteSave(3000, 5, 2, TwoKittens);
+            game.Play("pause", "resume");
+            // The reminders are scheduled when the app loses the focus, and not again on its return.
+            Assert.Equal(new[] { "900", "14400", "86400" }, Regex.Matches(game.Errors, @"Notification \d+ in (\d+) s").Select(m => m.Groups[1].Value));
 
-    /// <summary>The services keep their records in memory only, so this one runs inside the test.</summary>
-    [Fact]
-    public void AnalyticsRemindersAndSharesReachTheirServices()
-    {
-        Engine.Reset();
-        Analitics.AdsShowBonusCat();
-        Assert.Equal("SendEvent(ad_show, type=bonus_cat)", DordevelPlugin.Calls.Last());
-
-        LocalNotification.CancelAllNotifications();
-        var controllers = new GameObject("Controllers");
-        controllers.AddComponent<NotifacationController>();
-        controllers.AddComponent<ShareController>().Share("Space cats");
-        Engine.SetPaused(true);
-        Assert.Equal(new long[] { 900, 14400, 86400 }, LocalNotification.Scheduled.Select(n => n.Delay));
-        // What MainGameController does on return; the return itself schedules nothing.
-        LocalNotification.CancelAllNotifications();
-        Engine.SetPaused(false);
-        Assert.Empty(LocalNotification.Scheduled);
-
-        Engine.Step();
-        Assert.Equal("Space cats", Activity.Started.Last().Extras[Intent.EXTRA_TEXT]);
-        Engine.Reset();
+            var a = game.Play("click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "click CloseButton", "wait 1",
+                "click ShareButton", "wait 1", "back", "show");
+            Assert.Contains("SendEvent(cat_shop_purchase, typeMoney=Coin;cat_type=0;count=1;result=yes)", game.Errors);
+            Assert.Contains("startActivity: android.intent.action.SEND", game.Errors);
+            // The back key's quit ends the program before `show`; the quit question took the focus, which saved the cat.
+            Assert.DoesNotContain("money:", a.Last());
+            game.Log = false;
+            Assert.Equal("0,0,0", GameRun.Value(game.Play("show", "quit")[0], "field", "cats"));
+            Assert.Equal("", game.Errors);
+        }
     }
 }

@@ -8,26 +8,10 @@ using static GameRun;
 /// <summary>The screens: cat, upgrade and hat shops, best buy, wiki, settings and regions.</summary>
 public class ScreensTests
 {
-    /// <summary>
-    /// A save past the lessons: opened cats per region ("6,2"), the cats on the field, coins and
-    /// diamonds; saved an hour ahead, so nothing is paid for time away; the run is its second
-    /// session, which lets the cat shop offer a cat for a video.
-    /// </summary>
-    private static void Prepare(GameRun game, string opened, string cats, int coins, int diamonds)
-    {
-        game.WriteSave(new
-        {
-            MusicVolume = 1, SoundVolume = 1, lastsave = DateTime.Now.AddHours(1).ToBinary().ToString(),
-            ResourcesData = new { Diamonds = diamonds, Money = coins, Cats = cats.Split(',').Select(int.Parse).Select(id => new { Id = id, IdRegion = Math.Min(id / 6, 4) }) },
-            ProgressData = new { OpenedCatsInRegion = opened.Split(',').Select(n => new { OpenedCats = Enumerable.Repeat(new { }, int.Parse(n)) }), PassedTutorialScenarios = new[] { 1, 2, 3, 4 } },
-            StatisticData = new { IsIntoComicsShown = true, Session = 1 },
-        });
-    }
-
     [Fact]
     public void CatShopSellsForCoinsDiamondsAndVideoLocksTheNewestCatsAndBestBuyBuysTheBestValue()
     {
-        var a = PlayPrepared(game => Prepare(game, "6", "0,1,2,3", 2500, 50),
+        var a = PlayPrepared(game => game.WriteSave(2500, 50, 6, new[] { 0, 1, 2, 3 }),
             "click CatShopButton", "wait 1", "show", "click BuyForCoinsButton", "show", "click BuyForDiamondsButton",
             "click BuyForAdsButton", "wait 3", "show", "click CloseButton", "wait 1", "click BestBuyButton", "show", "quit");
         // 560 x 2.8^id; the rows of the four newest cats show how many cats open them.
@@ -47,7 +31,7 @@ public class ScreensTests
     [Fact]
     public void ShortagesOpenOffersPayingCoinsTheDoubleCoinsOfferOnceAndAFullRegionNoRoom()
     {
-        var a = PlayPrepared(game => Prepare(game, "6", "0,1,2,3", 100, 3),
+        var a = PlayPrepared(game => game.WriteSave(100, 3, 6, new[] { 0, 1, 2, 3 }),
             "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show",
             "click NoCoinsDiamondsButton", "wait 1", "show", "click BuyForDiamondsButton", "wait 1", "show",
             "click YesButton", "wait 1", "show", "click CloseButton", "wait 1", "click NoButton", "wait 1",
@@ -64,7 +48,7 @@ public class ScreensTests
         Assert.Equal("1940", Value(a[24], "money", "coins"));
         Assert.Equal("", Line(a[27], "popups"));
 
-        a = PlayPrepared(game => Prepare(game, "6", "0,0,0,0,0,0,0,0,1,1,1,1,1,1,1,1", 5000, 5),
+        a = PlayPrepared(game => game.WriteSave(5000, 5, 6, new[] { 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1 }),
             "click CatShopButton", "wait 1", "click BuyForCoinsButton", "wait 1", "show", "click YesButton", "wait 1", "show", "quit");
         Assert.Contains("16/16", Line(a[4], "NoRoomPopup"));
         Assert.Equal("CatShopPopup", Line(a[7], "popups"));
@@ -74,7 +58,7 @@ public class ScreensTests
     [Fact]
     public void UpgradesAreBoughtWithTheirPopupsTakeEffectAndLockedRowsRefuse()
     {
-        var a = PlayPrepared(game => Prepare(game, "6,3", "0", 10000, 15),
+        var a = PlayPrepared(game => game.WriteSave(10000, 15, 9, new[] { 0 }),
             "click UpgradeButton", "wait 1", "click UpgradeBuyButton", "wait 1", "show", "click YesButton", "wait 1",
             "click UpgradeBuyButton#2", "wait 1", "show", "click YesButton", "wait 1", "click UpgradeBuyButton#3", "wait 1", "show", "click YesButton", "wait 1",
             "click UpgradeBuyButton#4", "wait 1", "show", "click YesButton", "wait 1", "show",
@@ -92,7 +76,7 @@ public class ScreensTests
         Assert.Equal("0,1", Value(a[33], "field", "cats"));
 
         // Kitty bank opens with the sixth cat: first its row refuses, then too few coins open NoCoins.
-        a = PlayPrepared(game => Prepare(game, "5", "0,4,4", 2000, 0),
+        a = PlayPrepared(game => game.WriteSave(2000, 0, 5, new[] { 0, 4, 4 }),
             "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "click CloseButton", "wait 1",
             "drag Cat4 Cat4#2", "wait 2", "click YesButton", "wait 2", "click CloseButton", "wait 1", "click UpgradeButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show",
             "click YesButton", "wait 1", "click UpgradeBuyButton#2", "wait 1", "show", "quit");
@@ -107,7 +91,7 @@ public class ScreensTests
     {
         using (var game = new GameRun())
         {
-            Prepare(game, "6", "0,0,1", 3000, 20);
+            game.WriteSave(3000, 20, 6, new[] { 0, 0, 1 });
             var a = game.Play("click HatShopButton", "wait 1", "show", "swipe HatSwipeArea left", "wait 1", "show", "click HatBuyButton", "wait 1", "show",
                 "swipe CatSwipeArea left", "wait 1", "show", "swipe CatSwipeArea right", "wait 1", "swipe HatSwipeArea right", "wait 1", "show",
                 "click HatSelectButton", "wait 1", "click NextHatButton", "wait 1", "click NextHatButton", "wait 1", "click NextHatButton", "wait 1",
@@ -130,7 +114,7 @@ public class ScreensTests
     [Fact]
     public void WikiListsEveryCatWithDetailsOfTheOpenedOnes()
     {
-        var a = PlayPrepared(game => Prepare(game, "6,2", "0", 0, 0),
+        var a = PlayPrepared(game => game.WriteSave(0, 0, 8, new[] { 0 }),
             "click WikiButton", "wait 1", "show", "click WikiCatButton(Clone)#8", "wait 1", "show", "click WikiNextButton", "wait 1", "show",
             "click WikiPrevButton", "wait 1", "click WikiPrevButton", "wait 1", "show",
             "click CloseButton", "wait 1", "click WikiButton", "wait 1", "click WikiCatButton(Clone)", "wait 1", "show", "quit");
@@ -147,22 +131,19 @@ public class ScreensTests
     {
         using (var game = new GameRun())
         {
-            Prepare(game, "6", "0", 0, 0);
-            // The stand-in logs opened links to the error stream with GAME_LOG=1.
-            Environment.SetEnvironmentVariable("GAME_LOG", "1");
-            try
-            {
-                var a = game.Play("click SettingsButton", "wait 1", "show", "click SoundToggle", "click MusicToggle", "click MoreGamesButton", "quit");
-                Assert.StartsWith("Sound | ON | Music | ON |", Line(a[2], "SettingsPopup"));
-                Assert.Contains("OpenURL: market://search?q=pub:Sample+Studio", game.Errors);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_LOG", null);
-            }
-            // Both were saved off; music goes on again.
-            var b = game.Play("click SettingsButton", "wait 1", "click MusicToggle", "show", "quit");
+            game.WriteSave(3000, 0, 6, new[] { 0 });
+            // The stand-in logs opened links with GAME_LOG=1.
+            game.Log = true;
+            var a = game.Play("click SettingsButton", "wait 1", "show", "click SoundToggle", "click MusicToggle", "click MoreGamesButton", "quit");
+            Assert.StartsWith("Sound | ON | Music | ON |", Line(a[2], "SettingsPopup"));
+            Assert.Contains("OpenURL: market://search?q=pub:Sample+Studio", game.Errors);
+            // Both were saved off; music goes on again. The open popup keeps taps from the screen behind it.
+            game.Log = false;
+            var b = game.Play("click SettingsButton", "wait 1", "click MusicToggle", "show", "click BestBuyButton", "wait 1", "show",
+                "click CloseButton", "wait 1", "click BestBuyButton", "wait 1", "show", "quit");
             Assert.StartsWith("Sound | OFF | Music | ON |", Line(b[3], "SettingsPopup"));
+            Assert.Equal("0", Value(b[6], "field", "cats"));
+            Assert.Equal("0,0", Value(b[11], "field", "cats"));
             Assert.Equal("", game.Errors);
         }
     }
@@ -170,7 +151,7 @@ public class ScreensTests
     [Fact]
     public void RegionsChangeByButtonsAndSwipesLockedOnesRefuseAndRestartNeedsCats()
     {
-        var a = PlayPrepared(game => Prepare(game, "6,2", "0,1,6,7", 0, 0),
+        var a = PlayPrepared(game => game.WriteSave(0, 0, 8, new[] { 0, 1, 6, 7 }),
             "wait 2", "show", "click RegionButton1", "wait 2", "show", "swipe RegionPager right", "wait 2", "show",
             "swipe RegionPager left", "wait 2", "swipe RegionPager left", "wait 1", "show", "click YesButton", "wait 1", "click LockRegionButton", "wait 1", "show", "quit");
         // Cats 0, 1, 6 and 7 give 0 + 1 + 63 + 127 of 2^12 - 1.
@@ -183,10 +164,10 @@ public class ScreensTests
         Assert.Equal("LockedRegionPopup", Line(a[17], "popups"));
 
         // Choosing a new region's planet is tested in FieldTests.
-        a = PlayPrepared(game => Prepare(game, "6,6,6,6,1", "0,24", 0, 0),
+        a = PlayPrepared(game => game.WriteSave(0, 0, 25, new[] { 0, 24 }),
             "click RegionButton4", "wait 2", "click RestartButton", "wait 1", "show", "quit");
         Assert.Equal("ProgressPlanetPopup", Line(a[4], "popups"));
-        a = PlayPrepared(game => Prepare(game, "6,6,6,6,4", "0,24", 0, 0),
+        a = PlayPrepared(game => game.WriteSave(0, 0, 28, new[] { 0, 24 }),
             "click RegionButton4", "wait 2", "click RestartButton", "wait 1", "show", "click YesButton", "wait 3", "show", "quit");
         Assert.Equal("RestartGamePopup", Line(a[4], "popups"));
         Assert.Equal("actual=0 opened=1 universe=0 level=1", Line(a[7], "region"));

@@ -60,40 +60,32 @@ namespace UnityEngine.EventSystems
                 && (collider == null || collider.enabled) && !Covered(target);
         }
 
-        // Unity's raycast takes the topmost graphic: an active Image drawn after the target among its siblings and
-        // handling no input itself (an overlay such as a locked row's hider) takes the tap. So does one anywhere in the
-        // hierarchy that fills the screen, such as an open popup's backdrop (the stand-in's scenes size no other
-        // graphic); the screen's UI is drawn over the scene's objects.
+        // Unity's raycast takes the topmost graphic: an Image drawn after the target, handling no input itself and
+        // taking raycasts, takes the tap when it is the target's sibling (an overlay such as a locked row's hider)
+        // or when it fills the screen anywhere in the hierarchy (an open popup's backdrop; the stand-in's scenes size
+        // no other graphic). The screen's UI is drawn over the scene's objects.
         private static bool Covered(GameObject target)
         {
-            Transform parent = target.transform.parent;
-            bool after = false;
-            for (int i = 0; parent != null && i < parent.childCount; i++)
-            {
-                GameObject sibling = parent.GetChild(i).gameObject;
-                Image image = sibling.GetComponent<Image>();
-                if (after && sibling.activeSelf && image != null && image.enabled && sibling.GetComponent<IEventSystemHandler>() == null)
-                    return true;
-                after |= sibling == target;
-            }
-            after = !(target.transform is RectTransform);
+            bool after = !(target.transform is RectTransform);
             foreach (GameObject root in Engine.Roots)
                 foreach (Transform t in root.transform.Subtree(true))
                 {
                     after |= t == target.transform;
-                    if (after && FillsScreen(t.gameObject) && !Inside(t, target.transform))
+                    if (after && !Inside(t, target.transform) && TakesRays(t.gameObject) && (t.parent == target.transform.parent || FillsScreen((RectTransform)t)))
                         return true;
                 }
             return false;
         }
 
-        // An enabled Image handling no input, its raycasts let through by its groups, whose rectangle holds the screen.
-        private static bool FillsScreen(GameObject go)
+        private static bool TakesRays(GameObject go)
         {
             Image image = go.GetComponent<Image>();
-            if (image == null || !image.enabled || !(go.transform is RectTransform rect) || go.GetComponent<IEventSystemHandler>() != null
-                || !UiVisibility.GroupsAllow(go, group => group.blocksRaycasts))
-                return false;
+            return image != null && image.enabled && go.transform is RectTransform && go.GetComponent<IEventSystemHandler>() == null
+                && UiVisibility.GroupsAllow(go, group => group.blocksRaycasts);
+        }
+
+        private static bool FillsScreen(RectTransform rect)
+        {
             Vector3 scale = rect.LossyScale;
             Vector2 size = new Vector2(rect.sizeDelta.x * Mathf.Abs(scale.x), rect.sizeDelta.y * Mathf.Abs(scale.y));
             Vector2 min = (Vector2)rect.position - new Vector2(size.x * rect.pivot.x, size.y * rect.pivot.y);
