@@ -19,6 +19,7 @@ public class Capsule : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
 
     Transform myTransform;
     Tweener fallingTween;
+    Tween landingCall;
 
     public void Init()
     {
@@ -48,8 +49,13 @@ public class Capsule : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
     //hide
     public void HideCapsule(float timeHidding)
     {
-        // Disable input before fading so a hiding capsule cannot be opened.
+        // Disable input before fading so a hiding capsule cannot be opened, and stop its fall and
+        // landing so they cannot show it again.
         collider.enabled = false;
+        if (fallingTween != null)
+            fallingTween.Kill();
+        if (landingCall != null)
+            landingCall.Kill();
 
         capsuleRenderingLogic.Hide(timeHidding);
     }
@@ -96,7 +102,7 @@ public class Capsule : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
 
         // After 0.5 s of the landing animation, Show without animation restarts the looping idle
         // and re-enables the collider; the delay ignores time scale.
-        DOVirtual.DelayedCall(0.5f, () => {  Show(indexCapsule, myTransform.localPosition); }, true);
+        landingCall = DOVirtual.DelayedCall(0.5f, () => {  Show(indexCapsule, myTransform.localPosition); }, true);
 
         fallingTween = null;
 

@@ -101,9 +101,10 @@ public class Cat : MonoBehaviour
                 //make new start game
                 GameController.Instance.CatController.lastCat.KillCat(); // kill last cat
                 // The method returns before the action runs, so this cat never lands, spawns money
-                // or joins the AI.
+                // or joins the AI; the region block from BecomeNewCat is released here instead.
                 KillCat();
 
+                UnblockPossibleToChangeRegion();
                 return;
             }
                         
@@ -216,11 +217,13 @@ public class Cat : MonoBehaviour
                 
                 NewCatPopup newCatPopup = GuiController.Instance.OpenNewCatPopup();                    
                 newCatPopup.SetCatInfo( index );                    
-                // Each popup calls ContinueInit when it closes, so opening several cats at once
-                // runs ContinueInit once per popup.
-                newCatPopup.ClosedEvent += (BasePopup basepopup)=>{
-                    ContinueInit(true);					
-                };                  
+                // The first popup opened is the last one closed; ContinueInit runs once, when it
+                // closes.
+                if(i == dif - 1){
+                    newCatPopup.ClosedEvent += (BasePopup basepopup)=>{
+                        ContinueInit(true);					
+                    };
+                }
             }
             catsRenderingLogic.CatSprite = actualCatInfo.ChangedCatSprite;
             return;
@@ -284,8 +287,8 @@ public class Cat : MonoBehaviour
 	
     public void HideCat(float timeHidding = 0.05f , bool withAnim = false){        
         // Cats outside the shown region are left alone; that includes the return before
-        // savesCatItem is cleared.
-        if(savesCatItem.IdRegion != PlayerData.ActualRegion)
+        // savesCatItem is cleared, so a cat already hidden is left alone too.
+        if(savesCatItem == null || savesCatItem.IdRegion != PlayerData.ActualRegion)
             return;
         
         // Clearing the save item stops ChangedPositionEvent from writing positions into data that
@@ -296,18 +299,21 @@ public class Cat : MonoBehaviour
         catTapDragLogic.ClickEvent -= CatWantToFindPair;
         catTapDragLogic.ClickEvent -= OnCatClickHandler;
         
-        catTapDragLogic.StartDragEvent -= catAI.Pause;
-        catTapDragLogic.DragEvent -= catAI.Pause;
-        catTapDragLogic.EndDragEvent -= catAI.Resume;
+        // A cat that ended the universe is hidden before it got its AI and money generator.
+        if(catAI != null){
+            catTapDragLogic.StartDragEvent -= catAI.Pause;
+            catTapDragLogic.DragEvent -= catAI.Pause;
+            catTapDragLogic.EndDragEvent -= catAI.Resume;
 
-        catAI.CatGivesCoinEvent -= GenerateCoin;
-        catAI.CatGivesCoinEvent -= catAI.Resume;
+            catAI.CatGivesCoinEvent -= GenerateCoin;
+            catAI.CatGivesCoinEvent -= catAI.Resume;
 
-        catMoneyGeneratorLogic.Dispose();
-        catMoneyGeneratorLogic = null;
+            catMoneyGeneratorLogic.Dispose();
+            catMoneyGeneratorLogic = null;
         
-        catAI.Dispose();
-        catAI = null;
+            catAI.Dispose();
+            catAI = null;
+        }
 
         if(withAnim){
             catsRenderingLogic.HideCat(timeHidding, () => {
@@ -489,15 +495,15 @@ public class Cat : MonoBehaviour
     }
     
     private void BlockPossibleToChangeRegion() {
-        // The static counter is shared by all cats, but each call sets the button flag directly
-        // and does not read it.
+        // The static counter is shared by all cats: the buttons open again when the last merge,
+        // landing or teleport has ended.
         activeMergeProcess++;
         GuiController.Instance.MainGameWindow.CanClickOnRegionButtons = false;
     }
     
     private void UnblockPossibleToChangeRegion() {
         activeMergeProcess--;            
-        GuiController.Instance.MainGameWindow.CanClickOnRegionButtons = true;
+        GuiController.Instance.MainGameWindow.CanClickOnRegionButtons = activeMergeProcess == 0;
     }
 
     public void PauseAI() {

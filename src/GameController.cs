@@ -232,9 +232,9 @@ public class GameController : MonoBehaviour {
         CreateCapsulesOnStart();
 
         // Offline earnings and ads start here only when the tutorial allows normal play or ads are
-        // removed.
+        // removed; the offline capsules are already made.
         if (TutorialController.Instance.CanStartNormalGame() || AdUtils.getIsRemoveAd()) {
-            GameContinue();
+            GameContinue(false);
         }
         if (PlayerData.PlayerProgressData.IsTypeTutorialScenarioPassed(TypeTutorialScenario.DragMerge) && ShowPlanetsPanel)
         {
@@ -268,7 +268,8 @@ public class GameController : MonoBehaviour {
         }
         else
         {
-            if(canCapsuleDecrementTime == false)
+            // While the game reads as paused the timer stands still and is not cached yet.
+            if(canCapsuleDecrementTime == false || IsGamePaused)
             {
                 return;
             }
@@ -357,7 +358,7 @@ public class GameController : MonoBehaviour {
             Debug.Log("mydebug: gaecontroller createcapsule on start");
         }
     }
-    public void GameContinue() {
+    public void GameContinue(bool createCapsules = true) {
         if (!AdUtils.getIsRemoveAd())
             AdUtils.loadInterstitialAdBetweenScreens(gameObject.name);
         if (!AdUtils.getIsRemoveAd())
@@ -368,7 +369,8 @@ public class GameController : MonoBehaviour {
             return;
         }
 
-        CreateCapsulesOnStart();
+        if (createCapsules)
+            CreateCapsulesOnStart();
 
         TimeSpan source = DateTime.Now - PlayerData.GetTimeOfLastSave;
         int savingTime = (int)source.TotalMinutes;
@@ -563,7 +565,7 @@ public class GameController : MonoBehaviour {
             // Capsules with no stored position are removed and stored again after this loop, since
             // the array cannot be changed while it is being read.
             bool updateEntersDatabase = (capsule.Position == null);
-            Vector3 pos = updateEntersDatabase ? CatsLifeZone.GetRandomVector2 : CatsLifeZone.GetRandomVector2;
+            Vector3 pos = updateEntersDatabase ? CatsLifeZone.GetRandomVector2 : (Vector3)capsule.Position;
             capsule.Position = pos;
             if (updateEntersDatabase) {
                 needToDestroyCapsules.Add(capsule);

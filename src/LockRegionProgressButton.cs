@@ -20,6 +20,7 @@ public class LockRegionProgressButton : MonoBehaviour
     private Image lockImage;
     [SerializeField]
     private Text progressTextInfo;
+    private Tween tweenProgress;
 
     public float Progress
     {
@@ -44,8 +45,13 @@ public class LockRegionProgressButton : MonoBehaviour
     /// </summary>
     public void SetAnimateProgress(float from, float to)
     {
-        Tween tweenProgress = DOTween.To(() => this.progress, x => this.progress = x, to, 2f);
-        tweenProgress.OnUpdate(() =>
+        // The previous tween is stopped first, so two never compete over the field.
+        if (this.tweenProgress != null)
+        {
+            this.tweenProgress.Kill();
+        }
+        this.tweenProgress = DOTween.To(() => this.progress, x => this.progress = x, to, 2f);
+        this.tweenProgress.OnUpdate(() =>
         {
             this.SetProgressValue(this.progress);
         });

@@ -52,15 +52,9 @@ public class PeriodicMagnetController : MonoBehaviour
 
 	public bool SetMergingPairFromActiveCats(List<Cat> cats)
 	{
-		// A new handler is added on every call and none are removed, so handlers pile up over
-		// repeated calls.
-		CatsLifeZone.LifeZoneCalculatedEvent += () =>
-		{
-			Transform mP = magnetParent;
-			Vector3 pos = CatsLifeZone.GetCenterOfZone;
-			this.skeletonAnimationHole.transform.localPosition = pos;
-			mP.localPosition = pos;
-		};
+		// The handler is taken off before it is added, so repeated calls keep one; it goes at destroy.
+		CatsLifeZone.LifeZoneCalculatedEvent -= LifeZoneCalculated;
+		CatsLifeZone.LifeZoneCalculatedEvent += LifeZoneCalculated;
 
 		System.Random rnd = new System.Random();
 
@@ -108,7 +102,18 @@ public class PeriodicMagnetController : MonoBehaviour
 		}
 	}
 
+	private void LifeZoneCalculated()
+	{
+		Transform mP = magnetParent;
+		Vector3 pos = CatsLifeZone.GetCenterOfZone;
+		this.skeletonAnimationHole.transform.localPosition = pos;
+		mP.localPosition = pos;
+	}
 
+	private void OnDestroy()
+	{
+		CatsLifeZone.LifeZoneCalculatedEvent -= LifeZoneCalculated;
+	}
 
 	private void ResetCats()
 	{

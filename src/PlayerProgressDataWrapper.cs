@@ -114,8 +114,9 @@ public class PlayerProgressDataWrapper
             playerProgressData.OpenedCatsInRegion.Add(regionInfo);
         }
 
-        // Keeps one purchase counter per opened cat, in the same order as cats are opened.
-        playerProgressData.CountOfBoughtCatsForMoney.Add(new CountBoughtCats());
+        // Keeps one purchase counter per opened cat, in the same order as cats are opened; the
+        // first cat of a new or cleared save has none yet.
+        FixCountOfBoughtCatsList(GetCountOpenedCats() - playerProgressData.CountOfBoughtCatsForMoney.Count);
 
         OpenedNewCatEvent?.Invoke();
     }

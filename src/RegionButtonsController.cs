@@ -187,8 +187,9 @@ public class RegionButtonsController : MonoBehaviour
     {
         if (this.glowingTween != null)
         {
-            // Kill(false) stops the previous pop-in where it is, without jumping to its end scale.
-            this.glowingTween.Kill(false);
+            // Kill(true) ends the previous pop-in at its end scale, so a glow that stays put is not
+            // left shrunk.
+            this.glowingTween.Kill(true);
         }
 
         Vector3 prevPos = glow.position;
