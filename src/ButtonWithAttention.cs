@@ -39,6 +39,11 @@ public class ButtonWithAttention : MonoBehaviour
     {
         Panel.HintModule.HighlightOnButtonEvent -= SetHighlight;
     }
+
+    private void OnDestroy()
+    {
+        Unsubcsribe();
+    }
     
     public bool SetAttention(bool value)
     {

@@ -62,6 +62,8 @@ public class DiamondShineScript : MonoBehaviour
     /// </summary>
     private void StartShine()
     {
+        if (shiningSequence != null)
+            shiningSequence.Kill();
         myTransform.localScale = myTransform.localEulerAngles = Vector3.zero;
         shiningSequence = DOTween.Sequence();
         shiningSequence.AppendInterval(delayTime);

@@ -36,6 +36,11 @@ public class DoubleCoinsInfoTimer : MonoBehaviour
         Refresh();
     }
 
+    private void OnDestroy()
+    {
+        TimeController.Instance.OnUpdateEvent -= Refresh;
+    }
+
     private void Refresh()
     {
         timeController = TimeController.Instance;

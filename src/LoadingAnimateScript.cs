@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,6 +11,7 @@ public class LoadingAnimateScript : MonoBehaviour
 
     readonly Color clearColor = new Color(1, 1, 1, 0);
     readonly Color whiteColor = new Color(1, 1, 1, 1);
+    readonly List<Sequence> sequences = new List<Sequence>();
 
     void OnEnable()
     {
@@ -18,8 +20,11 @@ public class LoadingAnimateScript : MonoBehaviour
 
     void OnDisable()
     {
-        // Stopping the coroutine does not kill tweens already started, so they keep looping.
+        // Stopping the coroutine does not kill tweens already started, so they are killed here.
         StopAllCoroutines();
+        foreach (Sequence sq in sequences)
+            sq.Kill();
+        sequences.Clear();
     }
 
     IEnumerator Loading()
@@ -37,6 +42,7 @@ public class LoadingAnimateScript : MonoBehaviour
             sq.Append(images[i].DOColor(clearColor, 1 / speed));
             sq.SetLoops(-1);
             sq.Play();
+            sequences.Add(sq);
             // Each dot starts half a cycle step after the previous one; at speed 1.5 that is about
             // 0.33 s, so the dots light up in a running wave.
             yield return new WaitForSeconds(0.5f / speed);

@@ -82,7 +82,8 @@ public class MoneyInformationPanel : MonoBehaviour
 
     private void OnDestroy()
     {
-        GameController.Instance.CatController.CatClickEvent -= ChangeReaction;
+        if (GameController.Instance)
+            GameController.Instance.CatController.CatClickEvent -= ChangeReaction;
     }
 
     private void MoneyChanged(double countChanged, TypeMoney typeMoney)

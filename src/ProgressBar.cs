@@ -46,6 +46,10 @@ public class ProgressBar : MonoBehaviour
     /// </summary>
     public void StartFilling(float targetAmount, float time, bool withShine, Action callBack = null)
     {
+        if (this.filling != null)
+        {
+            this.filling.Kill();
+        }
         // On completion the bar is snapped to the exact target and the shine hidden, whatever the
         // tweens left behind.
         filling = DOTween.Sequence().OnComplete(delegate

@@ -8,6 +8,13 @@ public class Research3Upgrades : TaskScenario
         Info.CurrentCount = PlayerData.PlayerStatisticData.BoughtUpgradeCount;
         TaskController.Instance.UpdateTaskProgress((float)Info.CurrentCount / Info.MaxCount);
 
+        // Enough upgrades bought before the start finish the task at once.
+        if (Info.CurrentCount >= Info.MaxCount)
+        {
+            DelayFinishScenario();
+            return;
+        }
+
         UpgradeShopPopup.UpgradeBought += IncrementCount;
     }
 

@@ -134,10 +134,10 @@ public class SmartHintController : MonoBehaviour
 			return;
 		}
 
-		// In the first minute before any merge, a merge hint is shown and the idle timer restarts.
+		// In the first minute before any merge, the idle timer restarts and a merge hint is shown.
 		if(Time.timeSinceLevelLoad < 60 && !firstMerge) {
+			StartDoNothing();
 			if (StartMergeHint()) {
-				StartDoNothing();
 				return;
 			}
 		} else if (isCatsOnLocation()) {

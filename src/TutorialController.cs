@@ -78,11 +78,13 @@ public class TutorialController : MonoBehaviour
         }
         else
         {
+            currentScenario.TutorialScenarioStartedEvent -= TutorialScenarioStarted;
             currentScenario.TutorialScenarioStartedEvent += TutorialScenarioStarted;
         }
 
-        // Subscribed on every try, so a scenario retried more than once gets several finish
-        // handlers.
+        // Removed before it is added, so a scenario retried more than once keeps one finish
+        // handler.
+        currentScenario.TutorialScenarioFinishedEvent -= TutorialScenarioFinished;
         currentScenario.TutorialScenarioFinishedEvent += TutorialScenarioFinished;
         return isStarted;
     }

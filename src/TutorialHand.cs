@@ -308,11 +308,9 @@ public class TutorialHand : MonoBehaviour
         Debug.Log("TutorHand: Start MoveTotransform");
     }
 
-    /// <summary>
-    /// Unlike the other actions this does not stop the current one first.
-    /// </summary>
     public void StartMoveTotransformAndClicking(Transform trans)
     {
+        this.StopCurrentAction();
         DoingNow = Doing.moveToTransformWithClick;
         StopAction = StopMoveTotransformAndClicking;
         this.movingToTransform = true;

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>The lessons after the first, the tasks and the idle hints.</summary>
@@ -66,6 +67,35 @@ public class LessonsTests
             Assert.DoesNotContain("ChangeVisible: active = True", game.Errors);
             game.Play("wait 11", "quit");
             Assert.Contains("ChangeVisible: active = True", game.Errors);
+        }
+    }
+
+    /// <summary>Upgrades bought before the upgrade task starts complete it, and a later upgrade completes no other task.</summary>
+    [Fact]
+    public void TheUpgradeTaskStartedFullEndsAndALaterUpgradeLeavesTheNextTaskOpen()
+    {
+        var a = GameRun.PlayPrepared(game => game.WriteSave(100000, 0, 6, new[] { 0, 1, 2, 3, 4 }, 4, data =>
+            {
+                data["ProgressData"]["PassedTaskScenarios"] = JsonNode.Parse("[1,2,3,4,5]");
+                data["StatisticData"]["buyUpgradeCount"] = 4;
+            }),
+            "click TaskButton", "wait 1", "click TaskActionButton", "wait 3", "click CloseButton", "wait 1",
+            "click UpgradeButton", "wait 1", "click UpgradeBuyButton", "wait 3", "click YesButton", "wait 1", "click CloseButton", "wait 1",
+            "click TaskButton", "wait 1", "click TaskActionButton", "wait 3", "click TaskButton", "wait 1", "show", "quit");
+        // The crystal task's button only closes its popup: no crystals paid, the task still open.
+        Assert.Contains("| Buy 2 cats for crystals | 0/2 |", GameRun.Line(a[20], "TaskPopup"));
+        Assert.Equal("5", GameRun.Value(a[20], "money", "diamonds"));
+    }
+
+    /// <summary>After the lessons the merge hint of the first idle minute stays on: a popup then hides the running hand, which it logs.</summary>
+    [Fact]
+    public void AfterTheLessonsTheFirstMinutesMergeHintStaysOn()
+    {
+        using (var game = new GameRun { Log = true })
+        {
+            game.WriteSave(3000, 0, 2, new[] { 0, 0, 1 });
+            game.Play("wait 11", "click SettingsButton", "quit");
+            Assert.Contains("ChangeVisible: active = False", game.Errors);
         }
     }
 }
