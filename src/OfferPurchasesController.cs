@@ -88,6 +88,7 @@ public class OfferPurchasesController : MonoBehaviour
         }
         else
         {
+            BasePopup.CountPopupsChangedEvent -= ChangedCountPopupsHandler;
             BasePopup.CountPopupsChangedEvent += ChangedCountPopupsHandler;
         }
     }

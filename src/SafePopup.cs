@@ -87,6 +87,7 @@ public class SafePopup : ScaleGrowUpAnimationPopup
 
     void OnDestroy()
     {
+        StoreController.Instance.InitedEvent -= ReInit;
         if (tweenTaking != null)
             tweenTaking.Kill(false);
         tweenTaking = null;

@@ -143,10 +143,12 @@ public class StoreElem : MonoBehaviour
 			BuyProcedureEndHandler();
 		};
 
-		// When ads are removed no ad is shown and onClose never runs, so IsPurchaseProcess stays
-		// true.
+		// When ads are removed no ad is shown, so onClose runs at once and IsPurchaseProcess is
+		// cleared.
 		if (!AdUtils.getIsRemoveAd()) {
 			AdsBehaviour.ShowRewardInterstitial(onWatchComplete, onClose);
+		} else {
+			onClose();
 		}
     }
 

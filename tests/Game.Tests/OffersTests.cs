@@ -61,6 +61,18 @@ public class OffersTests
             var b = game.Play("wait 3", "show", "quit");
             Assert.DoesNotContain("OfferTab", Clickable(b[1]));
             Assert.Equal("", game.Errors);
+
+            // Two merges that end under an open popup start the offer once: closed, it stays closed.
+            game.WriteSave(3000, 5, 2, new[] { 0, 0, 0, 0 }, more: data =>
+            {
+                data["ResourcesData"]["Cats"][1]["Position"]["x"] = -1.5;
+                data["ResourcesData"]["Cats"][3]["Position"]["x"] = 1.2;
+            });
+            var c = game.Play("click Cat0", "click Cat0#3", "click SettingsButton", "wait 1", "click CloseButton", "wait 2",
+                "click CloseButton", "wait 2", "show", "quit");
+            Assert.Equal("1,1", GameRun.Value(c[8], "field", "cats"));
+            Assert.Equal("", GameRun.Line(c[8], "popups"));
+            Assert.Equal("", game.Errors);
         }
     }
 
