@@ -124,7 +124,7 @@ public class BonusCatPopup : FallAnimationPopup
 
     private void AnimateButton()
     {
-        diamondButton.transform.DOKill();
+        diamondButton.transform.DOKill(true);
         diamondButton.transform.DOShakePosition(0.25f, Vector3.left, 10);
         // After a failed purchase the diamond button keeps the gray sprite.
         diamondButton.sprite = videoButtonGray;

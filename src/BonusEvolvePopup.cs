@@ -120,7 +120,7 @@ public class BonusEvolvePopup : FallAnimationPopup
 
     private void AnimateButton()
     {
-        diamondButton.transform.DOKill();
+        diamondButton.transform.DOKill(true);
         diamondButton.transform.DOShakePosition(0.25f, Vector3.left, 10);
         diamondButton.sprite = videoButtonGray;
     }

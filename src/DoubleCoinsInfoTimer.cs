@@ -38,7 +38,7 @@ public class DoubleCoinsInfoTimer : MonoBehaviour
 
     private void OnDestroy()
     {
-        TimeController.Instance.OnUpdateEvent -= Refresh;
+        timeController.OnUpdateEvent -= Refresh;
     }
 
     private void Refresh()

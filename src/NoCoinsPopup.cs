@@ -153,8 +153,8 @@ public class NoCoinsPopup : FallAnimationPopup
 
 	private void AnimateButton()
 	{
-		// Kills any running shake first so repeated taps do not stack offsets.
-		diamondButton.transform.DOKill();
+		// Completes any running shake first, back at its start, so repeated taps do not stack offsets.
+		diamondButton.transform.DOKill(true);
 		diamondButton.transform.DOShakePosition(0.25f, Vector3.left, 10, 90f);
 		diamondButton.sprite = videoButtonGray;
 	}

@@ -147,7 +147,7 @@ public class StartCollectPopup : FallAnimationPopup {
     }
 
     void AnimateButton() {
-        diamondButton.transform.DOKill();
+        diamondButton.transform.DOKill(true);
         diamondButton.transform.DOShakePosition(0.25f, Vector3.left, 10, 90, false, true);
         diamondButton.sprite = videoButtonGray;
     }

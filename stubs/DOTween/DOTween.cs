@@ -61,14 +61,14 @@ namespace DG.Tweening
             tweens.Remove(t);
         }
 
-        /// <summary>Kills the playing tweens made on the target; nested ones are left to their sequence.</summary>
-        internal static void Kill(object target)
+        /// <summary>Kills the playing tweens made on the target, complete or where they are; nested ones are left to their sequence.</summary>
+        internal static void Kill(object target, bool complete = false)
         {
             foreach (Tween t in tweens.ToArray())
             {
                 if (t.active && t.target == target)
                 {
-                    t.Stop(false, true);
+                    t.Stop(complete, true);
                 }
             }
         }

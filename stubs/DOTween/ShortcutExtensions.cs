@@ -9,9 +9,9 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static void DOKill(this Component target)
+        public static void DOKill(this Component target, bool complete = false)
         {
-            DOTween.Kill(target);
+            DOTween.Kill(target, complete);
         }
 
         public static Tweener DOTimeScale(this Tween target, float endValue, float duration)

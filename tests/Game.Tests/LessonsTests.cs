@@ -67,6 +67,11 @@ public class LessonsTests
             Assert.DoesNotContain("ChangeVisible: active = True", game.Errors);
             game.Play("wait 11", "quit");
             Assert.Contains("ChangeVisible: active = True", game.Errors);
+
+            // After the lessons the merge hint of the first idle minute stays on: a popup then hides the running hand.
+            game.WriteSave(3000, 0, 2, new[] { 0, 0, 1 });
+            game.Play("wait 11", "click SettingsButton", "quit");
+            Assert.Contains("ChangeVisible: active = False", game.Errors);
         }
     }
 
@@ -85,17 +90,5 @@ public class LessonsTests
         // The crystal task's button only closes its popup: no crystals paid, the task still open.
         Assert.Contains("| Buy 2 cats for crystals | 0/2 |", GameRun.Line(a[20], "TaskPopup"));
         Assert.Equal("5", GameRun.Value(a[20], "money", "diamonds"));
-    }
-
-    /// <summary>After the lessons the merge hint of the first idle minute stays on: a popup then hides the running hand, which it logs.</summary>
-    [Fact]
-    public void AfterTheLessonsTheFirstMinutesMergeHintStaysOn()
-    {
-        using (var game = new GameRun { Log = true })
-        {
-            game.WriteSave(3000, 0, 2, new[] { 0, 0, 1 });
-            game.Play("wait 11", "click SettingsButton", "quit");
-            Assert.Contains("ChangeVisible: active = False", game.Errors);
-        }
     }
 }
