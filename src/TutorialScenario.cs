@@ -40,6 +40,7 @@ public abstract class TutorialScenario : MonoBehaviour
             StartScenario();
             return true;
         }
+        BasePopup.CountPopupsChangedEvent -= CheckWhenPopupsClosed;
         BasePopup.CountPopupsChangedEvent += CheckWhenPopupsClosed;
         return false;
     }

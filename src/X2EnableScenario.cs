@@ -46,6 +46,7 @@ public class X2EnableScenario : TutorialScenario
         }
         else
         {
+            BasePopup.CountPopupsChangedEvent -= CheckConditionsForStart;
             BasePopup.CountPopupsChangedEvent += CheckConditionsForStart;
             return false;
         }
