@@ -100,8 +100,8 @@ public class BestBuy : ButtonWithAttention {
         int countOpenedCats = PlayerData.PlayerProgressData.GetCountOpenedCats();
         countAvailableCats = countOpenedCats - blocking;
         countAvailableCats = countAvailableCats <= 0 ? 1 : countAvailableCats;
-        startID = PlayerData.ActualRegion * 6;
-        endID = 6 * (PlayerData.ActualRegion + 1) - 1;
+        startID = PlayerData.ActualRegion * Constants.CatsInEachRegion;
+        endID = Constants.CatsInEachRegion * (PlayerData.ActualRegion + 1) - 1;
         for (int i = startID; i < countAvailableCats; i++) {
             if (i > endID) {
                 return;
@@ -116,8 +116,7 @@ public class BestBuy : ButtonWithAttention {
         // the saved id and the icon is redrawn even when nothing is affordable.
         optimalCatId = !resetActivity ? -1 : int.MinValue;
         resetActivity = false;
-        int cnt = Id.Count;
-        switch (cnt) {
+        switch (Id.Count) {
             case 0:
                 // Here startID is offered without checking coins.
                 if (!PlayerData.PlayerProgressData.IsRegionOpened(1)) {
@@ -126,10 +125,10 @@ public class BestBuy : ButtonWithAttention {
                 }
                 break;
             case 1:
-                long coin = GetPrice(Id[0]);
-                if (coin <= countCoins) {
+                long price = GetPrice(Id[0]);
+                if (price <= countCoins) {
                     optimalCatId = Id[0];
-                    optimalPrice = coin;
+                    optimalPrice = price;
                 }
                 break;
             default:
@@ -137,19 +136,19 @@ public class BestBuy : ButtonWithAttention {
                 // overwrite earlier ones, so the highest affordable pair wins, while the charged
                 // price is a single unit.
                 for (int i = 0; i < Id.Count - 1; i++) {
-                    long coin_1 = GetPrice(Id[i]);
-                    long coin_2 = GetPrice(Id[i], true);
-                    long coin_3 = GetPrice(Id[i + 1]);
-                    if (coin_3 < coin_2) {
-                        if (countCoins >= coin_3) {
+                    long singlePrice = GetPrice(Id[i]);
+                    long doublePrice = GetPrice(Id[i], true);
+                    long nextCatPrice = GetPrice(Id[i + 1]);
+                    if (nextCatPrice < doublePrice) {
+                        if (countCoins >= nextCatPrice) {
                             optimalCatId = Id[i + 1];
-                            optimalPrice = coin_3;
+                            optimalPrice = nextCatPrice;
                         }
                     }
                     else {
-                        if (countCoins >= coin_2) {
+                        if (countCoins >= doublePrice) {
                             optimalCatId = Id[i];
-                            optimalPrice = coin_1;
+                            optimalPrice = singlePrice;
                         }
                     }
                 }
@@ -163,9 +162,9 @@ public class BestBuy : ButtonWithAttention {
     /// With dual, the result is the cost of the next unit plus the one after it.
     /// </summary>
     private long GetPrice(int catId, bool dual = false) {
-        int idBoughtCat = PlayerData.PlayerProgressData.GetCountOfBoughtCat(catId, TypeMoney.Coin);
-        long predPrice = !dual ? 0 : GetCoinsPriceForCat(catId, idBoughtCat + 1);
-        return GetCoinsPriceForCat(catId, idBoughtCat) + predPrice;
+        int countBought = PlayerData.PlayerProgressData.GetCountOfBoughtCat(catId, TypeMoney.Coin);
+        long nextUnitPrice = !dual ? 0 : GetCoinsPriceForCat(catId, countBought + 1);
+        return GetCoinsPriceForCat(catId, countBought) + nextUnitPrice;
     }
 
     private void SaveOldCatId() {
@@ -190,16 +189,16 @@ public class BestBuy : ButtonWithAttention {
     }
 
     void UpdatePriceLabel() {
-        string str_price = string.Empty;
+        string priceText = string.Empty;
         // With nothing chosen, the label shows startID's price, or "Unavailable" once startID is
         // past the available cats.
         if (startID < countAvailableCats) {
-            str_price = GameHelper.FormatPrice(GetPrice(startID), true);
+            priceText = GameHelper.FormatPrice(GetPrice(startID), true);
         }
         else {
-            str_price = Localizator.localized("Unavailable");
+            priceText = Localizator.localized("Unavailable");
         }
-        priceLabel.text = optimalCatId < 0 ? str_price : GameHelper.FormatPrice(GetPrice(optimalCatId), true);
+        priceLabel.text = optimalCatId < 0 ? priceText : GameHelper.FormatPrice(GetPrice(optimalCatId), true);
     }
 
     void IconSetActive(bool active) {
@@ -252,7 +251,7 @@ public class BestBuy : ButtonWithAttention {
         countCats += PlayerData.PlayerResourcesData.GetCountCatsByRegion(catInfo.IdRegion);
         // At most 16 cats per region, with capsules counted in region 0; an active tutorial lifts
         // the cap.
-        if (countCats >= 16 && !TutorialController.Instance.IsTutorialActive()) {
+        if (countCats >= Constants.MaxNumberOfObjectsInRegion && !TutorialController.Instance.IsTutorialActive()) {
             GuiController.Instance.OpenNoRoomPopup(optimalCatId);
             return;
         }
@@ -284,12 +283,12 @@ public class BestBuy : ButtonWithAttention {
     /// about 1568, and cat 0 bought once costs about 644.
     /// </summary>
     private long GetCoinsPriceForCat(int idCat, int countBought) {
-        double baseCoinsCost = 560;
+        double baseCoinsCost = Constants.BasePrice;
         for (int i = 0; i < idCat; i++) {
-            baseCoinsCost *= 2.8f;
+            baseCoinsCost *= Constants.IdCatPriceFacor;
         }
         for (int i = 0; i < countBought; i++) {
-            baseCoinsCost *= 1.15f;
+            baseCoinsCost *= Constants.BaseBoughtCoef;
         }
         return (long)baseCoinsCost;
     }
