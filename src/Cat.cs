@@ -81,13 +81,13 @@ public class Cat : MonoBehaviour
     //for make some checking before landing
     private void CheckBefore(Action action){        
         int actualOpenedCatsCount = PlayerData.PlayerProgressData.GetCountOpenedCats();
-        // dif is how many ids this cat is ahead of the opened count; for example id 6 with 6
+        // newCatsCount is how many ids this cat is ahead of the opened count; for example id 6 with 6
         // opened cats gives 1, so one new cat is being opened now.
-        int dif = savesCatItem.Id + 1 - actualOpenedCatsCount;
-        if(dif > 0){ // means we have new region
+        int newCatsCount = savesCatItem.Id + 1 - actualOpenedCatsCount;
+        if(newCatsCount > 0){ // means we have new region
             // The universe ends only when the opened count is a multiple of 6 and at least 24, for
             // example 24 or 30; other new cats go through the region popup instead.
-            if( actualOpenedCatsCount % 6 == 0 && actualOpenedCatsCount >= 24 ) { // means the universe ended        
+            if( actualOpenedCatsCount % Constants.CatsInEachRegion == 0 && actualOpenedCatsCount >= 24 ) { // means the universe ended        
                 GuiController.Instance.OpenSuccessRestartGamePopup();
                 
                 int actualPlanetIndex = PlayerData.PlayerStatisticData.GetChosenPlanetOnSystem( 0 );
@@ -186,7 +186,7 @@ public class Cat : MonoBehaviour
         int openedCatsCount = PlayerData.PlayerProgressData.GetCountOpenedCats();
         // A region popup shows only when the opened count is a multiple of 6 above 1, for example
         // 6 or 12; otherwise the cat lands at once.
-        if( openedCatsCount % 6 == 0 && openedCatsCount > 1){ // means we need choose new region
+        if( openedCatsCount % Constants.CatsInEachRegion == 0 && openedCatsCount > 1){ // means we need choose new region
             GuiController.Instance.OpenChoosePlanetPopup( afterLanding );	
             return;	
         }	
@@ -203,14 +203,14 @@ public class Cat : MonoBehaviour
             SoundController.Play2D( catAfterMergeSound );
         
         int actualOpenedCatsCount = PlayerData.PlayerProgressData.GetCountOpenedCats();
-        int dif = savesCatItem.Id + 1 - actualOpenedCatsCount;
+        int newCatsCount = savesCatItem.Id + 1 - actualOpenedCatsCount;
         // This unblock pairs with the block in BecomeNewCat and has to run before the early return
         // for new cats.
         UnblockPossibleToChangeRegion();
-        if(dif > 0){ // means we have new cat
+        if(newCatsCount > 0){ // means we have new cat
             // Walks every id between the opened count and this cat's id in rising order, so a
             // merge that skips ids still opens each of them.
-            for(int i = dif - 1; i >= 0; --i){                
+            for(int i = newCatsCount - 1; i >= 0; --i){                
                 int index = savesCatItem.Id - i;
                 CatDBItem itemCat = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, index);
                 PlayerData.PlayerProgressData.AddNewCatInRegion(itemCat.IdRegion);
@@ -219,7 +219,7 @@ public class Cat : MonoBehaviour
                 newCatPopup.SetCatInfo( index );                    
                 // The first popup opened is the last one closed; ContinueInit runs once, when it
                 // closes.
-                if(i == dif - 1){
+                if(i == newCatsCount - 1){
                     newCatPopup.ClosedEvent += (BasePopup basepopup)=>{
                         ContinueInit(true);					
                     };
@@ -354,12 +354,12 @@ public class Cat : MonoBehaviour
     }
 	
     public void CoinRDRain(){	 
-        TweenCallback func = () => {
+        TweenCallback generateCoinRD = () => {
             GenerateCoinRD();
         };		
         for(int i = 0; i < 20; ++i){
             // Twenty coins spread 0.01 seconds apart give a rain of about 0.2 seconds.
-            DOVirtual.DelayedCall(i * 0.01f, func);
+            DOVirtual.DelayedCall(i * 0.01f, generateCoinRD);
         }
     }
 	
