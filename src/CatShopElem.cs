@@ -106,8 +106,7 @@ public class CatShopElem : MonoBehaviour
     public void BuyForCoins()
     {
         // Repeats the lock rule from Init so a locked cat can't be bought through this call.
-        int c = PlayerData.PlayerProgressData.GetCountOpenedCats();
-        if (c - idCat <= 4 && idCat != 0)
+        if (PlayerData.PlayerProgressData.GetCountOpenedCats() - idCat <= 4 && idCat != 0)
         {
             return;
         }

@@ -70,11 +70,11 @@ public class CatShopPopup : FallAnimationPopup
         this.bubbleCatStack.Init(this.bubbleCatPrefab, PopupWindowRectTransform.transform, 5);
 
         int openedCats = PlayerData.PlayerProgressData.GetCountOpenedCats();
-        int CatsInLevelUniversity = CatsAndUniversesDB.GetCountCatsInUniverse(PlayerData.PlayerProgressData.GetActualUniverse);
+        int catsInUniverse = CatsAndUniversesDB.GetCountCatsInUniverse(PlayerData.PlayerProgressData.GetActualUniverse);
         // At least one row is shown even with no opened cats, and never more rows than the
         // universe holds.
-        int count = Mathf.Clamp(openedCats, 1, CatsInLevelUniversity);
-        this.shopElements = new List<CatShopElem>(CatsInLevelUniversity);
+        int count = Mathf.Clamp(openedCats, 1, catsInUniverse);
+        this.shopElements = new List<CatShopElem>(catsInUniverse);
         this.ShowCatElements(count);
         // Returns every pooled bubble before the window is shown.
         this.bubbleCatStack.Reset();
@@ -90,14 +90,14 @@ public class CatShopPopup : FallAnimationPopup
     {
         for (int i = 0; i < count; i++)
         {
-            CatShopElem itsCatElem = Instantiate(this.catShopElemPrefab, this.parentForCatsShopElems)
+            CatShopElem shopElement = Instantiate(this.catShopElemPrefab, this.parentForCatsShopElems)
                 .GetComponent<CatShopElem>();
-            itsCatElem.transform.localScale = Vector3.one;
-            itsCatElem.TryBuyEvent += this.TryBuyHandler;
+            shopElement.transform.localScale = Vector3.one;
+            shopElement.TryBuyEvent += this.TryBuyHandler;
             // Flags the element five from the end; with fewer than five elements no element gets
             // the flag.
-            itsCatElem.Init(i, i == (count - 5));
-            this.shopElements.Add(itsCatElem);
+            shopElement.Init(i, i == (count - 5));
+            this.shopElements.Add(shopElement);
         }
     }
 
@@ -107,27 +107,26 @@ public class CatShopPopup : FallAnimationPopup
         var catDbItem = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, elem.GetIdCat);
         // For region 0, capsules also take room, so capsules plus cats in the region must stay
         // below 16 or the no-room window opens instead of a purchase.
-        if ((catDbItem.IdRegion == 0 ? PlayerData.PlayerResourcesData.GetCountCapsules : 0) + PlayerData.PlayerResourcesData.GetCountCatsByRegion(catDbItem.IdRegion) >= 16)
+        if ((catDbItem.IdRegion == 0 ? PlayerData.PlayerResourcesData.GetCountCapsules : 0) + PlayerData.PlayerResourcesData.GetCountCatsByRegion(catDbItem.IdRegion) >= Constants.MaxNumberOfObjectsInRegion)
         {
             GuiController.Instance.OpenNoRoomPopup(elem.GetIdCat, false);
             Close();
             return;
         }
 
-        var catShowElem = elem;
         switch (typeMoney)
         {
             case TypeMoney.Coin:
                 // RemoveMoney returns false without charging, which routes to the analytics
                 // failure call and the no-coins offer.
-                if (PlayerData.PlayerResourcesData.RemoveMoney(catShowElem.GetCoinsPrice, TypeMoney.Coin))
+                if (PlayerData.PlayerResourcesData.RemoveMoney(elem.GetCoinsPrice, TypeMoney.Coin))
                 {
-                    CatBoughtHandler(catShowElem);
-                    PlayerData.PlayerProgressData.CatWasBought(catShowElem.GetIdCat, TypeMoney.Coin);
+                    CatBoughtHandler(elem);
+                    PlayerData.PlayerProgressData.CatWasBought(elem.GetIdCat, TypeMoney.Coin);
                     GuiController.Instance.MainGameWindow.RefreshAttentions();
-                    catShowElem.Refresh();
+                    elem.Refresh();
 
-                    Analitics.TryBuyCat(TypeMoney.Coin, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Coin), true);
+                    Analitics.TryBuyCat(TypeMoney.Coin, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Coin), true);
 
                     if (CatBought != null)
                     {
@@ -136,29 +135,29 @@ public class CatShopPopup : FallAnimationPopup
                 }
                 else
                 {
-                    Analitics.TryBuyCat(TypeMoney.Coin, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Coin), false);
+                    Analitics.TryBuyCat(TypeMoney.Coin, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Coin), false);
                     CallNoCoinsPopup();
                 }
                 break;
             case TypeMoney.Diamond:
-                if (PlayerData.PlayerResourcesData.RemoveMoney(catShowElem.GetDiamondPrice, TypeMoney.Diamond))
+                if (PlayerData.PlayerResourcesData.RemoveMoney(elem.GetDiamondPrice, TypeMoney.Diamond))
                 {
-                    CatBoughtHandler(catShowElem);
+                    CatBoughtHandler(elem);
                     // Unlike the coin path, the event fires before CatWasBought records the
                     // purchase, so listeners see the old progress data.
                     if (CatBoughtByDiamond != null)
                     {
                         CatBoughtByDiamond.Invoke();
                     }
-                    PlayerData.PlayerProgressData.CatWasBought(catShowElem.GetIdCat, TypeMoney.Diamond);
+                    PlayerData.PlayerProgressData.CatWasBought(elem.GetIdCat, TypeMoney.Diamond);
                     GuiController.Instance.MainGameWindow.RefreshAttentions();
-                    catShowElem.Refresh();
+                    elem.Refresh();
 
-                    Analitics.TryBuyCat(TypeMoney.Diamond, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Diamond), true);
+                    Analitics.TryBuyCat(TypeMoney.Diamond, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Diamond), true);
                 }
                 else
                 {
-                    Analitics.TryBuyCat(TypeMoney.Diamond, catShowElem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(catShowElem.GetIdCat, TypeMoney.Diamond), false);
+                    Analitics.TryBuyCat(TypeMoney.Diamond, elem.GetIdCat, PlayerData.PlayerProgressData.GetCountOfBoughtCat(elem.GetIdCat, TypeMoney.Diamond), false);
                     CallNoDiamondsPopup();
                 }
                 break;
@@ -171,7 +170,7 @@ public class CatShopPopup : FallAnimationPopup
                     // not completed, since the second callback is null.
                     AdsBehaviour.ShowRewardInterstitial(delegate
                     {
-                        CatBoughtHandler(catShowElem);
+                        CatBoughtHandler(elem);
                         PlayerData.PlayerStatisticData.BoughtVideoCreatureCount++;
                         Analitics.AdsShowFreeCat(elem.GetIdCat);
                         Debug.Log("BoughtVideoCreatureCount = " + PlayerData.PlayerStatisticData.BoughtVideoCreatureCount);
