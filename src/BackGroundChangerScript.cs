@@ -47,7 +47,6 @@ public class BackGroundChangerScript : MonoBehaviour
     public void Init()
     {
         Subscribe();
-        int amountOpenedRegions = PlayerData.PlayerProgressData.GetCountOpenedRegions;
 
         // World x of the right screen edge at depth 10. It is added to a background's x when
         // placing game objects and the UFO.

@@ -27,7 +27,7 @@ public class ChoosePlanetPopup : ScaleGrowUpAnimationPopup
         int openedCatCount = PlayerData.PlayerProgressData.GetCountOpenedCats();
         // E.g. 13 opened cats give region 2; the planet system data must hold an entry for that
         // index.
-        this.region = openedCatCount / 6;//6 кошек на систему.
+        this.region = openedCatCount / Constants.CatsInEachRegion;//6 кошек на систему.
         for (int i = 0; i < this.planetButton.Length; i++)
         {
             // Needs at least as many planets in the region as there are buttons.
@@ -54,7 +54,7 @@ public class ChoosePlanetPopup : ScaleGrowUpAnimationPopup
     protected override void OnPressYes()
     {
         base.OnPressYes();
-        SoundController.Play2D((string)this.moneyCashSound);
+        SoundController.Play2D(this.moneyCashSound);
     }
 
 
