@@ -11,11 +11,11 @@ public class BubbleCat : MonoBehaviour
     {
         // Look and scale are read once, for the universe active now; Refresh reuses them until
         // Init runs again.
-        var createCat = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, id);
-        this.sprite = createCat.CatSprite;
+        var catInfo = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, id);
+        this.sprite = catInfo.CatSprite;
         this.id = id;
         this.pos = pos;
-        this.localScale = Vector3.one * createCat.ScaleFactorWithMultiply;
+        this.localScale = Vector3.one * catInfo.ScaleFactorWithMultiply;
     }
     public Vector3 GetPos()
     {
@@ -30,9 +30,9 @@ public class BubbleCat : MonoBehaviour
     {
         return id;
     }
-    public void SetActive(bool b)
+    public void SetActive(bool active)
     {
-        gameObject.SetActive(b);
+        gameObject.SetActive(active);
     }
 
     public Vector3 GetLocalScale()

@@ -57,10 +57,10 @@ public class CapsuleProgress : MonoBehaviour
         filledCapsule.fillAmount = progress;
     }
 
-    public void SetTimeVisibility(bool val)
+    public void SetTimeVisibility(bool visible)
     {
-        timeBack.gameObject.SetActive(val);
-        timeTextImage.gameObject.SetActive(val);
+        timeBack.gameObject.SetActive(visible);
+        timeTextImage.gameObject.SetActive(visible);
 
     }
     public void TurnFullStateOff()
@@ -111,21 +111,21 @@ public class CapsuleProgress : MonoBehaviour
 
         // Timeline at 0.7 s steps: shine fades in, 0.47 s pause, text fades and grows in (then
         // reads "9s"), 1.05 s hold, text shrinks out, 0.47 s pause, shine fades out.
-        Sequence singleHatAnimSeq = DOTween.Sequence();
-        singleHatAnimSeq.Append(shineImage.DOFade(1, animationTime));
-        singleHatAnimSeq.AppendInterval(animationTime / 1.5f);
-        singleHatAnimSeq.Append(timeTextImage.DOFade(1, animationTime).SetEase(Ease.InOutQuint));
-        singleHatAnimSeq.Join(timeTextImage.transform.DOScale(1, animationTime).SetEase(Ease.InOutQuint).OnComplete(() => { timeTextImage.text = "9s"; }));
+        Sequence showSequence = DOTween.Sequence();
+        showSequence.Append(shineImage.DOFade(1, animationTime));
+        showSequence.AppendInterval(animationTime / 1.5f);
+        showSequence.Append(timeTextImage.DOFade(1, animationTime).SetEase(Ease.InOutQuint));
+        showSequence.Join(timeTextImage.transform.DOScale(1, animationTime).SetEase(Ease.InOutQuint).OnComplete(() => { timeTextImage.text = "9s"; }));
 
-        singleHatAnimSeq.AppendInterval(animationTime * 1.5f);
+        showSequence.AppendInterval(animationTime * 1.5f);
 
-        singleHatAnimSeq.Append(timeTextImage.DOFade(0, animationTime).SetEase(Ease.InOutQuint));
-        singleHatAnimSeq.Join(timeTextImage.transform.DOScale(0.1f, animationTime));
+        showSequence.Append(timeTextImage.DOFade(0, animationTime).SetEase(Ease.InOutQuint));
+        showSequence.Join(timeTextImage.transform.DOScale(0.1f, animationTime));
 
-        singleHatAnimSeq.AppendInterval(animationTime / 1.5f);
-        singleHatAnimSeq.Append(shineImage.DOFade(0, animationTime));
+        showSequence.AppendInterval(animationTime / 1.5f);
+        showSequence.Append(shineImage.DOFade(0, animationTime));
 
-        singleHatAnimSeq.OnComplete(() => { shineRotation.Kill(); shineImage.gameObject.SetActive(false); timeTextImage.gameObject.SetActive(false); });
+        showSequence.OnComplete(() => { shineRotation.Kill(); shineImage.gameObject.SetActive(false); timeTextImage.gameObject.SetActive(false); });
 
     }
 
