@@ -11,11 +11,11 @@ public class ComicsStepController : MonoBehaviour
 	{
 		var image = GetComponent <Image>();
 		var text = GetComponentInChildren<Text>();
-		var r = text.GetComponent<RectTransform>();
+		var textRect = text.GetComponent<RectTransform>();
 
 		image.color = new Color(0,0,0);
 		
-		r.anchoredPosition = new Vector2(0, -100);
+		textRect.anchoredPosition = new Vector2(0, -100);
 		text.color = new Color(1,1,1,0);
 
 		// The previous sequence is killed so re-enabling restarts the text slide and fade from the
@@ -28,7 +28,7 @@ public class ComicsStepController : MonoBehaviour
 
 		_sequence = DG.Tweening.DOTween.Sequence();
 
-		_sequence.Append(r.DOAnchorPos(new Vector2(0, 100), 1f));
+		_sequence.Append(textRect.DOAnchorPos(new Vector2(0, 100), 1f));
 		_sequence.Join(text.DOColor(new Color(1,1,1), 1f));
 		
 		_sequence.Play();

@@ -26,14 +26,12 @@ public class ConfirmPlanet: MonoBehaviour
     
     public void InitInfo()
     {
-        string namePlanet = CatsAndUniversesDB.GetPlanetSystemInfo(0)[region].Planets[planetId].Name;
-        string planetDesctiption = CatsAndUniversesDB.GetPlanetSystemInfo(0)[region].Planets[planetId].Description;
+        string planetName = CatsAndUniversesDB.GetPlanetSystemInfo(0)[region].Planets[planetId].Name;
+        string planetDescription = CatsAndUniversesDB.GetPlanetSystemInfo(0)[region].Planets[planetId].Description;
         
         planet.sprite = CatsAndUniversesDB.GetPlanetSystemInfo(0)[region].Planets[planetId].PlanetImage;
-        // The local namePlanet hides the field of the same name, so this. is needed to reach the
-        // Text.
-        this.namePlanet.text = Dordevel.Localizator.localized(namePlanet);
-        description.text = Dordevel.Localizator.localized(planetDesctiption);
+        this.namePlanet.text = Dordevel.Localizator.localized(planetName);
+        description.text = Dordevel.Localizator.localized(planetDescription);
     }
 
     public void OnConfirmButtonClick()

@@ -27,8 +27,8 @@ public class GOStack <T>  where T : Component
 
     public void Reset()
     {
-        foreach (var effect in objects)
-            effect.gameObject.SetActive(false);
+        foreach (var pooled in objects)
+            pooled.gameObject.SetActive(false);
     }
 	
     /// <summary>
@@ -37,11 +37,11 @@ public class GOStack <T>  where T : Component
     /// </summary>
     public T Get()
     {
-        foreach (var obj in objects)
+        foreach (var pooled in objects)
         {
-            if (!obj.gameObject.activeSelf)
+            if (!pooled.gameObject.activeSelf)
             {
-                return obj;
+                return pooled;
             }
         }
         // Every object is in use, so the pool grows by one. It never shrinks.

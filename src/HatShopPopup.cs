@@ -109,13 +109,13 @@ public class HatShopPopup : FallAnimationPopup
 
     public void TrySelect()
     {
-        int idlevelUniversity = PlayerData.PlayerProgressData.GetActualUniverse;
+        int idUniverse = PlayerData.PlayerProgressData.GetActualUniverse;
 
         // The visible button decides the action, so CheckAvailableHat must have run for the
         // current pair.
         if (chooseButton.activeInHierarchy)
         {
-            PlayerData.PlayerResourcesData.SetHatAsActualForCat(idlevelUniversity, currentCatId, currentHatId);
+            PlayerData.PlayerResourcesData.SetHatAsActualForCat(idUniverse, currentCatId, currentHatId);
             GameController.Instance.RefresHatsOfCats();
             Analitics.HatShopTryBuy("select", currentCatId, currentHatId);
 
@@ -127,9 +127,9 @@ public class HatShopPopup : FallAnimationPopup
             // RemoveMoney charges only when enough money exists; otherwise nothing is taken.
             if (PlayerData.PlayerResourcesData.RemoveMoney(hatInfo.Price.Number, hatInfo.Price.Type))
             {
-                PlayerData.PlayerResourcesData.AddHatForCat(idlevelUniversity, currentCatId, currentHatId);
+                PlayerData.PlayerResourcesData.AddHatForCat(idUniverse, currentCatId, currentHatId);
                 // A bought hat is equipped immediately.
-                PlayerData.PlayerResourcesData.SetHatAsActualForCat(idlevelUniversity, currentCatId, currentHatId);
+                PlayerData.PlayerResourcesData.SetHatAsActualForCat(idUniverse, currentCatId, currentHatId);
                 GameController.Instance.RefresHatsOfCats();
                 Analitics.HatShopTryBuy("buy", currentCatId, currentHatId);
 
@@ -241,13 +241,13 @@ public class HatShopPopup : FallAnimationPopup
     /// </summary>
     private void CheckAvailableHat()
     {
-        int idlevelUniversity = PlayerData.PlayerProgressData.GetActualUniverse;
+        int idUniverse = PlayerData.PlayerProgressData.GetActualUniverse;
         this.chooseButton.SetActive(false);
         this.choosenButton.SetActive(false);
         this.buyButton.SetActive(false);
-        if (PlayerData.PlayerResourcesData.IsHatBoughtForCat(idlevelUniversity, this.currentCatId, this.currentHatId))
+        if (PlayerData.PlayerResourcesData.IsHatBoughtForCat(idUniverse, this.currentCatId, this.currentHatId))
         {
-            if (PlayerData.PlayerResourcesData.GetActualHatOfCat(idlevelUniversity, this.currentCatId) ==
+            if (PlayerData.PlayerResourcesData.GetActualHatOfCat(idUniverse, this.currentCatId) ==
                 this.currentHatId)
             {
                 this.choosenButton.SetActive(true);

@@ -22,8 +22,8 @@ public class LoadingAnimateScript : MonoBehaviour
     {
         // Stopping the coroutine does not kill tweens already started, so they are killed here.
         StopAllCoroutines();
-        foreach (Sequence sq in sequences)
-            sq.Kill();
+        foreach (Sequence sequence in sequences)
+            sequence.Kill();
         sequences.Clear();
     }
 
@@ -36,13 +36,13 @@ public class LoadingAnimateScript : MonoBehaviour
 
         for (int i = 0; i < images.Length; i++)
         {
-            Sequence sq = DOTween.Sequence();
+            Sequence sequence = DOTween.Sequence();
             // Fade in after a delay, then fade out; one loop lasts 2 / speed seconds.
-            sq.Append(images[i].DOColor( whiteColor , 0.5f / speed).SetDelay(0.5f / speed));
-            sq.Append(images[i].DOColor(clearColor, 1 / speed));
-            sq.SetLoops(-1);
-            sq.Play();
-            sequences.Add(sq);
+            sequence.Append(images[i].DOColor( whiteColor , 0.5f / speed).SetDelay(0.5f / speed));
+            sequence.Append(images[i].DOColor(clearColor, 1 / speed));
+            sequence.SetLoops(-1);
+            sequence.Play();
+            sequences.Add(sequence);
             // Each dot starts half a cycle step after the previous one; at speed 1.5 that is about
             // 0.33 s, so the dots light up in a running wave.
             yield return new WaitForSeconds(0.5f / speed);

@@ -15,11 +15,11 @@ public class LockedRegionPopup : FallAnimationPopup
 	protected override void Init()
 	{
 		base.Init();
-		int num = PlayerData.PlayerProgressData.GetCountOpenedRegions - 1;
+		int lastOpenedRegion = PlayerData.PlayerProgressData.GetCountOpenedRegions - 1;
 		// Counts cats still missing in the newest region plus one, out of six. With 4 opened this
 		// gives 3.
-		int num2 = 6 - PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(num) + 1;
+		int shownNumber = 6 - PlayerData.PlayerProgressData.GetCountOpenedCatsInRegion(lastOpenedRegion) + 1;
 		// The sprite array is indexed from zero, so an array of six covers counts 1 to 6.
-		numberImage.sprite = numbers[num2 - 1];
+		numberImage.sprite = numbers[shownNumber - 1];
 	}
 }

@@ -29,11 +29,11 @@ public class MagnetProgress : MonoBehaviour
     {
         // The countdown starts at 10 minus the upgrade level and is shifted up by one. At level 4
         // and progress 0.5 this gives 6 - 3 + 1 = 4.
-        int upgrLevel = 10 - PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.UseMagnetTime).Level;
-        float p = magnetTimer.GetProgress(TimeController.Instance.GetCurrentTime());
+        int magnetInterval = 10 - PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.UseMagnetTime).Level;
+        float progress = magnetTimer.GetProgress(TimeController.Instance.GetCurrentTime());
 
-        int num = (int)((float)upgrLevel - (float)upgrLevel * p) + 1;
-        timeTextImage.text = num.ToString();
+        int secondsLeft = (int)((float)magnetInterval - (float)magnetInterval * progress) + 1;
+        timeTextImage.text = secondsLeft.ToString();
         filledMagnet.fillAmount = magnetTimer.GetProgress(TimeController.Instance.GetCurrentTime());
     }
 
