@@ -28,7 +28,7 @@ public class DiamondObjectScript : MonoBehaviour
 	private Transform myTransform;
 	private SpriteGroup spriteGroup;
 	private Vector3 baseScale;
-	private ulong tempDianond;
+	private ulong pendingDiamonds;
 
 	public void Init()
 	{
@@ -46,7 +46,7 @@ public class DiamondObjectScript : MonoBehaviour
 	/// </summary>
 	public void Show(Vector3 position, ulong diamonds, bool addToDiamonds)
 	{
-		tempDianond = diamonds;
+		pendingDiamonds = diamonds;
 
 		skeletonAnimationGameObject.SetActive(true);
 		diamondInfoGameObject.SetActive(false);
@@ -84,9 +84,9 @@ public class DiamondObjectScript : MonoBehaviour
 		diamondInfoTranform.position = diamondBoneTransform.position;
 
 		if (addToDiamonds)
-			PlayerData.PlayerResourcesData.AddMoney(tempDianond, TypeMoney.Diamond, true);
+			PlayerData.PlayerResourcesData.AddMoney(pendingDiamonds, TypeMoney.Diamond, true);
 
-		tempDianond = 0;
+		pendingDiamonds = 0;
 
 		SoundController.Play2D((string)diamondSound);
 
@@ -98,7 +98,7 @@ public class DiamondObjectScript : MonoBehaviour
 		sequence.Join(shineTransform.DOScale(6f, 0.25f));
 		sequence.Join(shineTransform.DOLocalRotate(new Vector3(0, 0, 90f), 0.5f, RotateMode.LocalAxisAdd));
 		sequence.Join(shineTransform.DOScale(0.1f, 0.25f).SetDelay(0.25f));
-		sequence.Join(DOVirtual.Float(1f, 0f, 0.5f, _ => spriteGroup.Alpha = _).SetDelay(0.5f));
+		sequence.Join(DOVirtual.Float(1f, 0f, 0.5f, alpha => spriteGroup.Alpha = alpha).SetDelay(0.5f));
 		sequence.OnComplete(Reset);
 	}
 
