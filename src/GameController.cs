@@ -340,15 +340,15 @@ public class GameController : MonoBehaviour {
 
         // Local clock difference; a save time in the future makes minutes negative and skips
         // offline capsules.
-        TimeSpan source = DateTime.Now - PlayerData.GetTimeOfLastSave;
-        int savingTime = (int)source.TotalMinutes;
-        if (savingTime < 0){
+        TimeSpan timeAway = DateTime.Now - PlayerData.GetTimeOfLastSave;
+        int minutesAway = (int)timeAway.TotalMinutes;
+        if (minutesAway < 0){
             return;
         }
-        int totalSec = (int)source.TotalSeconds;
-        int improvCapslTim = 10 - PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.CreatingCapsuleTime).Level;
+        int totalSec = (int)timeAway.TotalSeconds;
+        int capsuleInterval = 10 - PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.CreatingCapsuleTime).Level;
         // One capsule per capsule interval spent away. Example: 95 s at interval 8 gives 11.
-        int countNeedToCreateCapsule = totalSec / improvCapslTim;
+        int countNeedToCreateCapsule = totalSec / capsuleInterval;
         int count = PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0);
         // Capsules plus region-0 cats may not exceed 16, matching the cap in CanCreateCapsule.
         countNeedToCreateCapsule = Mathf.Clamp(countNeedToCreateCapsule, 0, 16 - count);
@@ -372,22 +372,22 @@ public class GameController : MonoBehaviour {
         if (createCapsules)
             CreateCapsulesOnStart();
 
-        TimeSpan source = DateTime.Now - PlayerData.GetTimeOfLastSave;
-        int savingTime = (int)source.TotalMinutes;
-        if (savingTime < 0) {
+        TimeSpan timeAway = DateTime.Now - PlayerData.GetTimeOfLastSave;
+        int minutesAway = (int)timeAway.TotalMinutes;
+        if (minutesAway < 0) {
             return;
         }
 
         // Offline pay window in minutes: 120 plus 30 per AutoCollectCoins level, then read as
         // minutes by the TimeSpan below. Example: level 2 gives (2*0.5+2)*60 = 180 minutes.
-        float totalSecOfflineCoins = ((PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.AutoCollectCoins).Level * 0.5f + 2 /* Cause starting time is 2 hours */ ) * 60);
-        TimeSpan timeOfflineCoins = new TimeSpan(0, (int)totalSecOfflineCoins, 0);
+        float offlineCoinsMinutes = ((PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.AutoCollectCoins).Level * 0.5f + 2 /* Cause starting time is 2 hours */ ) * 60);
+        TimeSpan timeOfflineCoins = new TimeSpan(0, (int)offlineCoinsMinutes, 0);
         // True when the player was away at least as long as the window; the time paid for is then
         // capped to the window.
-        bool isTotalTimeMore = (timeOfflineCoins.TotalSeconds - source.TotalSeconds) <= 0;
+        bool isTotalTimeMore = (timeOfflineCoins.TotalSeconds - timeAway.TotalSeconds) <= 0;
         if (isTotalTimeMore)
         {
-            source = timeOfflineCoins;
+            timeAway = timeOfflineCoins;
         }
 
         double totalTime = 0;
@@ -402,7 +402,7 @@ public class GameController : MonoBehaviour {
 
             // If the bonus ran out during the absence, only its remaining seconds are doubled and
             // the timer is removed; otherwise the whole absence is doubled.
-            isTotalTimeMore = (timeLeft.TotalSeconds - source.TotalSeconds) <= 0;
+            isTotalTimeMore = (timeLeft.TotalSeconds - timeAway.TotalSeconds) <= 0;
             if (isTotalTimeMore)
             {
                 Debug.Log("timerDoubleCoins deleted");
@@ -411,7 +411,7 @@ public class GameController : MonoBehaviour {
             }
             else
             {
-                totalTime = source.TotalSeconds;
+                totalTime = timeAway.TotalSeconds;
                 // 900 is the full double-coin duration in seconds; progress is moved forward by
                 // the time spent away. Example: 600 s left and 200 s away gives (200 + 300) / 900
                 // = 0.56.
@@ -423,13 +423,13 @@ public class GameController : MonoBehaviour {
         // Seconds at double rate; they are taken off the total so each offline second is paid
         // once. Example: 300 s doubled out of 1000 s away at 2 CPS pays 300*4 + 700*2 = 2600.
         int countSecondsUntilDoubleCoinsTimerEnded = Mathf.FloorToInt((float)totalTime);
-        source = source.Subtract(new TimeSpan(0, 0, countSecondsUntilDoubleCoinsTimerEnded));
+        timeAway = timeAway.Subtract(new TimeSpan(0, 0, countSecondsUntilDoubleCoinsTimerEnded));
 
-        double coinOffline = countSecondsUntilDoubleCoinsTimerEnded * PlayerData.PlayerResourcesData.CoinsPerSecond * 2 + source.TotalSeconds * PlayerData.PlayerResourcesData.CoinsPerSecond;
+        double coinOffline = countSecondsUntilDoubleCoinsTimerEnded * PlayerData.PlayerResourcesData.CoinsPerSecond * 2 + timeAway.TotalSeconds * PlayerData.PlayerResourcesData.CoinsPerSecond;
 
         // Only absences of five minutes or more open the collect popup; the coins are then paid by
         // the popup, not by this method.
-        if (savingTime >= 5 && !AdUtils.getIsRemoveAd()) {
+        if (minutesAway >= 5 && !AdUtils.getIsRemoveAd()) {
             GuiController.Instance.OpenStartCollectPopup(coinOffline, ()=> {
                 SetPauseGame(false);
             });
@@ -564,10 +564,10 @@ public class GameController : MonoBehaviour {
             CapsuleItem capsule = tempCapsule;
             // Capsules with no stored position are removed and stored again after this loop, since
             // the array cannot be changed while it is being read.
-            bool updateEntersDatabase = (capsule.Position == null);
-            Vector3 pos = updateEntersDatabase ? CatsLifeZone.GetRandomVector2 : (Vector3)capsule.Position;
+            bool hasNoPosition = (capsule.Position == null);
+            Vector3 pos = hasNoPosition ? CatsLifeZone.GetRandomVector2 : (Vector3)capsule.Position;
             capsule.Position = pos;
-            if (updateEntersDatabase) {
+            if (hasNoPosition) {
                 needToDestroyCapsules.Add(capsule);
             }
                 
@@ -648,10 +648,10 @@ public class GameController : MonoBehaviour {
         CatItem[] catsAtRegion = PlayerData.PlayerResourcesData.GetCatsInRegion(region);
         foreach (CatItem catItem in catsAtRegion) {
             if (catItem.Position == null) {
-                bool foundLastOpenedCatEnterDatabase = CatsAndUniversesDB.IsLastCatInUniverse(PlayerData.PlayerProgressData.GetActualUniverse, CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, catItem.Id));
+                bool isLastCatInUniverse = CatsAndUniversesDB.IsLastCatInUniverse(PlayerData.PlayerProgressData.GetActualUniverse, CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, catItem.Id));
                 // The last cat of the universe is placed at the zone centre; others go to a random
                 // point.
-                catItem.Position = (Vector3)((!foundLastOpenedCatEnterDatabase) ? CatsLifeZone.GetRandomVector2 : CatsLifeZone.GetCenterOfZone);
+                catItem.Position = (Vector3)((!isLastCatInUniverse) ? CatsLifeZone.GetRandomVector2 : CatsLifeZone.GetCenterOfZone);
             }
             catController.ShowCat(catItem, false, false, isNeedLandingDemonstrate);
             // The landing animation is played for the first shown cat only.
