@@ -88,7 +88,7 @@ public class DiamondObjectScript : MonoBehaviour
 
 		pendingDiamonds = 0;
 
-		SoundController.Play2D((string)diamondSound);
+		SoundController.Play2D(diamondSound);
 
 		// Joined tweens all start at 0: the shine grows to 6 over 0–0.25 s and shrinks to 0.1 over
 		// 0.25–0.5 s while turning 90°. The alpha fades from 0.5 to 1 s as the info rises 1 unit,

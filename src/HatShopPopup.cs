@@ -183,12 +183,12 @@ public class HatShopPopup : FallAnimationPopup
     {
         // True only if every bit of the swipe lies within the left set, so a swipe mixing left and
         // right bits matches neither.
-        return (((int)LeftSwipe & (int)swipeValue) == (int)swipeValue);
+        return ((LeftSwipe & swipeValue) == swipeValue);
     }
 
     private bool IsRightSwipe(TypeSwipe swipeValue)
     {
-        return (((int)RightSwipe & (int)swipeValue) == (int)swipeValue);
+        return ((RightSwipe & swipeValue) == swipeValue);
     }
 
     public void NextHat()

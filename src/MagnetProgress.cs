@@ -32,7 +32,7 @@ public class MagnetProgress : MonoBehaviour
         int magnetInterval = 10 - PlayerData.PlayerProgressData.GetImprovementData(TypeImprovement.UseMagnetTime).Level;
         float progress = magnetTimer.GetProgress(TimeController.Instance.GetCurrentTime());
 
-        int secondsLeft = (int)((float)magnetInterval - (float)magnetInterval * progress) + 1;
+        int secondsLeft = (int)(magnetInterval - magnetInterval * progress) + 1;
         timeTextImage.text = secondsLeft.ToString();
         filledMagnet.fillAmount = magnetTimer.GetProgress(TimeController.Instance.GetCurrentTime());
     }
