@@ -51,8 +51,7 @@ public class GOStack <T>  where T : Component
     T CreateObject()
     {   
         
-        var go = Object.Instantiate (prefab, parent);
-        objects.AddLast(go.GetComponent<T>());
+        objects.AddLast(Object.Instantiate (prefab, parent).GetComponent<T>());
         objects.Last.Value.gameObject.SetActive(false);
         return objects.Last.Value;
     }

@@ -559,8 +559,7 @@ public class GameController : MonoBehaviour {
     }
     void LoadCreatedCapsules() {
         List<CapsuleItem> needToDestroyCapsules = new List<CapsuleItem>();
-        CapsuleItem[] capsulesArray = PlayerData.PlayerResourcesData.GetCapsulesArray();
-        foreach(CapsuleItem tempCapsule in capsulesArray) {
+        foreach(CapsuleItem tempCapsule in PlayerData.PlayerResourcesData.GetCapsulesArray()) {
             CapsuleItem capsule = tempCapsule;
             // Capsules with no stored position are removed and stored again after this loop, since
             // the array cannot be changed while it is being read.
@@ -645,8 +644,7 @@ public class GameController : MonoBehaviour {
         }
     }
     void ShowCatAtRegion(int region) {
-        CatItem[] catsAtRegion = PlayerData.PlayerResourcesData.GetCatsInRegion(region);
-        foreach (CatItem catItem in catsAtRegion) {
+        foreach (CatItem catItem in PlayerData.PlayerResourcesData.GetCatsInRegion(region)) {
             if (catItem.Position == null) {
                 bool isLastCatInUniverse = CatsAndUniversesDB.IsLastCatInUniverse(PlayerData.PlayerProgressData.GetActualUniverse, CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, catItem.Id));
                 // The last cat of the universe is placed at the zone centre; others go to a random
