@@ -351,7 +351,7 @@ public class GameController : MonoBehaviour {
         int countNeedToCreateCapsule = totalSec / capsuleInterval;
         int count = PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0);
         // Capsules plus region-0 cats may not exceed 16, matching the cap in CanCreateCapsule.
-        countNeedToCreateCapsule = Mathf.Clamp(countNeedToCreateCapsule, 0, 16 - count);
+        countNeedToCreateCapsule = Mathf.Clamp(countNeedToCreateCapsule, 0, Constants.MaxNumberOfObjectsInRegion - count);
         for (int i = 0; i < countNeedToCreateCapsule; i++)
         {
             CreateNewCapsule();
@@ -415,8 +415,8 @@ public class GameController : MonoBehaviour {
                 // 900 is the full double-coin duration in seconds; progress is moved forward by
                 // the time spent away. Example: 600 s left and 200 s away gives (200 + 300) / 900
                 // = 0.56.
-                double timeAddedProgress = 900 - timeLeft.TotalSeconds;
-                doubleCoinsTimer.SetCurrentProgress((float)(totalTime + timeAddedProgress) / 900, TimeController.Instance.GetCurrentTime());
+                double timeAddedProgress = Constants.DoubleCoinsTime - timeLeft.TotalSeconds;
+                doubleCoinsTimer.SetCurrentProgress((float)(totalTime + timeAddedProgress) / Constants.DoubleCoinsTime, TimeController.Instance.GetCurrentTime());
             }
         }
 
@@ -429,7 +429,7 @@ public class GameController : MonoBehaviour {
 
         // Only absences of five minutes or more open the collect popup; the coins are then paid by
         // the popup, not by this method.
-        if (minutesAway >= 5 && !AdUtils.getIsRemoveAd()) {
+        if (minutesAway >= Constants.StartCollectPopupTime && !AdUtils.getIsRemoveAd()) {
             GuiController.Instance.OpenStartCollectPopup(coinOffline, ()=> {
                 SetPauseGame(false);
             });
@@ -530,7 +530,7 @@ public class GameController : MonoBehaviour {
     bool CanCreateCapsule() {
         bool result = true;
         // 16 is the shared limit on capsules plus cats in region 0.
-        result &= PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0) < 16;
+        result &= PlayerData.PlayerResourcesData.GetCountCapsules + PlayerData.PlayerResourcesData.GetCountCatsByRegion(0) < Constants.MaxNumberOfObjectsInRegion;
         return result;
     }
 
