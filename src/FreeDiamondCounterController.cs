@@ -4,7 +4,7 @@ using UnityEngine;
 public class FreeDiamondCounterController
 {
     private static FreeDiamondCounterController instance;
-    private int freeDiamondRewardCount = 5;
+    private int freeDiamondRewardCount = Constants.FreeDiamondRewardCount;
 
     public event Action ChangeCounterEvent;
 
