@@ -17,14 +17,13 @@ public class NoRoomPopup : ScaleGrowUpAnimationPopup
 		CatDBItem catInfo = CatsAndUniversesDB.GetCatInfo(PlayerData.PlayerProgressData.GetActualUniverse, idCat);
 		Sprite changedCatSprite = catInfo.ChangedCatSprite;
 		// Capsules count toward the limit only for region 0.
-		int num = ((catInfo.IdRegion != 0) ? 0 : PlayerData.PlayerResourcesData.GetCountCapsules);
-		num += PlayerData.PlayerResourcesData.GetCountCatsByRegion(catInfo.IdRegion);
-		Image[] array = catImages;
-		foreach (Image image in array)
+		int count = ((catInfo.IdRegion != 0) ? 0 : PlayerData.PlayerResourcesData.GetCountCapsules);
+		count += PlayerData.PlayerResourcesData.GetCountCatsByRegion(catInfo.IdRegion);
+		foreach (Image image in catImages)
 		{
 			image.sprite = changedCatSprite;
 		}
 		// The field holds at most sixteen cats.
-		countText.text = string.Format("{0}/16", num);
+		countText.text = string.Format("{0}/16", count);
 	}
 }
