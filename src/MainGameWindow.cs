@@ -147,7 +147,7 @@ public class MainGameWindow : MonoBehaviour
         }
     }
 
-    public void StretchBorders(bool b)
+    public void StretchBorders(bool isAdsActive)
     {
         thisRect.offsetMax = new Vector2(0, 0);
     }

@@ -101,9 +101,9 @@ public class MoneyVisual : MonoBehaviour
 
             for (int i = 0; i < data.Count; i++)
             {
-                DataForAnimateValues t = localData[i];
+                DataForAnimateValues entry = localData[i];
 
-                t.moneyVisual.SetValue(Mathf.FloorToInt(Mathf.Lerp(localData[i].ValueFrom, localData[i].ValueTo, value)),
+                entry.moneyVisual.SetValue(Mathf.FloorToInt(Mathf.Lerp(localData[i].ValueFrom, localData[i].ValueTo, value)),
                     localData[i].moneyVisual.valueMoney.color);
             }
         });

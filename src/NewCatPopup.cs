@@ -79,8 +79,8 @@ public class NewCatPopup : FallAnimationPopup
 		{
 			progressText.text = string.Format("{0}/{1}", openedCats, 6);
 		});
-		Sequence sequence2 = DOTween.Sequence();
-		sequence2.Append(progressTransform.DOScale(Vector3.one * 1.2f, 0.3f)).Append(progressTransform.DOScale(Vector3.one, 0.3f));
+		Sequence progressSequence = DOTween.Sequence();
+		progressSequence.Append(progressTransform.DOScale(Vector3.one * 1.2f, 0.3f)).Append(progressTransform.DOScale(Vector3.one, 0.3f));
 		// A full region shrinks the progress block away, then grows the region icon from 0.1
 		// scale.
 		if (openedCats == 6)
@@ -93,8 +93,8 @@ public class NewCatPopup : FallAnimationPopup
 				regionTransform.gameObject.SetActive(true);
 				regionTransform.transform.localScale = Vector3.one * 0.1f;
 			};
-			sequence2.Append(progressTransform.DOScale(Vector3.one * 0.1f, 0.6f).SetDelay(0.6f).OnComplete(action));
-			sequence2.Append(regionTransform.DOScale(Vector3.one, 0.6f));
+			progressSequence.Append(progressTransform.DOScale(Vector3.one * 0.1f, 0.6f).SetDelay(0.6f).OnComplete(action));
+			progressSequence.Append(regionTransform.DOScale(Vector3.one, 0.6f));
 		}
 	}
 

@@ -79,9 +79,9 @@ public class NoCoinsPopup : FallAnimationPopup
 
 	private void LaunchSliding(GameObject target)
 	{
-		float d = UnityEngine.Random.Range(5f, 15f);
-		float num = UnityEngine.Random.Range(1f, 2f);
-		target.transform.DOLocalMoveY(target.transform.localPosition.y + d, num).SetLoops(-1, LoopType.Yoyo);
+		float offset = UnityEngine.Random.Range(5f, 15f);
+		float duration = UnityEngine.Random.Range(1f, 2f);
+		target.transform.DOLocalMoveY(target.transform.localPosition.y + offset, duration).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	private void Start()

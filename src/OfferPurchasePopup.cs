@@ -58,9 +58,9 @@ public class OfferPurchasePopup : ScaleGrowUpAnimationPopup
 
 	private void LaunchIdleAnim()
 	{
-		float d = UnityEngine.Random.Range(15f, 30f);
-		float num = UnityEngine.Random.Range(1f, 2f);
-		kittyInSpace.transform.DOLocalMoveY(kittyInSpace.transform.localPosition.y + d, num).SetLoops(-1, LoopType.Yoyo);
+		float offset = UnityEngine.Random.Range(15f, 30f);
+		float duration = UnityEngine.Random.Range(1f, 2f);
+		kittyInSpace.transform.DOLocalMoveY(kittyInSpace.transform.localPosition.y + offset, duration).SetLoops(-1, LoopType.Yoyo);
 		rocketStart.DOFade(0f, 1.5f).SetLoops(-1, LoopType.Yoyo);
 		rocketFinish.DOFade(1f, 1.5f).SetLoops(-1, LoopType.Yoyo);
 		stars.DOFade(1f, 0.6f).SetLoops(-1, LoopType.Yoyo);
@@ -117,8 +117,8 @@ public class OfferPurchasePopup : ScaleGrowUpAnimationPopup
 		{
 			tipSale.SetActive(false);
 			GuiController.Instance.MainGameWindow.SetActiveOfferPurchaseButton(true);
-			Vector3 vector = Camera.main.WorldToScreenPoint(GuiController.Instance.MainGameWindow.GetOfferPurchaseButtonPosition);
-			PopupWindowRectTransform.DOMove(vector, AnimTimeDisappear).SetEase(EasyClose);
+			Vector3 buttonScreenPosition = Camera.main.WorldToScreenPoint(GuiController.Instance.MainGameWindow.GetOfferPurchaseButtonPosition);
+			PopupWindowRectTransform.DOMove(buttonScreenPosition, AnimTimeDisappear).SetEase(EasyClose);
 		}
 		TimeController.Instance.OnUpdateEvent -= OnUpdateTimeControllerHandler;
 		base.Close();

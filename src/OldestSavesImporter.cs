@@ -70,32 +70,32 @@ public static class OldestSavesImporter
 
 
         //пересчет времени
-        int lsetLowBits = PlayerPrefs.GetInt("timeMultifishSet_lowBits", 0);
-        int lsetHighBits = PlayerPrefs.GetInt("timeMultifishSet_highBits", 0);
-        doubtfulSave.TimeMultifishSet = (((ulong)lsetHighBits) << 32) | (ulong)(uint)(lsetLowBits);
+        int timeMultifishSetLowBits = PlayerPrefs.GetInt("timeMultifishSet_lowBits", 0);
+        int timeMultifishSetHighBits = PlayerPrefs.GetInt("timeMultifishSet_highBits", 0);
+        doubtfulSave.TimeMultifishSet = (((ulong)timeMultifishSetHighBits) << 32) | (ulong)(uint)(timeMultifishSetLowBits);
 
-        int ltsLowBits = PlayerPrefs.GetInt("lastTimestamp_lowBits", 0);
-        int ltsHighBits = PlayerPrefs.GetInt("lastTimestamp_highBits", 0);
-        doubtfulSave.LastTimeStamp = (((ulong)ltsHighBits) << 32) | (ulong)(uint)(ltsLowBits);
+        int lastTimestampLowBits = PlayerPrefs.GetInt("lastTimestamp_lowBits", 0);
+        int lastTimestampHighBits = PlayerPrefs.GetInt("lastTimestamp_highBits", 0);
+        doubtfulSave.LastTimeStamp = (((ulong)lastTimestampHighBits) << 32) | (ulong)(uint)(lastTimestampLowBits);
 
-        int lcgtsLowBits = PlayerPrefs.GetInt("lastCrateGeneratedTimestamp_lowBits", 0);
-        int lcgtsHighBits = PlayerPrefs.GetInt("lastCrateGeneratedTimestamp_highBits", 0);
-        doubtfulSave.LastCrateGeneratedTimeStamp = (((ulong)lcgtsHighBits) << 32) | (ulong)(uint)(lcgtsLowBits);
+        int lastCrateGeneratedLowBits = PlayerPrefs.GetInt("lastCrateGeneratedTimestamp_lowBits", 0);
+        int lastCrateGeneratedHighBits = PlayerPrefs.GetInt("lastCrateGeneratedTimestamp_highBits", 0);
+        doubtfulSave.LastCrateGeneratedTimeStamp = (((ulong)lastCrateGeneratedHighBits) << 32) | (ulong)(uint)(lastCrateGeneratedLowBits);
 
-        int lawcgLowBits = PlayerPrefs.GetInt("lastAllowedAdsCatsGenerated_lowBits", 0);
-        int lawcgHighBits = PlayerPrefs.GetInt("lastAllowedAdsCatsGenerated_highBits", 0);
-        doubtfulSave.LastAllowedAdsCatsGenerated = (((ulong)lawcgHighBits) << 32) | (ulong)(uint)(lawcgLowBits);
+        int lastAllowedAdsCatsGeneratedLowBits = PlayerPrefs.GetInt("lastAllowedAdsCatsGenerated_lowBits", 0);
+        int lastAllowedAdsCatsGeneratedHighBits = PlayerPrefs.GetInt("lastAllowedAdsCatsGenerated_highBits", 0);
+        doubtfulSave.LastAllowedAdsCatsGenerated = (((ulong)lastAllowedAdsCatsGeneratedHighBits) << 32) | (ulong)(uint)(lastAllowedAdsCatsGeneratedLowBits);
 
-        int lastoLowBits = PlayerPrefs.GetInt("timeOfferSet_lowBits", 0);
-        int lastoHighBits = PlayerPrefs.GetInt("timeOfferSet_highBits", 0);
-        doubtfulSave.TimeOffer = (((ulong)lastoHighBits) << 32) | (ulong)(uint)(lastoLowBits);
+        int timeOfferLowBits = PlayerPrefs.GetInt("timeOfferSet_lowBits", 0);
+        int timeOfferHighBits = PlayerPrefs.GetInt("timeOfferSet_highBits", 0);
+        doubtfulSave.TimeOffer = (((ulong)timeOfferHighBits) << 32) | (ulong)(uint)(timeOfferLowBits);
 
         if (!PlayerPrefs.HasKey("timeOfferSet_lowBits"))
             doubtfulSave.TimeOffer = (ulong)((DateTime.Now - UpgradeShopPopup.BaseDateTime).TotalSeconds + 24 * 3600 * 3);
 
-        int lsmLowBits = PlayerPrefs.GetInt("timeMagneto_lowBits", 0);
-        int lsmHighBits = PlayerPrefs.GetInt("timeMagneto_highBits", 0);
-        doubtfulSave.TimeMagneto = (((ulong)lsmHighBits) << 32) | (ulong)(uint)(lsmLowBits);
+        int timeMagnetoLowBits = PlayerPrefs.GetInt("timeMagneto_lowBits", 0);
+        int timeMagnetoHighBits = PlayerPrefs.GetInt("timeMagneto_highBits", 0);
+        doubtfulSave.TimeMagneto = (((ulong)timeMagnetoHighBits) << 32) | (ulong)(uint)(timeMagnetoLowBits);
 
 
         if (!PlayerPrefs.HasKey("timeMagneto_lowBits"))

@@ -59,20 +59,20 @@ public class PeriodicMagnetController : MonoBehaviour
 		System.Random rnd = new System.Random();
 
 		// Keeps only levels with at least two cats, so any pair below is always a valid merge.
-		var dict = cats.GroupBy(x => x.GetId).Where(g => g.Count() >= 2).ToDictionary(t => t.Key, t => t.ToList());
-		foreach (var k in dict.Keys.ToList())
+		var catsById = cats.GroupBy(x => x.GetId).Where(g => g.Count() >= 2).ToDictionary(t => t.Key, t => t.ToList());
+		foreach (var id in catsById.Keys.ToList())
 		{
 			// Levels above 22 are never pulled by the magnet.
-			if (k > 22)
+			if (id > 22)
 			{
-				dict.Remove(k);
+				catsById.Remove(id);
 			}
 		}
 
-		if (dict.Count > 0)
+		if (catsById.Count > 0)
 		{
 			// Always merges the lowest level that has a pair.
-			int catId = dict.Keys.Min();
+			int catId = catsById.Keys.Min();
 
 			// With ids 5, 11, 17 and so on, the merged cat would be the next region's first cat,
 			// so the merge is skipped unless a region beyond the current one is open. Example: id
@@ -81,7 +81,7 @@ public class PeriodicMagnetController : MonoBehaviour
 				return false;
 
 			// Random order, so which two cats of that level are taken differs between calls.
-			Cat[] catsList = dict[catId].OrderBy(x => rnd.Next()).Take(2).ToArray();
+			Cat[] catsList = catsById[catId].OrderBy(x => rnd.Next()).Take(2).ToArray();
 
 			first = Instantiate(bubbleCatPrefab).GetComponent<BubbleCat>();
 			first.Init(catsList[0].GetPosition, catsList[0].GetId);
@@ -105,9 +105,9 @@ public class PeriodicMagnetController : MonoBehaviour
 	private void LifeZoneCalculated()
 	{
 		Transform mP = magnetParent;
-		Vector3 pos = CatsLifeZone.GetCenterOfZone;
-		this.skeletonAnimationHole.transform.localPosition = pos;
-		mP.localPosition = pos;
+		Vector3 center = CatsLifeZone.GetCenterOfZone;
+		this.skeletonAnimationHole.transform.localPosition = center;
+		mP.localPosition = center;
 	}
 
 	private void OnDestroy()

@@ -120,14 +120,14 @@ public class RegionButtonsController : MonoBehaviour
     /// <summary>
     /// Sets own visibility
     /// </summary>
-    public void SetButtonsVisibility(bool val)
+    public void SetButtonsVisibility(bool visible)
     {
         // Any alpha above 0 counts as visible, so alpha is written only when visibility actually
         // flips.
         bool curVisibility = canvasGroup.alpha > 0;
-        if (curVisibility != val)
+        if (curVisibility != visible)
         {
-            this.canvasGroup.alpha = val ? 1 : 0;
+            this.canvasGroup.alpha = visible ? 1 : 0;
         }
     }
 
@@ -156,7 +156,7 @@ public class RegionButtonsController : MonoBehaviour
 
     public void UpdateLockState()
     {
-        float val = 0f;
+        float progress = 0f;
 
         int countOpenedRegions = PlayerData.PlayerProgressData.GetCountOpenedRegions;
         // Each opened region contributes 6 bits; e.g. 1 region gives 2^6 - 1 = 63, 2 regions give
@@ -171,11 +171,11 @@ public class RegionButtonsController : MonoBehaviour
             {
                 // Each cat adds 2^Id - 1; e.g. cats with Id 2 and 3 add 3 + 7 = 10, so with one
                 // region the progress is 10 / 63.
-                val += Mathf.Pow(2, cats[j].Id) - 1;
+                progress += Mathf.Pow(2, cats[j].Id) - 1;
             }
         }
 
-        this.lockButton.SetProgress(val / maxCount);
+        this.lockButton.SetProgress(progress / maxCount);
     }
 
     /// <summary>

@@ -88,12 +88,12 @@ public class RegionButtonsControllerEdited : MonoBehaviour
     /// <summary>
     /// Sets own visibility
     /// </summary>
-    public void SetButtonsVisibility(bool val)
+    public void SetButtonsVisibility(bool visible)
     {
         bool curVisibility = canvasGroup.alpha > 0;
-        if (curVisibility != val)
+        if (curVisibility != visible)
         {
-            this.canvasGroup.alpha = val ? 1 : 0;
+            this.canvasGroup.alpha = visible ? 1 : 0;
         }
     }
 

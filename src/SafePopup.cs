@@ -168,9 +168,9 @@ public class SafePopup : ScaleGrowUpAnimationPopup
         GameController.Instance.mainGameWindow.SafeController.CheckMarker();
     }
 
-    void LogComponent(GameObject g, string mark)
+    void LogComponent(GameObject target, string mark)
     {
-        Component[] components = g.GetComponents(typeof(Component));
+        Component[] components = target.GetComponents(typeof(Component));
 
         for (int i = 0; i < components.Length; ++i)
             Debug.Log(mark + components[i]);
