@@ -352,8 +352,7 @@ public class MainGameWindow : MonoBehaviour
             else
             {
                 // Two random cats from the lowest-id group; null means there is nothing to pair.
-                List<CatItem> cur = catGroups[min].ToList().OrderBy(x => rand.Next()).Take(2).ToList();
-                result.AddRange(cur);
+                result.AddRange(catGroups[min].ToList().OrderBy(x => rand.Next()).Take(2).ToList());
                 return result;
             }
         }

@@ -104,10 +104,9 @@ public class PeriodicMagnetController : MonoBehaviour
 
 	private void LifeZoneCalculated()
 	{
-		Transform mP = magnetParent;
 		Vector3 center = CatsLifeZone.GetCenterOfZone;
 		this.skeletonAnimationHole.transform.localPosition = center;
-		mP.localPosition = center;
+		magnetParent.localPosition = center;
 	}
 
 	private void OnDestroy()

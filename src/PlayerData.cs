@@ -438,8 +438,7 @@ public class SaveData
             }
             else
             {
-                long temp = Convert.ToInt64(lastsave);
-                return DateTime.FromBinary(temp);
+                return DateTime.FromBinary(Convert.ToInt64(lastsave));
             }
         }
         set { lastsave = value.ToBinary().ToString(); }

@@ -38,8 +38,8 @@ public class PlayerResourcesDataWrapper
         }
 
         sCoins = playerResourcesData.Money;
-        sDiamond = (double)playerResourcesData.Diamonds;
-        sSafeDiamond = (double)playerResourcesData.SafeDiamonds;
+        sDiamond = playerResourcesData.Diamonds;
+        sSafeDiamond = playerResourcesData.SafeDiamonds;
     }
 
     public float CoinsPerSecond

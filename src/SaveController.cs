@@ -54,7 +54,7 @@ public static class SaveController
 
         if (SPlayerPrefs.GetBool(saveKeyJson))
         {
-            returningData = (T)JsonUtility.FromJson<T>(data);
+            returningData = JsonUtility.FromJson<T>(data);
         }
         else
         {
