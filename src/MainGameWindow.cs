@@ -163,12 +163,12 @@ public class MainGameWindow : MonoBehaviour
 
         regionButtonsController.ShowButtonsExcept(idRegion);
         ++idRegion;
-        regionButtonsController.ShowLockButton(idRegion <= 5 ? idRegion - 1 : -1);
+        regionButtonsController.ShowLockButton(idRegion <= Constants.MaxNumberOfRegion ? idRegion - 1 : -1);
         regionButtonsController.GetLockedButton().transform.SetSiblingIndex(idRegion - 1);
         regionButtonsController.SetActiveRegionButton(PlayerData.ActualRegion, false);
 
         // Restart is offered only in the fifth region (index 4).
-        regionButtonsController.ShowRestartGameButton(PlayerData.ActualRegion + 1 == 5);
+        regionButtonsController.ShowRestartGameButton(PlayerData.ActualRegion + 1 == Constants.MaxNumberOfRegion);
     }
 
     public void TryChangeRegion(int idRegion)
@@ -340,12 +340,12 @@ public class MainGameWindow : MonoBehaviour
         if (catGroups.Count != 0)
         {
             var min = catGroups.Keys.Min();
-            Debug.Log((min + 1) % 6 == 0);
+            Debug.Log((min + 1) % Constants.CatsInEachRegion == 0);
             Debug.Log(PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions);
             Debug.Log(min);
             // Ids where (id+1) is a multiple of 6, such as 5 or 11, are not paired while the
             // player is in the newest opened region.
-            if ((min + 1) % 6 == 0 && PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions)
+            if ((min + 1) % Constants.CatsInEachRegion == 0 && PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions)
             {
                 return null;
             }

@@ -56,11 +56,11 @@ public class NewCatPopup : FallAnimationPopup
 		// A zero here is read as a full region of six, so the bar starts at 5/6 and fills to 6/6.
 		if (openedCats == 0)
 		{
-			openedCats = 6;
+			openedCats = Constants.CatsInEachRegion;
 		}
 		// The bar starts one step behind, so OnOpenWindowComplete can animate it to openedCats.
-		progress.SetFillAmount((float)(openedCats - 1) / 6f);
-		progressText.text = string.Format("{0}/{1}", openedCats - 1, 6);
+		progress.SetFillAmount((float)(openedCats - 1) / Constants.CatsInEachRegion);
+		progressText.text = string.Format("{0}/{1}", openedCats - 1, Constants.CatsInEachRegion);
 	}
 
 	protected override void OnOpenWindowComplete()
@@ -75,15 +75,15 @@ public class NewCatPopup : FallAnimationPopup
 			return;
 		}
 		// The label moves to the new count only when filling ends, so text and bar match.
-		progress.StartFilling((float)openedCats / 6f, 0.6f, true, delegate
+		progress.StartFilling((float)openedCats / Constants.CatsInEachRegion, 0.6f, true, delegate
 		{
-			progressText.text = string.Format("{0}/{1}", openedCats, 6);
+			progressText.text = string.Format("{0}/{1}", openedCats, Constants.CatsInEachRegion);
 		});
 		Sequence progressSequence = DOTween.Sequence();
 		progressSequence.Append(progressTransform.DOScale(Vector3.one * 1.2f, 0.3f)).Append(progressTransform.DOScale(Vector3.one, 0.3f));
 		// A full region shrinks the progress block away, then grows the region icon from 0.1
 		// scale.
-		if (openedCats == 6)
+		if (openedCats == Constants.CatsInEachRegion)
 		{
 			Analitics.RegionWasOpened(idRegion);
 			imageIconRegion.sprite = CatsAndUniversesDB.GetChangingRegionIconEnabled(0, idRegion);

@@ -102,7 +102,7 @@ public class OfferPurchasesController : MonoBehaviour
             {
                 // The 86400-second (24-hour) timer is created paused; the offer opens with the
                 // timer not yet running.
-                TimerObject timerObject = TimeController.Instance.CreateTimer<TimerObject>(TypeTimer.OfferPurchase1000DiamondTimer, 86400);
+                TimerObject timerObject = TimeController.Instance.CreateTimer<TimerObject>(TypeTimer.OfferPurchase1000DiamondTimer, Constants.OfferTime);
                 timerObject.SetPause(true, TimeController.Instance.GetCurrentTime());
                 GuiController.Instance.OpenOfferPurchase();
                 SoundController.Play2D(firstOpenOfferPurchaseSound);

@@ -77,7 +77,7 @@ public class PeriodicMagnetController : MonoBehaviour
 			// With ids 5, 11, 17 and so on, the merged cat would be the next region's first cat,
 			// so the merge is skipped unless a region beyond the current one is open. Example: id
 			// 5 gives (5 + 1) % 6 == 0.
-			if ((catId + 1) % 6 == 0 && PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions)
+			if ((catId + 1) % Constants.CatsInEachRegion == 0 && PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions)
 				return false;
 
 			// Random order, so which two cats of that level are taken differs between calls.

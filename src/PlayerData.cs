@@ -294,7 +294,7 @@ public class PlayerProgressData
 {
     public List<ImprovementData> improvements = new List<ImprovementData>();
 
-    public List<RegionInfo> OpenedCatsInRegion = new List<RegionInfo>(5);
+    public List<RegionInfo> OpenedCatsInRegion = new List<RegionInfo>(Constants.MaxNumberOfRegion);
     public List<CountBoughtCats> CountOfBoughtCatsForMoney; 
     public List<int> LevelsOfUniverses = new List<int>();
     public List<TypeTutorialScenario> PassedTutorialScenarios = new List<TypeTutorialScenario>();
@@ -302,7 +302,7 @@ public class PlayerProgressData
     public List<TypeImprovement> OpenedUpgradeShopElements = new List<TypeImprovement>();
     public List<TypeImprovement> ShownUpgradeShopElements = new List<TypeImprovement>();
     public List<int> CountOfBoughtCats = new List<int>();
-    public List<int> NumberOfOpenedCatsInRegion = new List<int>(5) {1};
+    public List<int> NumberOfOpenedCatsInRegion = new List<int>(Constants.MaxNumberOfRegion) {1};
     public int IndexCapsule;
     public int ActiveUniverse  { get; set; }
 }
@@ -425,7 +425,7 @@ public class SaveData
         GraphicSettings = new PlayerGraphicSettings();
         TimersData = new PlayerTimersData();
 
-        version = 2;
+        version = Constants.VersionSaveData;
     }
 
     public DateTime LastSaveString
@@ -446,12 +446,12 @@ public class SaveData
 
     public void UpdateSave()
     {
-        if (version == 2)
+        if (version == Constants.VersionSaveData)
         {
             return;
         }
 
-        if (version < 2)
+        if (version < Constants.VersionSaveData)
         {
             if (version == 1)
             {

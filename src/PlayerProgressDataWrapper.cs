@@ -149,7 +149,7 @@ public class PlayerProgressDataWrapper
     {
         // Id of the last cat in the regions before this one, which holds six each. For region 2
         // this gives 11, so ids 12 onward belong to region 2.
-        int countSkippedCats = idCatRegion * 6 - 1;
+        int countSkippedCats = idCatRegion * Constants.CatsInEachRegion - 1;
 
         bool isRegionOpened = IsRegionOpened(idCatRegion);
         // The cat counts as opened when its id is no greater than the previous regions' last id
@@ -171,9 +171,9 @@ public class PlayerProgressDataWrapper
         int idCatInCatRegion;
         // Region = id / 6 rounded down, slot = id - region * 6. For example, id 14 gives region 2,
         // slot 2. The indexing throws if the cat is not opened yet.
-        int idCatRegion = Mathf.FloorToInt(idCat / 6f);
+        int idCatRegion = Mathf.FloorToInt((float)idCat / Constants.CatsInEachRegion);
 
-        idCatInCatRegion = idCat - idCatRegion * 6;
+        idCatInCatRegion = idCat - idCatRegion * Constants.CatsInEachRegion;
 
         return playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats[idCatInCatRegion].IsBoughtInStore;
     }
@@ -209,9 +209,9 @@ public class PlayerProgressDataWrapper
     public bool IsCatShowedInWiki(int idCat)
     {
         int idCatInCatRegion;
-        int idCatRegion = Mathf.FloorToInt(idCat / 6f);
+        int idCatRegion = Mathf.FloorToInt((float)idCat / Constants.CatsInEachRegion);
 
-        idCatInCatRegion = idCat - idCatRegion * 6;
+        idCatInCatRegion = idCat - idCatRegion * Constants.CatsInEachRegion;
 
         return playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats[idCatInCatRegion].IsShowedInWiki;
     }
@@ -219,9 +219,9 @@ public class PlayerProgressDataWrapper
     public void SetCatAsShowedInWiki(int idCat)
     {
         int idCatInCatRegion;
-        int idCatRegion = Mathf.FloorToInt(idCat / 6f);
+        int idCatRegion = Mathf.FloorToInt((float)idCat / Constants.CatsInEachRegion);
 
-        idCatInCatRegion = idCat - idCatRegion * 6;
+        idCatInCatRegion = idCat - idCatRegion * Constants.CatsInEachRegion;
 
         playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats[idCatInCatRegion].IsShowedInWiki = true;
     }
@@ -334,9 +334,9 @@ public class PlayerProgressDataWrapper
         }
 
         int idCatInCatRegion;
-        int idCatRegion = Mathf.FloorToInt(idCat / 6f);
+        int idCatRegion = Mathf.FloorToInt((float)idCat / Constants.CatsInEachRegion);
 
-        idCatInCatRegion = idCat - idCatRegion * 6;
+        idCatInCatRegion = idCat - idCatRegion * Constants.CatsInEachRegion;
 
         playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats[idCatInCatRegion].IsBoughtInStore = true;
     }
@@ -344,9 +344,9 @@ public class PlayerProgressDataWrapper
     public void CatWasSeen(int idCat)
     {
         int idCatInCatRegion;
-        int idCatRegion = Mathf.FloorToInt(idCat / 6f);
+        int idCatRegion = Mathf.FloorToInt((float)idCat / Constants.CatsInEachRegion);
 
-        idCatInCatRegion = idCat - idCatRegion * 6;
+        idCatInCatRegion = idCat - idCatRegion * Constants.CatsInEachRegion;
 
         playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats[idCatInCatRegion].IsSeenInStore = true;
     }
@@ -354,9 +354,9 @@ public class PlayerProgressDataWrapper
     public bool IsCatWasSeenAtStore(int idCat)
     {
         int idCatInCatRegion;
-        int idCatRegion = Mathf.FloorToInt(idCat / 6f);
+        int idCatRegion = Mathf.FloorToInt((float)idCat / Constants.CatsInEachRegion);
 
-        idCatInCatRegion = idCat - idCatRegion * 6;
+        idCatInCatRegion = idCat - idCatRegion * Constants.CatsInEachRegion;
 
         if (playerProgressData.OpenedCatsInRegion[idCatRegion].OpenedCats[idCatInCatRegion].IsSeenInStore)
         {

@@ -40,7 +40,7 @@ public class RegionButtonsController : MonoBehaviour
     private Tween glowingTween;
 
     [SerializeField]
-    private GameObject[] regionButtons = new GameObject[5];
+    private GameObject[] regionButtons = new GameObject[Constants.MaxNumberOfRegion];
     #endregion
 
     #region Main Methods
@@ -161,7 +161,7 @@ public class RegionButtonsController : MonoBehaviour
         int countOpenedRegions = PlayerData.PlayerProgressData.GetCountOpenedRegions;
         // Each opened region contributes 6 bits; e.g. 1 region gives 2^6 - 1 = 63, 2 regions give
         // 4095.
-        float maxCount = Mathf.Pow(2, 6 * countOpenedRegions) - 1;
+        float maxCount = Mathf.Pow(2, Constants.CatsInEachRegion * countOpenedRegions) - 1;
 
         // Find all cats
         for (int i = 0; i < countOpenedRegions; i++)

@@ -38,7 +38,7 @@ public class RegionButtonsControllerEdited : MonoBehaviour
     private Tween glowingTween;
 
     [SerializeField]
-    private GameObject[] regionButtons = new GameObject[5];
+    private GameObject[] regionButtons = new GameObject[Constants.MaxNumberOfRegion];
     #endregion
 
     #region Main Methods
