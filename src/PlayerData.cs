@@ -63,7 +63,7 @@ public class PlayerData
     {
         PlayerGraphicSettings = new PlayerGraphicSettingsWrapper(instance.playerSave.GraphicSettings);
         PlayerStatisticData = new PlayerStatisticDataWrapper(instance.playerSave.StatisticData);
-        if (!SaveController.HasSaveGame("Data") && OldestSavesImporter.HasOldestSaves()) OldestSavesImporter.ConvertOldestSavesToNewFormat(instance.playerSave, new DoubtfulSaveData());
+        if (!SaveController.HasSaveGame(Constants.PrefsSaveKey) && OldestSavesImporter.HasOldestSaves()) OldestSavesImporter.ConvertOldestSavesToNewFormat(instance.playerSave, new DoubtfulSaveData());
         PlayerProgressData = new PlayerProgressDataWrapper(instance.playerSave.ProgressData);
         PlayerResourcesData = new PlayerResourcesDataWrapper(instance.playerSave.ResourcesData);
         PlayerTimersDataWrapper = new PlayerTimersDataWrapper(instance.playerSave.TimersData);
@@ -71,18 +71,18 @@ public class PlayerData
 
     static void LoadAndCheckSave()
     {
-        if (!SaveController.HasSaveGame("Data") && Dordevel.PlayerPrefsICloud.IsCloudEnabled())
+        if (!SaveController.HasSaveGame(Constants.PrefsSaveKey) && Dordevel.PlayerPrefsICloud.IsCloudEnabled())
         {
             Dordevel.PlayerPrefsICloud.ReadFromCloud();
         }
-        if (!SaveController.HasSaveGame("Data"))
+        if (!SaveController.HasSaveGame(Constants.PrefsSaveKey))
         {
             instance.playerSave = new SaveData();
             SetDefaultSettings(instance.playerSave);
         }
         else
         {
-            SaveData save = SaveController.LoadPrefData<SaveData>("Data");
+            SaveData save = SaveController.LoadPrefData<SaveData>(Constants.PrefsSaveKey);
             if (Dordevel.PlayerPrefsICloud.IsCloudEnabled())
             {
                 Dordevel.PlayerPrefsICloud.ReadFromCloud();
@@ -111,7 +111,7 @@ public class PlayerData
         TimeController.Save();
         if (PlayerResourcesData != null) PlayerResourcesData.RefreshSaveMoney();
         instance.playerSave.LastSaveString = DateTime.Now;
-        SaveController.SavePrefData("Data", instance.playerSave);
+        SaveController.SavePrefData(Constants.PrefsSaveKey, instance.playerSave);
         if (Dordevel.PlayerPrefsICloud.IsCloudEnabled())
         {
             Dordevel.PlayerPrefsICloud.SaveToCloud();
