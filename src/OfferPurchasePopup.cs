@@ -44,11 +44,9 @@ public class OfferPurchasePopup : ScaleGrowUpAnimationPopup
 	{
 		AnimTimeDisappear = 0.4f;
 		offerPurchasesElem.Init();
-		IStoreLogic instance = StoreController.Instance;
 		// Removing before adding keeps a single subscription if Awake runs again.
-		instance.BuyCompliteEvent -= BuyCompliteHandler;
-		IStoreLogic instance2 = StoreController.Instance;
-		instance2.BuyCompliteEvent += BuyCompliteHandler;
+		StoreController.Instance.BuyCompliteEvent -= BuyCompliteHandler;
+		StoreController.Instance.BuyCompliteEvent += BuyCompliteHandler;
 		StoreController.Instance.SetSounds(fineBuySound, badBuySound);
 		TimeController.Instance.OnUpdateEvent += OnUpdateTimeControllerHandler;
 		timerOffer = TimeController.Instance.GetTimer(TypeTimer.OfferPurchase1000DiamondTimer);
@@ -104,8 +102,7 @@ public class OfferPurchasePopup : ScaleGrowUpAnimationPopup
 		}
 		isBuying = false;
 		Debug.Log("STOP OFFERR");
-		IStoreLogic instance = StoreController.Instance;
-		instance.BuyCompliteEvent -= BuyCompliteHandler;
+		StoreController.Instance.BuyCompliteEvent -= BuyCompliteHandler;
 		OfferPurchasesController.StopOfferPurchase();
 	}
 
