@@ -157,22 +157,18 @@ public class SmartHintController : MonoBehaviour
 	/// </summary>
 	private bool StartMergeHint()
 	{
-		bool hintIsStarted = true;
-		var list = GameController.Instance.CatController.GetAllActiveCats();
-		if (!SetMergeHint(list)) {
+		if (!SetMergeHint(GameController.Instance.CatController.GetAllActiveCats())) {
 			StartDoNothing();
-			hintIsStarted = false;
-			return hintIsStarted;
+			return false;
 		}
-		return hintIsStarted;
+		return true;
 	}
 
 	private void StartCatClickHint()
 	{
 		if (GameController.Instance)
 		{
-			var list = GameController.Instance.CatController.GetAllActiveCats();
-			SetCatClickHint(list);
+			SetCatClickHint(GameController.Instance.CatController.GetAllActiveCats());
 		}
 	}
 
@@ -182,12 +178,12 @@ public class SmartHintController : MonoBehaviour
 	{
 		if (GameController.Instance)
 		{
-			var list = GameController.Instance.CapsuleController.GetActiveCapsules();
+			var capsules = GameController.Instance.CapsuleController.GetActiveCapsules();
 			// Only called after isCapsuleOnLocation, so the list holds at least one capsule.
-			tutorialHand.transform.position = list[0].transform.position;
-			tutorialHand.StartMoveTotransformAndClicking(list[0].transform);
+			tutorialHand.transform.position = capsules[0].transform.position;
+			tutorialHand.StartMoveTotransformAndClicking(capsules[0].transform);
 			// The handler unsubscribes itself when the capsule opens.
-			list[0].CapsuleOpenedEvent += StopClickOnCapsule;
+			capsules[0].CapsuleOpenedEvent += StopClickOnCapsule;
 		}
 	}
 
@@ -236,23 +232,23 @@ public class SmartHintController : MonoBehaviour
 			var key = catDictionary.Keys.Max();
 			// не запускать подсказку для определенных номеров кошек если они не открыты
 			// №6, №12, №18, №24, №30 и т.д - запрещено
-			if ((key + 1) % 6 == 0 && PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions)
+			if ((key + 1) % Constants.CatsInEachRegion == 0 && PlayerData.ActualRegion + 1 >= PlayerData.PlayerProgressData.GetCountOpenedRegions)
 			{
 				return false;
 			}
 
-			// Two random cats of that id; the hand drags res[1] onto res[0].
-			var res = catDictionary[key].OrderBy(x => rnd.Next()).Take(2).ToArray();
+			// Two random cats of that id; the hand drags pair[1] onto pair[0].
+			var pair = catDictionary[key].OrderBy(x => rnd.Next()).Take(2).ToArray();
 			// Screen points are recomputed on each call, so the hand follows cats and camera as
 			// they move.
-			Func<Vector3> from = () => Camera.main.WorldToScreenPoint(res[1].GetVector3Position);
-			Func<Vector3> to = () => Camera.main.WorldToScreenPoint(res[0].GetVector3Position);
+			Func<Vector3> from = () => Camera.main.WorldToScreenPoint(pair[1].GetVector3Position);
+			Func<Vector3> to = () => Camera.main.WorldToScreenPoint(pair[0].GetVector3Position);
 
 
 			tutorialHand.gameObject.SetActive(true);
-			tutorialHand.transform.position = Camera.main.WorldToScreenPoint(res[1].GetVector3Position);
-			tutorialHand.CreateExampleCat(res[1].transform);
-			tutorialHand.Merging(res[1].transform, res[0].transform, from, to);
+			tutorialHand.transform.position = Camera.main.WorldToScreenPoint(pair[1].GetVector3Position);
+			tutorialHand.CreateExampleCat(pair[1].transform);
+			tutorialHand.Merging(pair[1].transform, pair[0].transform, from, to);
 			return true;
 		}
 		return false;
