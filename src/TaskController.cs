@@ -37,7 +37,7 @@ public class TaskController : MonoBehaviour
         instance = this;
 
         // Enum values in declaration order, skipping the first; task order follows the enum order.
-        allTaskScenarios = ((TypeTaskScenario[])Enum.GetValues(typeof(TypeTaskScenario))).Cast<TypeTaskScenario>().Skip(1).ToArray();
+        allTaskScenarios = Enum.GetValues(typeof(TypeTaskScenario)).Cast<TypeTaskScenario>().Skip(1).ToArray();
 
         taskScenarios = GetComponentsInChildren<TaskScenario>();
 
@@ -273,6 +273,6 @@ public class TaskController : MonoBehaviour
 
     private void ClearCounter()
     {
-        PlayerPrefs.SetInt("taskcount", 0);
+        PlayerPrefs.SetInt(Key.TaskCount, 0);
     }
 }
