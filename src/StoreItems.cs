@@ -26,7 +26,7 @@ public class StoreItems : ScriptableObject
 		// exists, and with several the one picked is whichever comes first.
 		current = Resources.LoadAll<StoreItems>(string.Empty)[0];
 
-		if(PlayerPrefs.HasKey("managedStoreItemsDBValues"))
+		if(PlayerPrefs.HasKey(Constants.ManagedStoreItemsDBValuesPrefsKey))
 		{
 			UpdateWithSideData();
 		}
@@ -106,14 +106,14 @@ public class StoreItems : ScriptableObject
 
 	public static string GetNamesIds()
 	{
-		string ss = string.Empty;
+		string names = string.Empty;
 
 		for (int i = 0; i < Current.All.Count; i++)
 		{
-			ss += current.All[i].Key + "\n";
+			names += current.All[i].Key + "\n";
 		}
 
-		return ss;
+		return names;
 	}
 
 	/// <summary>
@@ -122,11 +122,11 @@ public class StoreItems : ScriptableObject
 	/// </summary>
 	public static Sprite FindGoodsSprite(int countGoods, TypeMoney typeMoneyGoods)
 	{	
-		StoreItem si = current.All.FirstOrDefault(x => x.CountGoods == countGoods && x.TypeMoney == typeMoneyGoods);
+		StoreItem item = current.All.FirstOrDefault(x => x.CountGoods == countGoods && x.TypeMoney == typeMoneyGoods);
 
-		if(si != null)
+		if(item != null)
 		{
-			return si.Ico;
+			return item.Ico;
 		}
 
 		return current.All[7].Ico;
