@@ -56,10 +56,9 @@ public class TutorialHand : MonoBehaviour
         // Bounds are three orthographic sizes tall, larger than the view (two sizes), so far
         // positions land beyond the screen edge; with size 5 on a 1920x1080 screen, 15 wide by
         // 15*1920/1080 high.
-        float z = Camera.main.orthographicSize * 3f;
-        float x = z * Screen.width / Screen.height;
-        float y = z;
-        this.cameraBounds = new Bounds(Camera.main.transform.position, new Vector3(x, y, 0f));
+        float height = Camera.main.orthographicSize * 3f;
+        float width = height * Screen.width / Screen.height;
+        this.cameraBounds = new Bounds(Camera.main.transform.position, new Vector3(width, height, 0f));
         this.DoingNow = Doing.nothing;
 
     }
@@ -141,10 +140,8 @@ public class TutorialHand : MonoBehaviour
         Destroy(tempCat.GetComponentInChildren<CatTapDragLogic>());
         Destroy(tempCat.GetComponentInChildren<CatsRenderingLogic>());
         // прозрачность
-        var sprites = tempCat.gameObject.AddComponent<SpriteGroup>();
-        sprites.SetOrder(10000, true);
-        var trans = tempCat.gameObject.AddComponent<SpriteGroup>();
-        trans.Alpha = 0.5f;
+        tempCat.gameObject.AddComponent<SpriteGroup>().SetOrder(10000, true);
+        tempCat.gameObject.AddComponent<SpriteGroup>().Alpha = 0.5f;
         tempCat.gameObject.SetActive(false);
     }
 
@@ -266,8 +263,7 @@ public class TutorialHand : MonoBehaviour
             if (tempCat != null)
             {
                 var targetPoint = this.transform.position + Vector3.up * 0.3f;
-                var pos = Camera.main.ScreenToWorldPoint(targetPoint);
-                tempCat.position = pos;
+                tempCat.position = Camera.main.ScreenToWorldPoint(targetPoint);
             }
             if (toFirstPositionTween.IsPlaying())
                 toFirstPositionTween.ChangeEndValue(getFirstPosition(), -1, true).Play();
@@ -298,23 +294,23 @@ public class TutorialHand : MonoBehaviour
         DoingNow = Doing.nothing;
     }
 
-    public void StartMoveTotransform(Transform trans)
+    public void StartMoveTotransform(Transform target)
     {
         this.StopCurrentAction();
         DoingNow = Doing.moveToTransform;
         StopAction = StopMoveTotransform;
         this.movingToTransform = true;
-        this.targetTransform = trans;
+        this.targetTransform = target;
         Debug.Log("TutorHand: Start MoveTotransform");
     }
 
-    public void StartMoveTotransformAndClicking(Transform trans)
+    public void StartMoveTotransformAndClicking(Transform target)
     {
         this.StopCurrentAction();
         DoingNow = Doing.moveToTransformWithClick;
         StopAction = StopMoveTotransformAndClicking;
         this.movingToTransform = true;
-        this.targetTransform = trans;
+        this.targetTransform = target;
         ClickingDoing(-1);
         Debug.Log("TutorHand: Start MoveTotransformAndClicking");
 
