@@ -101,12 +101,12 @@ public class Store : IStoreListener
         DOVirtual.DelayedCall(delay, callback, true);
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
         if (BuyProcedureEndEvent != null)
             BuyProcedureEndEvent();
-        var item = StoreItems.Get(i.definition.id);
-        Analitics.TryBuyInappDiamonds(i.definition.id, item.CountGoods, false);
+        var item = StoreItems.Get(product.definition.id);
+        Analitics.TryBuyInappDiamonds(product.definition.id, item.CountGoods, false);
     }
 
     public static void BuyGoods(string key)

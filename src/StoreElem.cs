@@ -186,8 +186,8 @@ public class StoreElem : MonoBehaviour
     private void ResizeImage() {
 		// Keeps the sprite's aspect ratio at the current height, e.g. a 200x100 sprite at height
 		// 50 becomes 100 wide.
-		Vector2 sizeCounter = ico.sprite.textureRect.size;
-		ico.rectTransform.sizeDelta = new Vector2(sizeCounter.x / sizeCounter.y * ico.rectTransform.sizeDelta.y, ico.rectTransform.sizeDelta.y);
+		Vector2 spriteSize = ico.sprite.textureRect.size;
+		ico.rectTransform.sizeDelta = new Vector2(spriteSize.x / spriteSize.y * ico.rectTransform.sizeDelta.y, ico.rectTransform.sizeDelta.y);
 	}
 
     /// <summary>
@@ -263,14 +263,14 @@ public class StoreElem : MonoBehaviour
     {
         // The ad entry is unavailable when no rewarded video is loaded or the free-diamond counter
         // is used up.
-        bool b=!Dordevel.DordevelLocator.getPlugin().IsRewardedVideoLoaded || !FreeDiamondCounterController.GetInstance().IsAvailable();
+        bool unavailable=!Dordevel.DordevelLocator.getPlugin().IsRewardedVideoLoaded || !FreeDiamondCounterController.GetInstance().IsAvailable();
 
 
 
         if (!AdUtils.getIsRemoveAd())
         {
-			buttonBuyUnavailable.SetActive(b);
-			buttonBuyAvailable.SetActive(!b);
+			buttonBuyUnavailable.SetActive(unavailable);
+			buttonBuyAvailable.SetActive(!unavailable);
 		}
         else
         {

@@ -44,9 +44,9 @@ public class UpgradeShopElement : MonoBehaviour
         return this.typeImprovement;
     }
 
-    public void SetAttentionState(bool b)
+    public void SetAttentionState(bool isActive)
     {
-        this.attention.SetActive(b);
+        this.attention.SetActive(isActive);
     }
 
     public void Refresh()

@@ -52,11 +52,11 @@ public class X2EnableScenario : TutorialScenario
         }
     }
 
-    private void CheckConditionsForStart(int value)
+    private void CheckConditionsForStart(int countPopups)
     {
         // Only rechecks once every popup is closed, so the start is never shown over an open
         // popup.
-        if (value > 0)
+        if (countPopups > 0)
         {
             return;
         }
