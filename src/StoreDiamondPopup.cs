@@ -11,8 +11,7 @@ public class StoreDiamondPopup : FallAnimationPopup {
         base.Init();
         // The popup is still inactive here (BasePopup.Init hides it first), so inactive children
         // are included.
-        StoreElem[] storeElems = GetComponentsInChildren<StoreElem>(true);
-        foreach (var elem in storeElems)
+        foreach (var elem in GetComponentsInChildren<StoreElem>(true))
             elem.Init();
 
         // Store sounds are shared. Each popup that uses the store sets its own sounds in Init.

@@ -100,9 +100,7 @@ public class TaskPopup : FallAnimationPopup
     {
         rewardLabel.text = GameHelper.FormatPrice(info.RewardValue);
 
-        Sprite reward = info.CurrentTypeMoney == TypeMoney.Coin ? coins : diamond;
-
-        rewardIcon.sprite = reward;
+        rewardIcon.sprite = info.CurrentTypeMoney == TypeMoney.Coin ? coins : diamond;
 
         // GetComponentInParent also checks the label's own object, so this rebuilds the label's
         // own RectTransform.

@@ -41,8 +41,7 @@ public class WikiPopup : FallAnimationPopup
         {
             Transform catButton = Instantiate(wikiCatButtonPrefab, this.parentForCatButtons).transform;
             catButton.localScale = Vector3.one;
-            WikiCatButtonScript script = catButton.GetComponent<WikiCatButtonScript>();
-            script.Init(i, i < openedCats, PressYes);
+            catButton.GetComponent<WikiCatButtonScript>().Init(i, i < openedCats, PressYes);
             openText.text = string.Format("{0} {1}/{2}", Localizator.Translate("open"), openedCats, cats.Length);
         }
     }

@@ -114,11 +114,10 @@ public class X2EnableScenario : TutorialScenario
 
     private void OpenPopup()
     {
-        TweenCallback OpenCoinsPopup = () =>
+        DOVirtual.DelayedCall(0.5f, () =>
         {
             GuiController.Instance.OpenDoubleCoinsForAdsPopup();
-        };
-        DOVirtual.DelayedCall(0.5f, OpenCoinsPopup);
+        });
         // Subscribed after the delayed popup is queued; the x2 button appears only after the popup
         // count falls back to zero.
         BasePopup.CountPopupsChangedEvent += StartShowX2Button;
@@ -130,11 +129,10 @@ public class X2EnableScenario : TutorialScenario
         {
             return;
         }
-        TweenCallback BeginX2Tutorial = () =>
+        DOVirtual.DelayedCall(0.5f, () =>
         {
             EnableX2();
-        };
-        DOVirtual.DelayedCall(0.5f, BeginX2Tutorial);
+        });
         BasePopup.CountPopupsChangedEvent -= StartShowX2Button;
     }
 
