@@ -47,7 +47,7 @@ public class ChoosePlanetPopup : ScaleGrowUpAnimationPopup
         // Saved before closing, since Close invokes the callback that may read the choice.
         PlayerData.PlayerStatisticData.SetChosenPlanetOnSystem(this.region, this.planetId);
         Close();
-        Analitics.PlanetChosen(PlayerData.PlayerProgressData.GetLevelUniversity(0), region, planetId);
+        Analitics.PlanetChosen(PlayerData.PlayerProgressData.GetLevelOfUniverse(0), region, planetId);
     }
 
 

@@ -146,7 +146,7 @@ public class MoneyInformationPanel : MonoBehaviour
     {
         // The universe label is hidden at level 0. The localized string must take the level as
         // {0}.
-        int level = PlayerData.PlayerProgressData.GetLevelUniversity(PlayerData.PlayerProgressData.GetActualUniverse);
+        int level = PlayerData.PlayerProgressData.GetLevelOfUniverse(PlayerData.PlayerProgressData.GetActualUniverse);
         universeInfoObject.SetActive(level != 0);
         universeInfoText.text = string.Format(Dordevel.Localizator.Translate("universe_level"), level);
     }

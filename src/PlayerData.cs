@@ -154,7 +154,7 @@ public class PlayerData
             else if (TimeController.Instance.GetTimer(TypeTimer.x4CoinsTimer) != null)
                 factor = 4f;
 
-            return factor * (1f + (0.3f * PlayerData.PlayerProgressData.GetLevelUniversity(PlayerData.PlayerProgressData.GetActualUniverse)));
+            return factor * (1f + (0.3f * PlayerData.PlayerProgressData.GetLevelOfUniverse(PlayerData.PlayerProgressData.GetActualUniverse)));
         }
     }
 

@@ -249,7 +249,7 @@ public class PlayerProgressDataWrapper
         return idUniverse < playerProgressData.LevelsOfUniverses.Count;
     }
 
-    public int GetLevelUniversity(int idUniverse)
+    public int GetLevelOfUniverse(int idUniverse)
     {
         return !IsUniverseOpened(idUniverse) ? 0 : playerProgressData.LevelsOfUniverses[idUniverse];
     }

@@ -118,7 +118,7 @@ public class SmartHintController : MonoBehaviour
 	{
 		// Hints stop for good once the first university level is bought or more than two regions
 		// are open.
-		if (PlayerData.PlayerProgressData.GetLevelUniversity(0) > 0) return;
+		if (PlayerData.PlayerProgressData.GetLevelOfUniverse(0) > 0) return;
 
 		if (PlayerData.PlayerProgressData.GetCountOpenedRegions > 2) return;
 

@@ -209,7 +209,7 @@ internal class Player
                 Math.Floor(money.Coins), money.Diamonds, money.CoinsPerSecond, money.SafeDiamonds));
             text.AppendLine(string.Format(invariant, "region: actual={0} opened={1} universe={2} level={3}",
                 PlayerData.ActualRegion, progress.GetCountOpenedRegions, progress.GetActualUniverse,
-                progress.GetLevelUniversity(progress.GetActualUniverse)));
+                progress.GetLevelOfUniverse(progress.GetActualUniverse)));
         }
         var active = ActiveObjects().ToList();
         var cats = active.Select(go => go.GetComponent<Cat>()).Where(cat => cat != null).Select(CatId).Where(id => id >= 0).OrderBy(id => id);
