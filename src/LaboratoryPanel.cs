@@ -26,9 +26,9 @@ public class LaboratoryPanel : MonoBehaviour
     /// Price constants for GetCoinsPriceForCat. For cat id 2 with one bought: 560 × 2.8 × 2.8 ×
     /// 1.15 ≈ 5048.96, returned as 5048.
     /// </summary>
-    private const float BasePrice = Constants.BasePrice;
-    private const float BaseBoughtCoef = Constants.BaseBoughtCoef;
-    private const float IdCatPriceFacor = Constants.IdCatPriceFacor;
+    private const float BasePrice = 560;
+    private const float BaseBoughtCoef = 1.15f;
+    private const float IdCatPriceFacor = 2.8f;
 
     /// <summary>
     /// -1 means not counted yet. Refresh fills it once, on its first call after GameController
